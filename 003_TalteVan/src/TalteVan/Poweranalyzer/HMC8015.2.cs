@@ -1,0 +1,45 @@
+using BriviNor;
+
+namespace TalteVan.Poweranalyzer
+{
+    /// <summary>
+    /// EMPTY is 0, the default of an unset field. Values follow member order, so inserting a member
+    /// shifts every later value.
+    /// </summary>
+    public enum PowerMeasurementItemType
+    {
+        EMPTY, URAN, IRAN, URMS, UAVG, UPP, UMP, IRMS,
+        IAVG, IPP, IMP, P, PPP, PMP, S, Q, LAMB, PHI, FPLL, FU, FI, DIN, AIN, LIM1, LIM2,
+        LIM3, LIM4, LIM5, LIM6, TIME, WH, WHP, WHM, AH, AHP, AHM, TEMP1, TEMP2,
+        /// <summary>
+        /// UK, IK, PHIUK and PHIIK each form a contiguous run of 50, so harmonic n is the run's
+        /// first member plus n - 1, e.g. UK1 + 9 is UK10.
+        /// </summary>
+        UTHD, ITHD, UDC, IDC, UK1, UK2, UK3, UK4, UK5, UK6, UK7, UK8, UK9, UK10,
+        UK11, UK12, UK13, UK14, UK15, UK16, UK17, UK18, UK19, UK20,
+        UK21, UK22, UK23, UK24, UK25, UK26, UK27, UK28, UK29, UK30,
+        UK31, UK32, UK33, UK34, UK35, UK36, UK37, UK38, UK39, UK40,
+        UK41, UK42, UK43, UK44, UK45, UK46, UK47, UK48, UK49, UK50,
+        IK1, IK2, IK3, IK4, IK5, IK6, IK7, IK8, IK9, IK10, IK11, IK12, IK13, IK14, IK15, IK16, IK17,
+        IK18, IK19, IK20, IK21, IK22, IK23, IK24, IK25, IK26, IK27, IK28, IK29, IK30,
+        IK31, IK32, IK33, IK34, IK35, IK36, IK37, IK38, IK39, IK40,
+        IK41, IK42, IK43, IK44, IK45, IK46, IK47, IK48, IK49, IK50,
+        PHIUK1, PHIUK2, PHIUK3, PHIUK4, PHIUK5, PHIUK6, PHIUK7, PHIUK8, PHIUK9, PHIUK10,
+        PHIUK11, PHIUK12, PHIUK13, PHIUK14, PHIUK15, PHIUK16, PHIUK17, PHIUK18, PHIUK19, PHIUK20,
+        PHIUK21, PHIUK22, PHIUK23, PHIUK24, PHIUK25, PHIUK26, PHIUK27, PHIUK28, PHIUK29, PHIUK30,
+        PHIUK31, PHIUK32, PHIUK33, PHIUK34, PHIUK35, PHIUK36, PHIUK37, PHIUK38, PHIUK39, PHIUK40,
+        PHIUK41, PHIUK42, PHIUK43, PHIUK44, PHIUK45, PHIUK46, PHIUK47, PHIUK48, PHIUK49, PHIUK50,
+        PHIIK1, PHIIK2, PHIIK3, PHIIK4, PHIIK5, PHIIK6, PHIIK7, PHIIK8, PHIIK9, PHIIK10,
+        PHIIK11, PHIIK12, PHIIK13, PHIIK14, PHIIK15, PHIIK16, PHIIK17, PHIIK18, PHIIK19, PHIIK20,
+        PHIIK21, PHIIK22, PHIIK23, PHIIK24, PHIIK25, PHIIK26, PHIIK27, PHIIK28, PHIIK29, PHIIK30,
+        PHIIK31, PHIIK32, PHIIK33, PHIIK34, PHIIK35, PHIIK36, PHIIK37, PHIIK38, PHIIK39, PHIIK40,
+        PHIIK41, PHIIK42, PHIIK43, PHIIK44, PHIIK45, PHIIK46, PHIIK47, PHIIK48, PHIIK49, PHIIK50
+    }
+    /// <summary>
+    /// NONE is 0, so an unset option reads as none.
+    /// </summary>
+    public enum HMC8015OptionType
+    {
+        NONE, HOC151, HOC152, HOC153, HOC154
+    }
+}

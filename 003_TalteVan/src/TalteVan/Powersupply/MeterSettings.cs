@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+using System.IO.Ports;
+using BriviNor;
+
+namespace TalteVan.Powersupply
+{
+}

@@ -1,0 +1,6 @@
+using TalteVan;
+using FTD2XX_NET;
+
+namespace TalteVan
+{
+}
