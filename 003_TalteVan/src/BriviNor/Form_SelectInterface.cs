@@ -700,6 +700,11 @@ namespace BriviNor
 
         #region SocketLAN
 
+        private void textBox_LAN_IP_TextChanged(object sender, EventArgs e)
+        {
+            Settings.LAN_IP = textBox_LAN_IP.Text;
+        }
+
         private void textBox_LAN_Port_TextChanged(object sender, EventArgs e)
         {
             string number = "";

@@ -40,6 +40,6 @@ namespace TalteVan.Poweranalyzer
     /// </summary>
     public enum HMC8015OptionType
     {
-        NONE, HOC151, HOC152, HOC153, HOC154
+        NONE, HOC151, HOC152, HOC153, HOC154, HMC8015_OPT_C001_RACK32, HMC8015_OPT_C005_HMPIADD
     }
 }

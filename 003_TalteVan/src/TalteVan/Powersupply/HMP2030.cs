@@ -9,9 +9,11 @@ namespace TalteVan.Powersupply
     /// </summary>
     internal class HMP2030 : HPowersupply
     {
-        const int NummberOfChannels = 3;
-        public HMP2030()
+        readonly int NummberOfChannels = 3;
+        public HMP2030() : this(3) { }
+        protected HMP2030(int channels)
         {
+            NummberOfChannels = channels;
             MaxVoltageAtChannel = new double[NummberOfChannels];
             MaxCurrentAtChannel = new double[NummberOfChannels];
         }

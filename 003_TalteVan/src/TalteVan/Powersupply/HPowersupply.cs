@@ -640,7 +640,7 @@ namespace TalteVan.Powersupply
                                         break;
                                     }
                                 }
-                                if(!this.IO.Write(DataFragment, (uint)j))
+                                if(!this.IO.Write(DataFragment, j))
                                 {
                                 }
                                 // Progress is the share of bytes sent so far. After the second of

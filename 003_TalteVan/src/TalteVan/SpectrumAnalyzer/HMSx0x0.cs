@@ -13,6 +13,7 @@ namespace TalteVan.SpectrumAnalyzer
     
 	class HMSx0x0: HSpectrumanalyzer 
 	{
+        private const string NL = "\n";
         private int Wait_SetPRE_After_MODERMOD;
         private int Wait_SetPRE_After_Any;
         private int Wait_GetPRE_After_RMODFREQ;
