@@ -168,7 +168,7 @@ namespace BriviNor
         private MivomexIO SchnittstelleInitialisieren(ISettings settings)
         {
             MivomexIO ios = null;
-            if (settings.Interface.StartsWith("COM"))
+            if (settings.Interface.StartsWith("COM") || settings.Interface.StartsWith("/dev/"))
             {
                 string port = settings.Interface;
                 // Removes the " [description]" suffix that Scan appends to the list text.
@@ -177,7 +177,7 @@ namespace BriviNor
                 port = port.Replace("COM", "");
 
                 ios = new MivomexIO_Serialport();
-                ios.SetParameter("COM" + port,
+                ios.SetParameter(port.StartsWith("/dev/") ? port.Trim() : "COM" + port,
                     settings.Com_Baudrate,
                     settings.Com_Handshake,
                     settings.Com_Parity,
@@ -291,7 +291,7 @@ namespace BriviNor
             {
                 var item = listBox_interface.Items[i].ToString();
 
-                if (item.StartsWith("COM"))
+                if (item.StartsWith("COM") || item.StartsWith("/dev/"))   // serial names under Linux are /dev/tty*
                 {
                     var io = new MivomexIO_Serialport();
                     io.SetParameter(item,

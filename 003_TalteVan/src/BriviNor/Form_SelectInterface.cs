@@ -220,14 +220,14 @@ namespace BriviNor
             }
             
 
-            if (settings.Interface.StartsWith("COM"))
+            if (settings.Interface.StartsWith("COM") || settings.Interface.StartsWith("/dev/"))
             {
                 string str = settings.Interface;
                 str = str.Replace("COM", "");
 
                 ReturnIO = new MivomexIO_Serialport();
 
-                ReturnIO.SetParameter("COM" + str, settings.Com_Baudrate, settings.Com_Handshake, settings.Com_Parity, settings.Com_StopBits);
+                ReturnIO.SetParameter(str.StartsWith("/dev/") ? str.Trim() : "COM" + str, settings.Com_Baudrate, settings.Com_Handshake, settings.Com_Parity, settings.Com_StopBits);
             }
             else
             {
@@ -409,7 +409,7 @@ namespace BriviNor
                 string Str = listBox_interface.Items[i].ToString();
 
                 #region Interface Initializing
-                if (Str.StartsWith("COM"))
+                if (Str.StartsWith("COM") || Str.StartsWith("/dev/"))   // serial names under Linux are /dev/tty*
                 {
                     TestPort = new MivomexIO_Serialport();
                     TestPort.SetParameter(Str, Settings.Com_Baudrate, Settings.Com_Handshake, Settings.Com_Parity, Settings.Com_StopBits);
