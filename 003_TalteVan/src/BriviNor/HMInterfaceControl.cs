@@ -330,7 +330,7 @@ namespace BriviNor
                 if (UserInterfacesLAN.Count == 0)
                 {
                     him = new MivomexIO_Ethernet();
-                    him.SetParameter("192.168.0.2", 50000);
+                    him.SetParameter(Environment.GetEnvironmentVariable("MIVOMEX_LAN_IP") ?? "192.168.0.2", 50000);
                     UserInterfacesLAN.Add(him);
                 }
             }

@@ -23,7 +23,8 @@ namespace BriviNor
         public Handshake Com_Handshake = Handshake.RequestToSend;
         public System.IO.Ports.Parity Com_Parity = Parity.None;
         //ethernet
-        public string LAN_IP = "192.168.10.10";
+        // The setting MIVOMEX_LAN_IP (environment) points the default at another host, e.g. this machine.
+        public string LAN_IP = System.Environment.GetEnvironmentVariable("MIVOMEX_LAN_IP") ?? "192.168.10.10";
         public int LAN_Port = 50000;
     }
 }
