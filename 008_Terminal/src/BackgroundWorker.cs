@@ -57,8 +57,8 @@ namespace Terminal
                 return io;
             }
 
-            // Setting a new instrument cancels the running loop; the first one starts the loop at
-            // once, while later ones wait in iotemp until the loop has ended.
+            // Setting a new instrument cancels the running loop; with no loop running it starts
+            // the loop at once, otherwise it waits in iotemp until the loop has ended.
             set
             {
                 if (bg.IsBusy)
@@ -68,7 +68,7 @@ namespace Terminal
 
                 if (value != null)
                 {
-                    if (io == null)
+                    if (!bg.IsBusy)
                     {
                         io = value;
                         iotemp = null;
@@ -175,11 +175,11 @@ namespace Terminal
                     InputBufferLocked = true;
                     // The sleep after a write lasts one millisecond per byte sent, so a 20-byte
                     // command pauses the loop for 20 ms before anything else happens.
-                    int time = InputBuffer[InputBuffer.Count - 1].Length;
-                    byte[] tosend = InputBuffer[InputBuffer.Count - 1];
-                    // The last queued entry is taken first, so when several commands are waiting
-                    // they go out in reverse order of Send calls.
-                    InputBuffer.RemoveAt(InputBuffer.Count - 1);
+                    int time = InputBuffer[0].Length;
+                    byte[] tosend = InputBuffer[0];
+                    // The first queued entry is taken first, so waiting commands go out in the
+                    // order of the Send calls.
+                    InputBuffer.RemoveAt(0);
                     InputBufferLocked = false;
 
                     io.Write(tosend, tosend.Length);

@@ -77,7 +77,7 @@ namespace Terminal
         private bool BinToFile = true;
         private string BinToAsciiFormat = "x{0:X2}";
         private string SettingsPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\HMExplorer\\Terminal\\";
-        private string SettingsPathGlobal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\HMExplorer\\GlobalSettings\\";
+        private string SettingsPathGlobal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Bellefen-Prisator\\HMExplorer\\GlobalSettings\\";
         private string AppTempPath = Path.GetTempPath() + "Terminal\\";
 
         private MivomexIOCollection DeviceList;
@@ -293,7 +293,6 @@ namespace Terminal
                         this.TimeStampFormat = (string)Formatter.Deserialize(stream);
 
                         stream.Close();
-                        this.OpenSCPITreeAutomatically = true;
                         this.Invalidate();
                     }
                 }
@@ -636,6 +635,7 @@ namespace Terminal
                 this.Worker.IO = io;
                 this.tInput.Enabled = true;
                 this.bSend.Enabled = true;
+                this.bPlay.Enabled = true;
                 this.OutputAddString(DateTime.Now.ToString(this.TimeStampFormat) + " " + this.Worker.IO.Instrument + "# " + rm.GetString("ConnectToDevice"));
                 SendData("*IDN?");
                 if (OpenSCPITreeAutomatically)
@@ -1050,7 +1050,7 @@ namespace Terminal
                 case DeviceType.HMS1010:
                 case DeviceType.HMS3000:
                 case DeviceType.HMS3010:
-                case DeviceType.HMSX:
+                case DeviceType.HMS:
                     LoadSCPI(new MemoryStream(Properties.Resources.HMS_SCPI));
                     break;
                 case DeviceType.HMP2020:

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using BriviNor;
+using Xunit;
+
+namespace Tests.Terminal
+{
+    /// <summary>Stands in for the explorer's device list until the explorer lands.</summary>
+    public class TestCollection : MivomexIOCollection
+    {
+        public List<MivomexIO> Devices = new List<MivomexIO>();
+        public override MivomexIOCollectionItem[] GetItems(DeviceType[] OnlyThisDevices)
+        {
+            return Devices.Select(d => new MivomexIOCollectionItem(d)).ToArray();
+        }
+    }
+
+    /// <summary>
+    /// Stands in for an instrument that sends block and string replies: "*IDN?" names it,
+    /// "HCOP:DATA?" returns the last HCOP:FORM picture as a #-block, "TRAC:DATA?" a quoted CSV.
+    /// While Hold is set, replies are kept back.
+    /// </summary>
+    public class BlockIO : MivomexIO
+    {
+        public List<string> Written = new List<string>();
+        public bool Hold;
+        public bool CanOpen = true;
+        bool open;
+        string format = "BMP";
+        List<byte> pending = new List<byte>();
+        List<byte> output = new List<byte>();
+
+        public BlockIO(string name) { Name = name; Instrument = DeviceType.HMO3524; }
+        public override bool Open() { open = CanOpen; return open; }
+        public override bool IsOpen() { return open; }
+        public override void Close() { open = false; }
+        public override string[] GetParameter() { return new string[] { "test" }; }
+        public override int BytesToRead()
+        {
+            lock (pending) { if (!Hold) { output.AddRange(pending); pending.Clear(); } return output.Count; }
+        }
+        public override bool Read(byte[] data, int length)
+        {
+            lock (pending) { output.CopyTo(0, data, 0, length); output.RemoveRange(0, length); }
+            return true;
+        }
+        public override bool Write(byte[] data, int length)
+        {
+            string cmd = Encoding.ASCII.GetString(data, 0, length).Trim();
+            lock (pending)
+            {
+                Written.Add(cmd);
+                string[] p = cmd.ToUpper().Split(' ');
+                if (p[0] == "*IDN?") Reply("TEST," + Name + ",1,1\n");
+                else if (p[0] == "HCOP:FORM") format = p[1];
+                else if (p[0] == "HCOP:DATA?")
+                {
+                    string payload = format.Substring(0, 1) + "M picture";
+                    Reply("#2" + payload.Length.ToString("00") + payload + "\n");
+                }
+                else if (p[0] == "TRAC:DATA?") Reply("\"1,2,3\"\n");
+            }
+            return true;
+        }
+        void Reply(string s) { pending.AddRange(Encoding.ASCII.GetBytes(s)); }
+    }
+
+    /// <summary>Opens the Terminal the way the explorer does, with settings and temp files in a temp folder.</summary>
+    public class Harness : IDisposable
+    {
+        public string Dir = Path.Combine(Path.GetTempPath(), "term" + Guid.NewGuid().ToString("N"));
+        string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        public global::Terminal.TerminalForm Form;
+
+        public Harness()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Dir, "cfg"));
+        }
+
+        public global::Terminal.TerminalForm Open(MivomexIOCollection col, MivomexIO io)
+        {
+            Form = io == null ? new global::Terminal.TerminalForm(col) : new global::Terminal.TerminalForm(col, io);
+            Set("AppTempPath", Path.Combine(Dir, "tmp") + "/");
+            Form.Show();
+            return Form;
+        }
+
+        public T Get<T>(string field) { return (T)Field(field).GetValue(Form); }
+        public void Set(string field, object value) { Field(field).SetValue(Form, value); }
+        static FieldInfo Field(string name)
+        {
+            return typeof(global::Terminal.TerminalForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+        }
+
+        /// <summary>Calls one of the form's event handlers as its menu item or button would.</summary>
+        public void Click(string handler, object sender = null, EventArgs e = null)
+        {
+            typeof(global::Terminal.TerminalForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Form, new object[] { sender, e ?? EventArgs.Empty });
+        }
+
+        public string Log { get { return Get<RichTextBox>("rOutput").Text; } }
+
+        public static bool Pump(Func<bool> until, int ms = 5000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!until())
+            {
+                if (sw.ElapsedMilliseconds > ms) return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        public void Send(string text)
+        {
+            Get<TextBox>("tInput").Text = text;
+            Click("tInput_KeyDown", null, new KeyEventArgs(Keys.Return));
+        }
+
+        /// <summary>Answers the next modal dialogs in turn: each action gets the dialog form once it is up.</summary>
+        public static System.Windows.Forms.Timer OnDialogs(params Action<Form>[] actions)
+        {
+            Queue<Action<Form>> todo = new Queue<Action<Form>>(actions);
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dlg == null || dlg.Tag as string == "done") return;
+                dlg.Tag = "done";
+                todo.Dequeue()(dlg);
+                if (todo.Count == 0) t.Stop();
+            };
+            t.Start();
+            return t;
+        }
+
+        /// <summary>Types a file name into Mono's file dialog and presses its Save/Open button.</summary>
+        public static Action<Form> FileName(string path)
+        {
+            return dlg =>
+            {
+                List<Control> all = All(dlg).ToList();
+                ComboBox name = all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = path;
+                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open" || b.Text == "_Save" || b.Text == "_Open").PerformClick();
+            };
+        }
+
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (Control y in All(x)) yield return y;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (Form != null && !Form.IsDisposed)
+            {
+                System.Windows.Forms.Timer t = OnDialogs(d => d.DialogResult = DialogResult.No);
+                Form.Close();
+                Form.Dispose();
+                t.Stop();
+            }
+            Application.DoEvents();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
+            try { Directory.Delete(Dir, true); } catch { }
+        }
+    }
+}
