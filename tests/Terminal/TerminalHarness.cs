@@ -87,7 +87,10 @@ namespace Tests.Terminal
 
         public global::Terminal.TerminalForm Open(MivomexIOCollection col, MivomexIO io)
         {
-            Form = io == null ? new global::Terminal.TerminalForm(col) : new global::Terminal.TerminalForm(col, io);
+            // As the explorer: the module is the type of Terminal.dll with a static GetInfoForExplorer.
+            Type module = typeof(global::Terminal.TerminalForm).Assembly.GetTypes()
+                .Single(t => t.GetMethod("GetInfoForExplorer", BindingFlags.Static | BindingFlags.Public) != null);
+            Form = (global::Terminal.TerminalForm)(io == null ? Activator.CreateInstance(module, col) : Activator.CreateInstance(module, col, io));
             Set("AppTempPath", Path.Combine(Dir, "tmp") + "/");
             Form.Show();
             return Form;
