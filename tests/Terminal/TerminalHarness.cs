@@ -22,54 +22,11 @@ namespace Tests.Terminal
         }
     }
 
-    /// <summary>
-    /// Stands in for an instrument that sends block and string replies: "*IDN?" names it,
-    /// "HCOP:DATA?" returns the last HCOP:FORM picture as a #-block, "TRAC:DATA?" a quoted CSV.
-    /// While Hold is set, replies are kept back.
-    /// </summary>
-    public class BlockIO : MivomexIO
+    /// <summary>A link that never opens, as an instrument that is switched off.</summary>
+    public class DeadIO : MivomexIO
     {
-        public List<string> Written = new List<string>();
-        public bool Hold;
-        public bool CanOpen = true;
-        bool open;
-        string format = "BMP";
-        List<byte> pending = new List<byte>();
-        List<byte> output = new List<byte>();
-
-        public BlockIO(string name) { Name = name; Instrument = DeviceType.HMO3524; }
-        public override bool Open() { open = CanOpen; return open; }
-        public override bool IsOpen() { return open; }
-        public override void Close() { open = false; }
-        public override string[] GetParameter() { return new string[] { "test" }; }
-        public override int BytesToRead()
-        {
-            lock (pending) { if (!Hold) { output.AddRange(pending); pending.Clear(); } return output.Count; }
-        }
-        public override bool Read(byte[] data, int length)
-        {
-            lock (pending) { output.CopyTo(0, data, 0, length); output.RemoveRange(0, length); }
-            return true;
-        }
-        public override bool Write(byte[] data, int length)
-        {
-            string cmd = Encoding.ASCII.GetString(data, 0, length).Trim();
-            lock (pending)
-            {
-                Written.Add(cmd);
-                string[] p = cmd.ToUpper().Split(' ');
-                if (p[0] == "*IDN?") Reply("TEST," + Name + ",1,1\n");
-                else if (p[0] == "HCOP:FORM") format = p[1];
-                else if (p[0] == "HCOP:DATA?")
-                {
-                    string payload = format.Substring(0, 1) + "M picture";
-                    Reply("#2" + payload.Length.ToString("00") + payload + "\n");
-                }
-                else if (p[0] == "TRAC:DATA?") Reply("\"1,2,3\"\n");
-            }
-            return true;
-        }
-        void Reply(string s) { pending.AddRange(Encoding.ASCII.GetBytes(s)); }
+        public DeadIO() { Name = "Dead"; }
+        public override string[] GetParameter() { return new string[] { "none" }; }
     }
 
     /// <summary>Opens the Terminal the way the explorer does, with settings and temp files in a temp folder.</summary>
@@ -78,6 +35,19 @@ namespace Tests.Terminal
         public string Dir = Path.Combine(Path.GetTempPath(), "term" + Guid.NewGuid().ToString("N"));
         string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         public global::Terminal.TerminalForm Form;
+        List<global::InstrumentStandIn.InstrumentStandIn> standIns = new List<global::InstrumentStandIn.InstrumentStandIn>();
+
+        /// <summary>The instrument stand-in posing as the model, reached over LAN as the explorer found it.</summary>
+        public MivomexIO Lan(string model)
+        {
+            global::InstrumentStandIn.InstrumentStandIn s = new global::InstrumentStandIn.InstrumentStandIn();
+            s.Start(model, 0);
+            standIns.Add(s);
+            MivomexIO_Ethernet io = new MivomexIO_Ethernet();
+            io.SetParameter("127.0.0.1", s.Port);
+            io.GetDeviceInfo();
+            return io;
+        }
 
         public Harness()
         {
@@ -179,6 +149,7 @@ namespace Tests.Terminal
                 t.Stop();
             }
             Application.DoEvents();
+            foreach (global::InstrumentStandIn.InstrumentStandIn s in standIns) s.Stop();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             try { Directory.Delete(Dir, true); } catch { }
         }

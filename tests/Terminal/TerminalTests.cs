@@ -40,19 +40,21 @@ namespace Tests.Terminal
         {
             using (Harness h = new Harness())
             {
-                BlockIO io = new BlockIO("Scope");
-                h.Open(new TestCollection(), io);
-                Assert.True(Harness.Pump(() => h.Log.Contains("< TEST,Scope")), h.Log);
-                h.Send("HCOP:FORM BMP");
+                h.Open(new TestCollection(), h.Lan("HMO3524"));
+                Assert.True(Harness.Pump(() => h.Log.Contains("HMO3524< MIVOMEX,HMO3524")), h.Log);
+                h.Send("HCOP:FORM PNG");
                 h.Send("HCOP:DATA?");
-                Assert.True(Harness.Pump(() => h.Log.Contains(".bmp")), h.Log);
-                string bmp = Regex.Match(h.Log, @"\(10 Bytes\) file://(\S+\.bmp)").Groups[1].Value.Replace("%", " ");
-                Assert.Equal("BM picture", File.ReadAllText(bmp));
+                Assert.True(Harness.Pump(() => h.Log.Contains(".png")), h.Log);
+                Match png = Regex.Match(h.Log, @"\((\d+) Bytes\) file://(\S+\.png)");
+                byte[] picture = File.ReadAllBytes(png.Groups[2].Value.Replace("%", " "));
+                Assert.Equal(int.Parse(png.Groups[1].Value), picture.Length);
+                using (Image img = Image.FromStream(new MemoryStream(picture))) Assert.Equal(160, img.Width);
 
+                h.Send("TRAC:FORM CSV");
                 h.Send("TRAC:DATA?");
                 Assert.True(Harness.Pump(() => h.Log.Contains(".csv")), h.Log);
-                string csv = Regex.Match(h.Log, @"file://(\S+\.csv)").Groups[1].Value.Replace("%", " ");
-                Assert.Equal("1,2,3", File.ReadAllText(csv));
+                string csv = File.ReadAllText(Regex.Match(h.Log, @"file://(\S+\.csv)").Groups[1].Value.Replace("%", " "));
+                Assert.Equal(2000, csv.Split('\n').Count(l => l.Contains(",")));
             }
         }
 
@@ -112,19 +114,17 @@ namespace Tests.Terminal
         {
             using (Harness h = new Harness())
             {
-                BlockIO io = new BlockIO("Scope");
-                h.Open(new TestCollection(), io);
-                Assert.True(Harness.Pump(() => h.Log.Contains("< TEST,Scope")), h.Log);
-                h.Get<RichTextBox>("rScript").Text = "// test\nSend HCOP:FORM PNG\nSend TRAC:DATA?\nSend HCOP:FORM GIF\nSend HCOP:DATA?\n";
-                io.Hold = true;
+                h.Open(new TestCollection(), h.Lan("HMO3524"));
+                Assert.True(Harness.Pump(() => h.Log.Contains("< MIVOMEX")), h.Log);
+                h.Get<RichTextBox>("rScript").Text = "// test\nSend HCOP:FORM GIF\nSend HCOP:DATA?\nSend SYST:DEV?\n";
                 h.Click("bPlay_Click");
-                Assert.True(Harness.Pump(() => io.Written.Contains("TRAC:DATA?")));
-                Harness.Pump(() => false, 300);
-                Assert.DoesNotContain("HCOP:FORM GIF", io.Written);
-
-                io.Hold = false;
-                Assert.True(Harness.Pump(() => h.Get<Button>("bPlay").Enabled && h.Log.Contains(".gif")), h.Log);
-                Assert.Equal(new[] { "*IDN?", "HCOP:FORM PNG", "TRAC:DATA?", "HCOP:FORM GIF", "HCOP:DATA?" }, io.Written);
+                Assert.True(Harness.Pump(() => h.Get<Button>("bPlay").Enabled && h.Log.Contains("< HMO3524")), h.Log);
+                string[] lines = h.Log.Split('\n');
+                int form = Array.FindIndex(lines, l => l.EndsWith("> HCOP:FORM GIF"));
+                int data = Array.FindIndex(lines, l => l.EndsWith("> HCOP:DATA?"));
+                int file = Array.FindIndex(lines, l => l.EndsWith(".gif"));
+                int next = Array.FindIndex(lines, l => l.EndsWith("> SYST:DEV?"));
+                Assert.True(0 < form && form < data && data < file && file < next, h.Log);
             }
         }
 
@@ -133,24 +133,21 @@ namespace Tests.Terminal
         {
             using (Harness h = new Harness())
             {
-                BlockIO io = new BlockIO("Scope");
-                h.Open(new TestCollection(), io);
-                Assert.True(Harness.Pump(() => h.Log.Contains("< TEST,Scope")), h.Log);
-                h.Get<RichTextBox>("rScript").Text = "Send *IDN?\nSend HCOP:FORM GIF\n";
+                h.Open(new TestCollection(), h.Lan("HMO3524"));
+                Assert.True(Harness.Pump(() => h.Log.Contains("< MIVOMEX")), h.Log);
+                h.Get<RichTextBox>("rScript").Text = "Send HCOP:DATA?\nSend SYST:DEV?\n";
 
                 h.Click("bPlay_Click");
                 h.Click("bPause_Click");
                 Harness.Pump(() => false, 200);
-                Assert.Single(io.Written);
+                Assert.DoesNotContain("> HCOP:DATA?", h.Log);
 
-                io.Hold = true;
                 h.Click("bPause_Click");
-                Assert.True(Harness.Pump(() => io.Written.Count == 2));
+                Assert.True(Harness.Pump(() => h.Log.Contains("> HCOP:DATA?")));
                 h.Click("bStop_Click");
-                io.Hold = false;
-                Assert.True(Harness.Pump(() => h.Log.Split('\n').Count(l => l.Contains("< TEST")) == 2), h.Log);
+                Assert.True(Harness.Pump(() => h.Log.Contains(".bmp")), h.Log);
                 Harness.Pump(() => false, 200);
-                Assert.DoesNotContain("HCOP:FORM GIF", io.Written);
+                Assert.DoesNotContain("> SYST:DEV?", h.Log);
                 Assert.True(h.Get<Button>("bPlay").Enabled);
             }
         }
@@ -194,10 +191,9 @@ namespace Tests.Terminal
         {
             using (Harness h = new Harness())
             {
-                BlockIO dead = new BlockIO("Dead") { CanOpen = false };
                 TestCollection col = new TestCollection();
-                col.Devices.Add(dead);
-                col.Devices.Add(Demo());
+                col.Devices.Add(new DeadIO());
+                col.Devices.Add(h.Lan("HMP4040"));
                 h.Open(col, null);
                 ToolStripMenuItem menu = h.Get<ToolStripMenuItem>("deviceToolStripMenuItem");
 
@@ -207,7 +203,8 @@ namespace Tests.Terminal
                 h.Click("TStripButton_Device_DropDownOpening");
                 Assert.True(((ToolStripMenuItem)menu.DropDownItems[0]).Checked);
                 menu.DropDownItems[1].PerformClick();
-                Assert.True(Harness.Pump(() => h.Log.Contains("HMO3524< MIVOMEX,HMO3524")), h.Log);
+                Assert.True(Harness.Pump(() => h.Log.Contains("HMP4040< MIVOMEX,HMP4040")), h.Log);
+                Assert.True(h.Get<TreeView>("treeSCPI").Nodes.ContainsKey("ARBitrary"));
                 Assert.True(h.Get<Button>("bPlay").Enabled);
             }
         }
