@@ -78,7 +78,7 @@ namespace Terminal
         private string BinToAsciiFormat = "x{0:X2}";
         private string SettingsPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\HMExplorer\\Terminal\\";
         private string SettingsPathGlobal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Bellefen-Prisator\\HMExplorer\\GlobalSettings\\";
-        private string AppTempPath = Path.GetTempPath() + "Terminal\\";
+        private string AppTempPath = Path.Combine(Path.GetTempPath(), "Terminal") + Path.DirectorySeparatorChar;
 
         private MivomexIOCollection DeviceList;
         private Skript Skript;
@@ -780,6 +780,10 @@ namespace Terminal
             this.SaveLokalSettings();
         }
 
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
 
 
         #endregion MainWindow

@@ -55,6 +55,12 @@ namespace Tests.Terminal
                 Assert.True(Harness.Pump(() => h.Log.Contains(".csv")), h.Log);
                 string csv = File.ReadAllText(Regex.Match(h.Log, @"file://(\S+\.csv)").Groups[1].Value.Replace("%", " "));
                 Assert.Equal(2000, csv.Split('\n').Count(l => l.Contains(",")));
+
+                // Closing offers to remove the received files.
+                Harness.OnDialogs(d => d.DialogResult = DialogResult.Yes);
+                h.Get<ToolStripMenuItem>("exitToolStripMenuItem").PerformClick();
+                Assert.True(h.Form.IsDisposed);
+                Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(png.Groups[2].Value)));
             }
         }
 
@@ -221,7 +227,8 @@ namespace Tests.Terminal
                 h.Click("sSCPITreeToolStripMenuItem_DropDownOpening");
                 h.Get<ToolStripMenuItem>("sCPIToolStripMenuItem").DropDownItems.OfType<ToolStripMenuItem>()
                     .First(i => i.Text == "AutoSelect").PerformClick();
-                f.Close();
+                h.Get<ToolStripMenuItem>("exitToolStripMenuItem").PerformClick();
+                Assert.True(f.IsDisposed);
 
                 // The explorer's Global.set: four paths, then the language.
                 string global = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Bellefen-Prisator\\HMExplorer\\GlobalSettings\\";
