@@ -176,7 +176,7 @@ namespace PriraRel
 
 			// Overlap mode is off at start, so the check box column is hidden.
 			this.tSume.Checked = false;
-			this.dataGridView1.Columns["isSelected"].Visible = this.tSume.Checked;
+			this.dataGridView1.Columns["IsSelected"].Visible = this.tSume.Checked;
 
 			this.lState.Text = rm.GetString("InfoNewCurve");
 			this.tProgress.Visible = false;
@@ -299,7 +299,7 @@ namespace PriraRel
 						this.dataGridView1_RowEnter(this.dataGridView1,
 							new DataGridViewCellEventArgs(0, 0));
 
-						this.dataGridView1.Columns["isSelected"].Visible = state;
+						this.dataGridView1.Columns["IsSelected"].Visible = state;
 						switch (this.OverlapMode)
 						{
 							case OverlapModeEnum.Sume:
@@ -328,7 +328,7 @@ namespace PriraRel
 						break;
 					default:
 						lState.Text = "";
-						this.dataGridView1.Columns["isSelected"].Visible = state;
+						this.dataGridView1.Columns["IsSelected"].Visible = state;
 						
 						this.CurveList.SelectionIsChaned -= 
 							new SelectionIsChanchedEventHandler(CurveList_SelectionIsChaned);
@@ -388,7 +388,7 @@ namespace PriraRel
 				lState.Text = rm.GetString("InfoCheckMoreCurve");
 
 				this.zedGraphControl1.RestoreScale(this.zedGraphControl1.GraphPane);
-				this.dataGridView1.Columns["isSelected"].Visible = state;
+				this.dataGridView1.Columns["IsSelected"].Visible = state;
 				// Attached once on each entry. The Yes and default exits detach it, and Cancel
 				// keeps it because the mode stays on, so toggling does not stack handlers.
 				this.CurveList.SelectionIsChaned +=
@@ -493,7 +493,7 @@ namespace PriraRel
 			// A check box cell keeps its new value in the editing state until the cell is left.
 			// Committing here lets the bound curve's flag, and so the overlap curve, follow the
 			// click at once.
-			if (this.dataGridView1.Columns["isSelected"].Index == e.ColumnIndex)
+			if (this.dataGridView1.Columns["IsSelected"].Index == e.ColumnIndex)
 			{
 				// If check box is clicked submit change immediately
 				dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -676,7 +676,6 @@ namespace PriraRel
 			if (result == DialogResult.Yes)
 			{
 				this.TransferCurve();
-				this.TransferCurve();
 			}
         }
 
@@ -799,7 +798,7 @@ namespace PriraRel
 		{
 			switch (e.Stage)
 			{
-				case TransferringCurveStage.Transferring:
+				case TransferringCurveStage.Loading:
 					// e.Percentage goes straight into the progress bar, which throws outside its
 					// range (0 to 100 by default).
 					this.tProgress.Value = e.Percentage;
@@ -807,8 +806,8 @@ namespace PriraRel
 				case TransferringCurveStage.Error:
 					MessageBox.Show(e.Error.ToString());
 					break;
-				case TransferringCurveStage.WaitingForCurveTransferring:
-				case TransferringCurveStage.StartingCurveTransferring:
+				case TransferringCurveStage.Preparing:
+				case TransferringCurveStage.Applying:
 					break;
 			}
 		}
@@ -1177,14 +1176,14 @@ namespace PriraRel
 			this.dataGridView1.DataSource = this.CurveList;
 			this.dataGridView1_RowEnter(this.dataGridView1,
 				new DataGridViewCellEventArgs(0, 0));
-			this.dataGridView1.Columns["isSelected"].Width = 40;
+			this.dataGridView1.Columns["IsSelected"].Width = 40;
 			if (this.OverlapMode == OverlapModeEnum.None)
 			{
-				this.dataGridView1.Columns["isSelected"].Visible = false;
+				this.dataGridView1.Columns["IsSelected"].Visible = false;
 			}
 			else
 			{
-				this.dataGridView1.Columns["isSelected"].Visible = true;
+				this.dataGridView1.Columns["IsSelected"].Visible = true;
 			}
 			this.dataGridView1.Columns["Name"].AutoSizeMode =
 				DataGridViewAutoSizeColumnMode.Fill;
@@ -1195,7 +1194,7 @@ namespace PriraRel
 			this.dataGridView1.Columns["Count"].HeaderText = rm.GetString("Length");
 			this.dataGridView1.Columns["Name"].HeaderText = rm.GetString("Name");
 			this.dataGridView1.Columns["Frequency"].HeaderText = rm.GetString("Frequency");
-			this.dataGridView1.Columns["isSelected"].HeaderText = "";
+			this.dataGridView1.Columns["IsSelected"].HeaderText = "";
 		}
 
 		private void resetToolStripMenuItem_Click(object sender, EventArgs e)

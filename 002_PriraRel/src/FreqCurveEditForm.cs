@@ -140,6 +140,10 @@ namespace PriraRel
 
         private void EnableDraw(DrawState state)
         {
+            // Detached first, so that each mode attaches the mouse handlers at most once.
+            this.zedGraphControl1.MouseMove -= this.z_MouseMove;
+            this.zedGraphControl1.MouseDownEvent -= zedGraphControl1_MouseDownEvent;
+            this.zedGraphControl1.MouseUpEvent -= zedGraphControl1_MouseUpEvent;
             switch (state)
             {
                 case DrawState.Pencil:
