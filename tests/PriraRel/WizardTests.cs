@@ -28,6 +28,11 @@ namespace Tests.PriraRel
                     if (type.SelectedIndex != kind) { type.SelectedIndex = kind; return false; }
                     // The formula panel calculates on its button; trapezoid and digital on their timers.
                     if (kind == 5 && ticks == 0) Dialog.Press(f, "Calculate");
+                    if (kind == 6 && ticks == 0)
+                    {
+                        Dialog.All(f).OfType<RichTextBox>().First().Text = "Hi";
+                        Dialog.Press(f, "Refresh");
+                    }
                     if (++ticks < 6) return false;
                     return Dialog.Press(f, "OK");
                 });
@@ -41,7 +46,9 @@ namespace Tests.PriraRel
                 int levels = curve.Points.Distinct().Count();
                 if (kind == 1 || kind == 6) Assert.Equal(2, levels);
                 else Assert.True(levels > 2);
-                if (kind != 6) Assert.Equal(250000f, curve.Frequency);
+                // Two 8N1 frames (a stop bit, then start, 8 data and a stop bit each) of 32 points per bit.
+                if (kind == 6) Assert.Equal(21 * 32, curve.Count);
+                else Assert.Equal(250000f, curve.Frequency);
             }
         }
     }
