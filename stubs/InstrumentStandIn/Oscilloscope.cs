@@ -68,7 +68,7 @@ namespace InstrumentStandIn
             Func<int, byte> sample = i => (byte)Math.Round(ScopeYRef + 100 * Math.Sin(2 * Math.PI * i * ch / 1000.0));
             if (format.StartsWith("CSV") || format.StartsWith("ASC"))
             {
-                StringBuilder sb = new StringBuilder("\"\n");
+                StringBuilder sb = new StringBuilder("\"");
                 for (int i = 0; i < points; i++)
                     sb.Append((i * ScopeXInc).ToString("0.000000E+00", CultureInfo.InvariantCulture)).Append(',')
                       .Append(Num((sample(i) - ScopeYRef) * ScopeYInc + ScopeYOr)).Append('\n');

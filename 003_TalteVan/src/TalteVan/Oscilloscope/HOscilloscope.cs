@@ -1166,11 +1166,9 @@ namespace TalteVan.Oscilloscope
             }
 
             List<byte> curveData = new List<byte>();
-            int count = devData[counter++];
-
-            count &= 0x0FFF;
-            // Copies count bytes at a time until lenghtInt bytes are gathered. Once devData runs
-            // out the rest of a chunk stays zero, and the trim below cuts anything past lenghtInt.
+            // The payload follows the length digits directly; it is copied as one chunk. Once
+            // devData runs out the rest of the chunk stays zero.
+            int count = lenghtInt;
             while ((curveData.Count < lenghtInt) && (count != 0))
             {
                 byte[] chunkData = new byte[count];

@@ -1,0 +1,104 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using TalteVan;
+using TalteVan.Oscilloscope;
+using Xunit;
+
+namespace Tests.TalteVan
+{
+    public class DriverOscilloscopeTests
+    {
+        [Fact]
+        public void ScreenshotStopsTheRunningScopeAndStartsItAgain()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMO3524"))
+            {
+                HOscilloscope osc = s.Device.Oscilloscope;
+                Assert.Equal(5.527, osc.GetFirmware(), 3);
+                ImageReadyEventArgs ready = null;
+                osc.ImageProgressReady += (o, e) => ready = e;
+                osc.IO.Open();
+                osc.GetImage(ImageFormat.PNG);
+                DriverStandIn.WaitFor(() => ready != null);
+                Assert.False(ready.Cancelled);
+                Assert.Equal(new Size(160, 96), ready.Image.Size);
+                osc.IO.Write(":ACQ:STAT?\n");
+                System.Threading.Thread.Sleep(200);
+                Assert.Equal("RUN\n", osc.IO.ReadExisting());
+            }
+        }
+
+        [Fact]
+        public void WaveformAsyncAndSyncGiveTheSameSamples()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMO1024"))
+            {
+                HOscilloscope osc = s.Device.Oscilloscope;
+                TraceReadyEventArgs ready = null;
+                osc.TraceProgressReady += (o, e) => ready = e;
+                osc.GetCurve(TraceChannel.CH2, TraceFormat.BYTE, TracePoints.DEF, TraceType.NORMAL);
+                DriverStandIn.WaitFor(() => ready != null);
+                Assert.False(ready.Cancelled);
+                double[] x = null, raw = null;
+                ready.Curve.GetTrace(ref x, ref raw);
+                Assert.Equal(2000, raw.Length);
+
+                osc.IO.Open();
+                PointF[] volts = osc.TraceGetByte("CH2", true);
+                // The scope scales (raw - YREF) * YINC + YOR with YREF 128, YINC 0.04, YOR 0, XINC 1 us.
+                Assert.Equal(raw.Length - 1, volts.Length);
+                for (int i = 0; i < volts.Length; i++)
+                    Assert.Equal((raw[i] - 128) * 0.04, volts[i].Y, 3);
+                Assert.Equal(1e-6 * 10, volts[10].X, 9);
+            }
+        }
+
+        [Fact]
+        public void CsvTraceOfTheChannelChosenInTheDialog()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMO3524"))
+            {
+                HOscilloscope osc = s.Device.Oscilloscope;
+                string[] offered = null;
+                Timer t = new Timer { Interval = 200 };
+                t.Tick += (o, e) =>
+                {
+                    Form f = Application.OpenForms.OfType<Form_SettingsCSV>().FirstOrDefault();
+                    if (f == null) return;
+                    t.Stop();
+                    CheckedListBox list = (CheckedListBox)f.Controls.Find("checkedListBox1", true)[0];
+                    offered = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    list.SetItemChecked(2, true);
+                    list.SetItemChecked(3, true);   // single mode keeps only the first
+                    ((Button)f.Controls.Find("Button_OK", true)[0]).PerformClick();
+                };
+                t.Start();
+                Assert.Equal(DialogResult.OK, osc.SettingsCSV("en", false));
+                Assert.Equal(new[] { "CH1", "CH2", "CH3", "CH4" }, offered);
+                Assert.Equal("CH3", osc.Channel[0]);
+                Assert.Equal("", osc.Channel[1]);
+
+                string[] lines = osc.TraceGetCSV(osc.Channel[0], osc.Memory);
+                Assert.Equal(2000, lines.Length);
+                Assert.Equal("0.000000E+00,0.000", lines[0]);
+            }
+        }
+
+        [Fact]
+        public void SettingsReadAndWrittenBack()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMO3524"))
+            {
+                HOscilloscope osc = s.Device.Oscilloscope;
+                osc.IO.Open();
+                byte[] saved = osc.GetConfiguration();
+                Assert.Contains("TRIG:A:MODE AUTO", new string(saved.Select(b => (char)b).ToArray()));
+                byte[] changed = saved.Select(b => (byte)(b ^ 0x55)).ToArray();
+                Assert.True(osc.SetConfiguration(changed));
+                Assert.Equal(changed, osc.GetConfiguration());
+            }
+        }
+    }
+}
