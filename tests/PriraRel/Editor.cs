@@ -90,11 +90,14 @@ namespace Tests.PriraRel
             timer.Tick += delegate
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
+                // Stopped while act runs, since act may open a dialog of its own.
+                timer.Stop();
                 if (form != null && act(form))
                 {
-                    timer.Stop();
+                    return;
                 }
-                else if (DateTime.Now > end)
+                timer.Start();
+                if (DateTime.Now > end)
                 {
                     timer.Stop();
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
