@@ -18,7 +18,7 @@ namespace Tests.PriraRel
         private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         public FreqArbitraryForm Form;
 
-        public Editor(MivomexIOCollection col = null, MivomexIO io = null, bool keepDir = false, string dir = null)
+        public Editor(MivomexIOCollection col = null, MivomexIO io = null, string dir = null)
         {
             if (dir != null) Dir = dir;
             Directory.CreateDirectory(Dir);
