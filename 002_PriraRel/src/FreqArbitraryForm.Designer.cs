@@ -340,6 +340,8 @@ namespace PriraRel
 			this.dataGridView1.MultiSelect = false;
 			this.dataGridView1.Name = "dataGridView1";
 			this.dataGridView1.RowHeadersVisible = false;
+			// Mono does not grow rows to the 12 pt cell font and then draws no cell text.
+			this.dataGridView1.RowTemplate.Height = 30;
 			this.dataGridView1.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dataGridView1.Size = new System.Drawing.Size(270, 379);
 			this.dataGridView1.TabIndex = 0;
