@@ -22,7 +22,8 @@ namespace Tests.PriraRel
         {
             if (dir != null) Dir = dir;
             Directory.CreateDirectory(Dir);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
+            // The module appends "\\Bellefen-Prisator\\..." to this folder; on Mono that names an entry beside it, so one level down.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Dir, "config"));
             Form = io == null ? new FreqArbitraryForm(col ?? new MivomexIOCollection())
                 : new FreqArbitraryForm(col ?? new MivomexIOCollection(), io);
             Form.Show();
