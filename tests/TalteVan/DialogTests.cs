@@ -28,13 +28,17 @@ namespace Tests.TalteVan
         public static T Find<T>(Control c, string name) where T : Control { return (T)c.Controls.Find(name, true).Single(); }
     }
 
-    public class DialogInterfaceTests : IDisposable
+    /// <summary>
+    /// The interface dialog, and Form_SelectDevice and HMInterfaceControl (with HMControlPortSettings), which
+    /// the library offers and no program of the suite opens: the tests open them as a program would.
+    /// </summary>
+    public class DialogTests : IDisposable
     {
         // ISettings' default LAN port, which the dialog's first scan probes
         readonly InstrumentStandIn.InstrumentStandIn device = new InstrumentStandIn.InstrumentStandIn();
         readonly string dir = Path.Combine(Path.GetTempPath(), "si" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
-        public DialogInterfaceTests()
+        public DialogTests()
         {
             device.Start("HMO3524", 50000);
             Directory.CreateDirectory(dir);
@@ -80,6 +84,62 @@ namespace Tests.TalteVan
         {
             Ui.WhenShown("Form_SelectInterface", f => Ui.Find<Button>(f, "SelectInterface_Button_Abbrechen").PerformClick());
             Assert.Null(new MivomexIO().SelectInterface("en-US", false, 0, true, dir));
+        }
+
+        [Fact]
+        public void SelectDeviceGivesTheChosenConnectionNamedAfterTheChosenInstrumentAndSavesIt()
+        {
+            Form_SelectDevice form = new Form_SelectDevice(new[] { "*Oscilloscopes", "HMO3524", "HMO2524" }, new MivomexIO(), "en-US", 2, dir);
+            string[] items = Ui.Find<ListBox>(form, "listBox_interface").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+            TreeView tree = Ui.Find<TreeView>(form, "treeView1");
+            Assert.Contains("LAN [HMO3524]", items);
+            Assert.Equal(new[] { "HMO3524", "HMO2524" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            Ui.WhenShown("Form_SelectDevice", f =>
+            {
+                Ui.Find<ListBox>(f, "listBox_interface").SelectedItem = "LAN [HMO3524]";
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                Ui.Find<CheckBox>(f, "CheckBox_Geraet_immer_Waehlen").Checked = true;
+                Ui.Find<Button>(f, "SelectInterface_Button_OK").PerformClick();
+            });
+            form.ShowDialog();
+
+            MivomexIO_Ethernet lan = Assert.IsType<MivomexIO_Ethernet>(form.IO);
+            Assert.Equal("HMO3524", lan.Name);
+            Assert.Equal(50000, lan.Port);
+            HConfiguration.CfgFile cfg = new HConfiguration.CfgFile(dir + "default.cfg");
+            Assert.Equal("True", cfg.getValue_String("2", "Saved"));
+            Assert.Equal("127.0.0.1", cfg.getValue_String("2", "IP"));
+        }
+
+        [Fact]
+        public void InterfaceControlListsTheSavedEntriesIdentifiesTheSelectedOneAndSavesTheList()
+        {
+            File.WriteAllText(dir + "SelectInterface.ini", "[General]\nInterfacesCount=1\n[interfaces]\n0=LAN;127.0.0.1;50000\n");
+            HMInterfaceControl control = new HMInterfaceControl();
+            control.Folder = dir;
+            Form host = new Form();
+            host.Controls.Add(control);
+            host.Show();
+            control.LoadSettings();
+            TreeView tree = Ui.Find<TreeView>(control, "Tree");
+            Assert.Equal(new[] { "COM", "USB", "LAN" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            TreeNode lanNode = tree.Nodes[2].Nodes.Cast<TreeNode>().Single();
+
+            tree.SelectedNode = lanNode;
+            HMControlPortSettings settings = Ui.Find<HMControlPortSettings>(control, "InterfaceSettings");
+            Assert.Equal("127.0.0.1", Ui.Find<TextBox>(settings, "tLANIP").Text);
+            Assert.Null(control.IO);                 // nothing identified yet
+            Ui.Find<Button>(settings, "bRefresh").PerformClick();
+            Assert.Equal("HMO3524", control.IO.Name);
+            Assert.Equal(DeviceType.HMO3524, control.IO.Instrument);
+            Assert.Equal("LAN [HMO3524]", lanNode.Text);
+
+            control.SaveSettings();
+            HConfiguration.CfgFile cfg = new HConfiguration.CfgFile(dir + "SelectInterface.ini");
+            int count = cfg.getValue_INT32("General", "InterfacesCount");
+            Assert.Contains("LAN;127.0.0.1;50000", Enumerable.Range(0, count).Select(i => cfg.getValue_String("interfaces", i.ToString())));
+            host.Close();
         }
     }
 }
