@@ -57,7 +57,7 @@ namespace Power
             IsEnabled = true;
             UseOwnScale = true;
             Color = Color.Blue;
-            Type = PowerMeasurementItemType.NONE;
+            Type = PowerMeasurementItemType.EMPTY;
             Clear();
             DirectionIsLeftToRight = false;
 

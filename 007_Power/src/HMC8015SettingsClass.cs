@@ -7,6 +7,7 @@ namespace Power
     using TalteVan.Poweranalyzer;
     using System.Globalization;
     using System.ComponentModel;
+    using HMLibrary;
 
     public class HMC8015SettingsClass : NotifyPropertyChangeObject
     {
@@ -135,30 +136,30 @@ namespace Power
             
             
 
-            new SettingStruct("CHAN{0}:LIM1:HIGH", "Limit1High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM1:LOW", "Limit1Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM1:SOUR", "Limit1Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM1:STAT", "Limit1Activate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM2:HIGH", "Limit2High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM2:LOW", "Limit2Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM2:SOUR", "Limit2Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM2:STAT", "Limit2Activate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM3:HIGH", "Limit3High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM3:LOW", "Limit3Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM3:SOUR", "Limit3Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM3:STAT", "Limit3Activate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM4:HIGH", "Limit4High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM4:LOW", "Limit4Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM4:SOUR", "Limit4Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM4:STAT", "Limit4Activate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM5:HIGH", "Limit5High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM5:LOW", "Limit5Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM5:SOUR", "Limit5Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM5:STAT", "Limit5Activate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM6:HIGH", "Limit6High", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM6:LOW", "Limit6Low", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM6:SOUR", "Limit6Source", typeof(PowerMeasurementItemType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:LIM6:STAT", "Limit6Activate", typeof(bool), HMC8015OptionType.D),
+            new SettingStruct("CHAN{0}:LIM1:HIGH", "Limit1High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM1:LOW", "Limit1Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM1:SOUR", "Limit1Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM1:STAT", "Limit1Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM2:HIGH", "Limit2High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM2:LOW", "Limit2Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM2:SOUR", "Limit2Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM2:STAT", "Limit2Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM3:HIGH", "Limit3High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM3:LOW", "Limit3Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM3:SOUR", "Limit3Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM3:STAT", "Limit3Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM4:HIGH", "Limit4High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM4:LOW", "Limit4Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM4:SOUR", "Limit4Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM4:STAT", "Limit4Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM5:HIGH", "Limit5High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM5:LOW", "Limit5Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM5:SOUR", "Limit5Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM5:STAT", "Limit5Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM6:HIGH", "Limit6High", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM6:LOW", "Limit6Low", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM6:SOUR", "Limit6Source", typeof(PowerMeasurementItemType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:LIM6:STAT", "Limit6Activate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
 
 
@@ -167,24 +168,24 @@ namespace Power
 
 
 
-            new SettingStruct("CHAN{0}:SENS", "SensorEnable", typeof(bool), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:SENS:MODE", "SensorType", typeof(SensorModeType), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:SENS:CCL", "SensorClampRatio", typeof(float), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:SENS:EXTS", "SensorShuntResistance", typeof(float), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:SENS:RANG", "SensorRange", typeof(float), HMC8015OptionType.INR),
+            new SettingStruct("CHAN{0}:SENS", "SensorEnable", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:SENS:MODE", "SensorType", typeof(SensorModeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:SENS:CCL", "SensorClampRatio", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:SENS:EXTS", "SensorShuntResistance", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:SENS:RANG", "SensorRange", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
-            new SettingStruct("CHAN{0}:AINP", "AinEnable", typeof(bool), HMC8015OptionType.INR),
+            new SettingStruct("CHAN{0}:AINP", "AinEnable", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
-            new SettingStruct("CHAN{0}:AOUT", "AoutEnable", typeof(bool), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:AOUT:MODE", "AoutMode", typeof(AOutModeType), HMC8015OptionType.INR),
+            new SettingStruct("CHAN{0}:AOUT", "AoutEnable", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:AOUT:MODE", "AoutMode", typeof(AOutModeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
-            new SettingStruct("CHAN{0}:DINP", "DinEnable", typeof(bool), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:DINP:MODE", "DinMode", typeof(DInModeType), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:DINP:INV", "DinIvert", typeof(float), HMC8015OptionType.INR),
+            new SettingStruct("CHAN{0}:DINP", "DinEnable", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:DINP:MODE", "DinMode", typeof(DInModeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:DINP:INV", "DinIvert", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
-            new SettingStruct("CHAN{0}:DOUT", "DoutEnable", typeof(bool), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:DOUT:MODE", "DoutMode", typeof(DOutModeType), HMC8015OptionType.INR),
-            new SettingStruct("CHAN{0}:DOUT:INV", "DoutIvert", typeof(bool), HMC8015OptionType.INR),
+            new SettingStruct("CHAN{0}:DOUT", "DoutEnable", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:DOUT:MODE", "DoutMode", typeof(DOutModeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:DOUT:INV", "DoutIvert", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
 
 
@@ -209,16 +210,16 @@ namespace Power
 
             new SettingStruct("CHAN{0}:NAME", "Name", typeof(string)),
 
-            new SettingStruct("CHAN{0}:INR:ACT", "InrushActivate", typeof(bool), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:TIME", "InrushTime", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:TRIG", "InrushTriggerMode", typeof(InrushTriggerModeType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:VOLT:SLOP", "InrushTriggerVoltageSlope", typeof(InrushTriggerSlopeType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:VOLT:LEV", "InrushTriggerVoltageLevel", typeof(float), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:CURR:SLOP", "InrushTriggerCurrentSlope", typeof(InrushTriggerSlopeType), HMC8015OptionType.D),
-            new SettingStruct("CHAN{0}:INR:CURR:LEV", "InrushTriggerCurrentLevel", typeof(float), HMC8015OptionType.D),
+            new SettingStruct("CHAN{0}:INR:ACT", "InrushActivate", typeof(bool), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:TIME", "InrushTime", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:TRIG", "InrushTriggerMode", typeof(InrushTriggerModeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:VOLT:SLOP", "InrushTriggerVoltageSlope", typeof(InrushTriggerSlopeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:VOLT:LEV", "InrushTriggerVoltageLevel", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:CURR:SLOP", "InrushTriggerCurrentSlope", typeof(InrushTriggerSlopeType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
+            new SettingStruct("CHAN{0}:INR:CURR:LEV", "InrushTriggerCurrentLevel", typeof(float), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
 
 
-            new SettingStruct("VIEW", "ViewMode", typeof(ViewType), HMC8015OptionType.D),
+            new SettingStruct("VIEW", "ViewMode", typeof(ViewType), HMC8015OptionType.HMC8015_OPT_C001_RACK32),
             new SettingStruct("SYST:NAME", "DeviceName", typeof(string)),
         };
 
@@ -230,7 +231,7 @@ namespace Power
             QuestioanableRegister = new HMC8015QuestioanableStatusRegisterClass();
             OperationRegister = new HMC8015OperationStatusRegisterClass();
 
-            Measument = new PowerMeasurementItemType[] {PowerMeasurementItemType.P, PowerMeasurementItemType.VrmsAcdc, PowerMeasurementItemType.Frequency, PowerMeasurementItemType.Urms};
+            Measument = new PowerMeasurementItemType[] {PowerMeasurementItemType.P, PowerMeasurementItemType.URMS, PowerMeasurementItemType.FU, PowerMeasurementItemType.IRMS};
             DataFomat = DataFomatType.ASC;
             Channel = 1;
             // The version stays NaN until an identification string has been parsed, which tells

@@ -62,9 +62,9 @@ namespace Power
                 bool Option1 = false;
                 foreach (TalteVan.Poweranalyzer.HMC8015OptionType options in e.Settings.Options)
                 {
-                    if (options == TalteVan.Poweranalyzer.HMC8015OptionType.Option2)
+                    if (options == TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32)
                         Option2 = true;
-                    if (options == TalteVan.Poweranalyzer.HMC8015OptionType.Option1)
+                    if (options == TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32)
                         Option1 = true;
                 }
                 // Controls are only ever disabled and relabelled here. Nothing in this control
@@ -72,25 +72,25 @@ namespace Power
                 if (Option2 == false)
                 {
                     ExternExpander.IsEnabled = false;
-                    ExternExpander.Header = string.Format("Extern\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option2);
+                    ExternExpander.Header = string.Format("Extern\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                 }
                 // Without Option1, all six limit expanders and the inrush expander are locked.
                 if (Option1 == false)
                 {
                     Limit1.IsEnabled = false;
-                    Limit1.Header = string.Format("Limit1\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit1.Header = string.Format("Limit1\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     Limit2.IsEnabled = false;
-                    Limit2.Header = string.Format("Limit2\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit2.Header = string.Format("Limit2\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     Limit3.IsEnabled = false;
-                    Limit3.Header = string.Format("Limit3\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit3.Header = string.Format("Limit3\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     Limit4.IsEnabled = false;
-                    Limit4.Header = string.Format("Limit4\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit4.Header = string.Format("Limit4\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     Limit5.IsEnabled = false;
-                    Limit5.Header = string.Format("Limit5\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit5.Header = string.Format("Limit5\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     Limit6.IsEnabled = false;
-                    Limit6.Header = string.Format("Limit6\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    Limit6.Header = string.Format("Limit6\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                     InrushExpander.IsEnabled = false;
-                    InrushExpander.Header = string.Format("Inrush\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.Option1);
+                    InrushExpander.Header = string.Format("Inrush\nOption {0} not available", TalteVan.Poweranalyzer.HMC8015OptionType.HMC8015_OPT_C001_RACK32);
                 }
             }
         }
@@ -100,20 +100,20 @@ namespace Power
         /// to this list applies to every limit.
         /// </summary>
         TalteVan.Poweranalyzer.PowerMeasurementItemType[] allowed = new TalteVan.Poweranalyzer.PowerMeasurementItemType[] { 
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Urms,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Irms,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.URMS,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.IRMS,
             TalteVan.Poweranalyzer.PowerMeasurementItemType.P,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Join,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Qinductive,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.QJoincapacitive,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Urpp,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Uf1,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Uf2,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.Irpp,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.If1,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.If2, 
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.UpeakMinus,
-            TalteVan.Poweranalyzer.PowerMeasurementItemType.UpeakPlus,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.S,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.Q,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.LAMB,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.UPP,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.FU,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.UMP,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.IPP,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.FI,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.IMP, 
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.PHI,
+            TalteVan.Poweranalyzer.PowerMeasurementItemType.UAVG,
         };
 
 

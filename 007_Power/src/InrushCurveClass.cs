@@ -50,7 +50,7 @@ namespace Power
                     MarkerMin.IsVisible = false;
                     }               
 
-                ApplyPropertyChange(ref _IsVisible, o => o._IsVisible, value);
+                this.ApplyPropertyChange(ref _IsVisible, o => o._IsVisible, value);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Power
                 MarkerMax.IsVisible = value;
                 MarkerMin.IsVisible = value;
 
-                ApplyPropertyChange(ref _IsMarkerVisible, o => o._IsMarkerVisible, value);
+                this.ApplyPropertyChange(ref _IsMarkerVisible, o => o._IsMarkerVisible, value);
             }
 
             get { return _IsMarkerVisible; }
@@ -97,7 +97,7 @@ namespace Power
             get { return _ShowZeroLine; }
             set
             {
-                ApplyPropertyChange(ref _ShowZeroLine, o => o._ShowZeroLine, value);
+                this.ApplyPropertyChange(ref _ShowZeroLine, o => o._ShowZeroLine, value);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Power
             get { return _YMaxAuto; }
             set
             {
-                ApplyPropertyChange(ref _YMaxAuto, o => o._YMaxAuto, value);
+                this.ApplyPropertyChange(ref _YMaxAuto, o => o._YMaxAuto, value);
             }
         }
         #endregion YMaxAuto
@@ -125,7 +125,7 @@ namespace Power
             get { return _YMax; }
             set
             {
-                ApplyPropertyChange(ref _YMax, o => o._YMax, value);
+                this.ApplyPropertyChange(ref _YMax, o => o._YMax, value);
             }
         }
         #endregion YMax
@@ -138,7 +138,7 @@ namespace Power
             get { return _YMinAuto; }
             set
             {
-                ApplyPropertyChange(ref _YMinAuto, o => o._YMinAuto, value);
+                this.ApplyPropertyChange(ref _YMinAuto, o => o._YMinAuto, value);
             }
         }
         #endregion YMinAuto
@@ -151,7 +151,7 @@ namespace Power
             get { return _YMin; }
             set
             {
-                ApplyPropertyChange(ref _YMin, o => o._YMin, value);
+                this.ApplyPropertyChange(ref _YMin, o => o._YMin, value);
             }
         }
         #endregion YMin       

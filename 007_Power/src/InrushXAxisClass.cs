@@ -1,3 +1,4 @@
+using HMLibrary;
 using ZedGraph;
 
 namespace Power
@@ -19,7 +20,7 @@ namespace Power
             get { return _XMaxAuto; }
             set
             {
-                ApplyPropertyChange(ref _XMaxAuto, o => o._XMaxAuto, value);
+                this.ApplyPropertyChange(ref _XMaxAuto, o => o._XMaxAuto, value);
             }
         }
         #endregion XMaxAuto
@@ -32,7 +33,7 @@ namespace Power
             get { return _XMinAuto; }
             set
             {
-                ApplyPropertyChange(ref _XMinAuto, o => o._XMinAuto, value);
+                this.ApplyPropertyChange(ref _XMinAuto, o => o._XMinAuto, value);
             }
         }
         #endregion XMinAuto
@@ -45,7 +46,7 @@ namespace Power
             get { return _XMin; }
             set
             {
-                ApplyPropertyChange(ref _XMin, o => o._XMin, value);
+                this.ApplyPropertyChange(ref _XMin, o => o._XMin, value);
             }
         }
         #endregion
@@ -58,7 +59,7 @@ namespace Power
             get { return _XMax; }
             set
             {
-                ApplyPropertyChange(ref _XMax, o => o._XMax, value);
+                this.ApplyPropertyChange(ref _XMax, o => o._XMax, value);
             }
         }
         #endregion

@@ -10,6 +10,7 @@ namespace Power
     using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
+    using CalraLin;
     using TalteVan;
     using TalteVan.Poweranalyzer;
     using BriviNor;
@@ -344,8 +345,8 @@ namespace Power
                 }
                 this.TimerCounter++;
 
-                this.lVoltageRange.Text = e.Measurement[PowerMeasurementItemType.ChannelVoltageRange].ValueString + " V";
-                this.lCurrentRange.Text = e.Measurement[PowerMeasurementItemType.ChannelCurrentRange].ValueString + " A";
+                this.lVoltageRange.Text = e.Measurement[PowerMeasurementItemType.URAN].ValueString + " V";
+                this.lCurrentRange.Text = e.Measurement[PowerMeasurementItemType.IRAN].ValueString + " A";
             }
             // An inrush event checks the Inrush button, and its CheckedChanged handler then shows
             // the inrush view.
@@ -426,7 +427,7 @@ namespace Power
 
             List<PowerMeasurementItemType> Types = new List<PowerMeasurementItemType>();
             Types.AddRange(Enum.GetValues(typeof(PowerMeasurementItemType)) as PowerMeasurementItemType[]);
-            Types.Remove(PowerMeasurementItemType.NoData);
+            Types.Remove(PowerMeasurementItemType.EMPTY);
             // Types of options the device lacks are replaced by NoData rather than removed, so the
             // array keeps one slot per remaining enum value in Enum.GetValues order.
             foreach (PowerMeasurementOptionItemStruct item in PowerMeasurementItemList.Options)
@@ -439,7 +440,7 @@ namespace Power
                         {
                             if (Types[j] == type)
                             {
-                                Types[j] = PowerMeasurementItemType.NoData;
+                                Types[j] = PowerMeasurementItemType.EMPTY;
                             }
                         }
                     }

@@ -85,85 +85,85 @@ namespace Power
                 switch (g.Type)
                 {
                     // integrator values
-                    case PowerMeasurementItemType.Integrator_Wp_Consumed:
+                    case PowerMeasurementItemType.TIME:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_Wp_Supplied:
+                    case PowerMeasurementItemType.WH:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_Ah_Sum:
+                    case PowerMeasurementItemType.WHP:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_Duration:
+                    case PowerMeasurementItemType.WHM:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_Q_Sum:
+                    case PowerMeasurementItemType.AH:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_S_Sum:
+                    case PowerMeasurementItemType.AHP:
                         Integrator.Add(g);
                         break;
-                    case PowerMeasurementItemType.Integrator_Varh_Sum:
+                    case PowerMeasurementItemType.AHM:
                         Integrator.Add(g);
                         break;
                     // voltage
-                    case PowerMeasurementItemType.UrmsDC:
+                    case PowerMeasurementItemType.URMS:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.Umn:
+                    case PowerMeasurementItemType.UAVG:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.Umn_DC:
+                    case PowerMeasurementItemType.UPP:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.Umx:
+                    case PowerMeasurementItemType.UMP:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.Urms:
+                    case PowerMeasurementItemType.UDC:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.Urms_DC:
+                    case PowerMeasurementItemType.URAN:
                         Voltage.Add(g);
                         break;
-                    case PowerMeasurementItemType.U_CF_Timed:
+                    case PowerMeasurementItemType.UTHD:
                         Voltage.Add(g);
                         break;
                     //current
-                    case PowerMeasurementItemType.IrmsDC:
+                    case PowerMeasurementItemType.IRMS:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.Imn:
+                    case PowerMeasurementItemType.IAVG:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.Imn_DC:
+                    case PowerMeasurementItemType.IPP:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.Imx:
+                    case PowerMeasurementItemType.IMP:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.Irms:
+                    case PowerMeasurementItemType.IDC:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.Irms_DC:
+                    case PowerMeasurementItemType.IRAN:
                         Current.Add(g);
                         break;
-                    case PowerMeasurementItemType.I_CF_Timed:
+                    case PowerMeasurementItemType.ITHD:
                         Current.Add(g);
                         break;
                     // power
-                    case PowerMeasurementItemType.P_Pst:
+                    case PowerMeasurementItemType.PPP:
                         Power.Add(g);
                         break;
-                    case PowerMeasurementItemType.P_Plt:
+                    case PowerMeasurementItemType.PMP:
                         Power.Add(g);
                         break;
-                    case PowerMeasurementItemType.P_PF_Timed:
+                    case PowerMeasurementItemType.Q:
                         Power.Add(g);
                         break;
-                    case PowerMeasurementItemType.Pmn:
+                    case PowerMeasurementItemType.LAMB:
                         Power.Add(g);
                         break;
-                    case PowerMeasurementItemType.Pmx:
+                    case PowerMeasurementItemType.PHI:
                         Power.Add(g);
                         break;
                     case PowerMeasurementItemType.P:
@@ -173,30 +173,28 @@ namespace Power
                         Power.Add(g);
                         break;
                     //limits
-                    case PowerMeasurementItemType.L1_Function:
+                    case PowerMeasurementItemType.LIM1:
                         Limits.Add(g);
                         break;
-                    case PowerMeasurementItemType.L1_Max:
+                    case PowerMeasurementItemType.LIM2:
                         Limits.Add(g);
                         break;
-                    case PowerMeasurementItemType.L1_min:
+                    case PowerMeasurementItemType.LIM3:
                         Limits.Add(g);
                         break;
-                    case PowerMeasurementItemType.L1_Pass:
+                    case PowerMeasurementItemType.LIM4:
                         Limits.Add(g);
                         break;
-                    case PowerMeasurementItemType.L1_Test:
+                    case PowerMeasurementItemType.LIM5:
                         Limits.Add(g);
                         break;
-                    case PowerMeasurementItemType.L1_Value:
+                    case PowerMeasurementItemType.LIM6:
                         Limits.Add(g);
                         break;
                     default:
-                        // Any type not listed above lands in Others, except the three PF types and
-                        // any type whose enum value is at or past LambdaRMS. This depends on the
-                        // enum's declaration order: moving members around it changes what shows
-                        // here.
-                        if (g.Type != PowerMeasurementItemType.I_PF && g.Type != PowerMeasurementItemType.P_PF && g.Type != PowerMeasurementItemType.U_PF && g.Type < PowerMeasurementItemType.LambdaRMS)
+                        // Any type not listed above lands in Others, except empty slots and the
+                        // harmonics (UK1 and every type declared after it).
+                        if (g.Type != PowerMeasurementItemType.EMPTY && g.Type < PowerMeasurementItemType.UK1)
                             Others.Add(g);
                         break;
                 }

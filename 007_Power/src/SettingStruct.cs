@@ -47,7 +47,7 @@ namespace Power
         /// <param name="name"></param>
         /// <param name="type"></param>
         public SettingStruct(string scpi, string name, Type type) :
-            this(scpi, name, type, TalteVan.Poweranalyzer.HMC8015OptionType.Basic, true, true, false)
+            this(scpi, name, type, TalteVan.Poweranalyzer.HMC8015OptionType.NONE, true, true, false)
         {
         }
 
@@ -58,7 +58,7 @@ namespace Power
         /// <param name="name"></param>
         /// <param name="type">Valuetype</param>
         public SettingStruct(string scpi, string name, Type type, bool DontUseParameter)
-            : this(scpi, name, type, TalteVan.Poweranalyzer.HMC8015OptionType.Basic, true, true, DontUseParameter)
+            : this(scpi, name, type, TalteVan.Poweranalyzer.HMC8015OptionType.NONE, true, true, DontUseParameter)
         {
         }
 

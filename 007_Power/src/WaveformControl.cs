@@ -237,7 +237,7 @@ namespace Power
             {
                 // A NaN FPLL frequency only shows the message. The plots still update, and the
                 // time axis falls back to 50 Hz.
-                if (float.IsNaN(e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FPLLFreq].Value))
+                if (float.IsNaN(e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FPLL].Value))
                 {
                     Infotext.IsVisible = true;
                     Infotext.Text = $"FPLL frequency is not detected";
@@ -248,13 +248,13 @@ namespace Power
                     Infotext.IsVisible = false;
                 }
                     
-                curve.FU = e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FLU].Value;
-                curve.FI = e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FLI].Value;
+                curve.FU = e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FU].Value;
+                curve.FI = e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FI].Value;
 
                 // Index 0 holds the DC components, with zero phase.
                 curve.SetPoint(0,
-                               e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.U12DC].Value,
-                               e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.I2DC].Value,
+                               e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.UDC].Value,
+                               e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.IDC].Value,
                                0,
                                0);
                 // Orders 1 to 50. The item names are built as UK{i}, IK{i}, PHIUK{i} and PHIIK{i}.
@@ -406,7 +406,7 @@ namespace Power
 
                 //limits for hamo
                 CheckHarmonicsGraphLimits();
-                CheckWaveformGraphLimits(e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FPLLFreq].Value);
+                CheckWaveformGraphLimits(e.Measurement[TalteVan.Poweranalyzer.PowerMeasurementItemType.FPLL].Value);
 
                 
 

@@ -9,12 +9,6 @@ using System.Diagnostics;
 
 namespace Power
 {
-    public delegate void MeasurementIsReceivedEventHandler(object sender, MeasurementIsReceivedEventArgs e);
-    public delegate void MeasurementIsCompletedEventHandler(object sender, MeasurementIsCompletedEventArgs e);
-    public delegate void MeasurementIsStartedEventHandler(object sender, MeasurementIsStartedEventArgs e);
-    public delegate void SettingsWriteProgressEventHandler(object sender, SettingsProgressEventArgs e);
-    public delegate void SettingsReadProgressEventHandler(object sender, SettingsProgressEventArgs e);
-
     /// <summary>
     /// Runs one job at a time on a single BackgroundWorker: the measurement polling loop, a
     /// settings write or a settings read. Each Start method returns without effect while a job is
@@ -33,7 +27,7 @@ namespace Power
             this.bg.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bg_RunWorkerCompleted);
             this.bg.WorkerReportsProgress = true;
             bg.WorkerSupportsCancellation = true;
-            this.Settings = new TalteVan.Poweranalyzer.HMC8015SettingsClass();
+            this.Settings = new HMC8015SettingsClass();
         }
         #region Events
         public event MeasurementIsReceivedEventHandler MeasurementIsReceived;
@@ -44,7 +38,7 @@ namespace Power
         #endregion
         #region Properties
         public HMC8015SettingsClass Settings { get; set; }
-        public HamegIO Device { get; set; }
+        public MivomexIO Device { get; set; }
         public int Timeout { get; set; }
         public bool IsBusy { get { return bg.IsBusy; } }
         #endregion
@@ -153,7 +147,7 @@ namespace Power
         private void bg_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = (BackgroundWorker)sender;
-            HamegIO Device = (HamegIO)(((object[])(e.Argument))[0]);
+            MivomexIO Device = (MivomexIO)(((object[])(e.Argument))[0]);
             HMC8015SettingsClass Settings = (HMC8015SettingsClass)(((object[])(e.Argument))[1]);
             StatusByteRegisterClass status = new StatusByteRegisterClass();
             Stopwatch _t = new Stopwatch();
@@ -313,7 +307,7 @@ namespace Power
         private void bg_DoWorkWriteSettings(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = (BackgroundWorker)sender;
-            HamegIO Device = (HamegIO)((object[])e.Argument)[0];
+            MivomexIO Device = (MivomexIO)((object[])e.Argument)[0];
             HMC8015SettingsClass Settings = (HMC8015SettingsClass)((object[])e.Argument)[1];
             // When called from the measurement loop the device is already open and stays open.
             // When run as a job of its own, it is closed again.
@@ -342,7 +336,7 @@ namespace Power
         private void bg_DoWorkReadSettings(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = (BackgroundWorker)sender;
-            HamegIO Device = (HamegIO)((object[])e.Argument)[0];
+            MivomexIO Device = (MivomexIO)((object[])e.Argument)[0];
             // A fresh object is filled so the live Settings are not changed part-way through. It
             // is handed over at 100% in bg_ProgressChanged.
             HMC8015SettingsClass Settings = new HMC8015SettingsClass();
@@ -373,15 +367,15 @@ namespace Power
         /// every 1 ms until a newline ends it, and an exception is thrown once timeout milliseconds
         /// pass.
         /// </summary>
-        private string Query(HamegIO io, string cmd, int timeout)
+        private string Query(MivomexIO io, string cmd, int timeout)
         {
             string result = "";
             io.Write(cmd);
             System.Threading.Thread.Sleep(1);
                   
-                if (io.ConnectionsType == ConnectionType.HamegIO_GPIB)
+                if (io.ConnectionsType == ConnectionType.GPIB)
                 {
-                    HamegIO_GPIB hio = (HamegIO_GPIB)io;
+                    MivomexIO_GPIB hio = (MivomexIO_GPIB)io;
                     hio.SetTimeout("10s");
                     result = Encoding.ASCII.GetString(hio.ReadByteArray());
                   
@@ -419,7 +413,7 @@ namespace Power
         /// make 134 bytes, which matches count + 3 + countsize = 128 + 3 + 3. The 128 bytes from
         /// offset 5 are returned.
         /// </summary>
-        private byte[] QueryBinary(HamegIO io, string cmd, int timeout)
+        private byte[] QueryBinary(MivomexIO io, string cmd, int timeout)
         {
             io.Write(cmd);
             System.Threading.Thread.Sleep(1);
@@ -433,9 +427,9 @@ namespace Power
             while (_t.ElapsedMilliseconds < timeout)
             {
 
-                if (io.ConnectionsType == ConnectionType.HamegIO_GPIB)
+                if (io.ConnectionsType == ConnectionType.GPIB)
                 {
-                    HamegIO_GPIB hio = (HamegIO_GPIB)io;
+                    MivomexIO_GPIB hio = (MivomexIO_GPIB)io;
                     hio.SetTimeout("10s");
                     data.AddRange(hio.ReadByteArray());
                 }

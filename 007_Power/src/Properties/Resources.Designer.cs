@@ -131,7 +131,7 @@ namespace Power.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Power (PowerMaster).
+        ///   Looks up a localized string similar to HMC8015.
         /// </summary>
         internal static string Devices {
             get {
