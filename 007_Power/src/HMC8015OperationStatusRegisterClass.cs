@@ -32,6 +32,8 @@ namespace Power
         #endregion
 
 
+        public HMC8015OperationStatusRegisterClass Copy() { return (HMC8015OperationStatusRegisterClass)MemberwiseClone(); }
+
         public bool PropertyIsChanged
         { get; set; }
 

@@ -28,6 +28,8 @@ namespace Power
 
 
 
+        public HMC8015QuestioanableStatusRegisterClass Copy() { return (HMC8015QuestioanableStatusRegisterClass)MemberwiseClone(); }
+
         public bool PropertyIsChanged
         { get; set; }
 

@@ -828,14 +828,17 @@ namespace Power
         private ToolStripButton tCurrentrangeUp;
         private ToolStripButton tCurrentrangeDown;
         private FlowLayoutPanel flowLayoutPanel1;
-        private System.Windows.Forms.Integration.ElementHost NummericList;
-        private System.Windows.Forms.Integration.ElementHost elementHostSettings;
+        // The four WPF parts are kept behind properties over one object array, so that the type
+        // loads without WPF (Mono) and the explorer can call the static methods below.
+        private object[] wpfParts = new object[4];
+        private System.Windows.Forms.Integration.ElementHost NummericList { get { return (System.Windows.Forms.Integration.ElementHost)wpfParts[0]; } set { wpfParts[0] = value; } }
+        private System.Windows.Forms.Integration.ElementHost elementHostSettings { get { return (System.Windows.Forms.Integration.ElementHost)wpfParts[1]; } set { wpfParts[1] = value; } }
         private WaveformControl waveformControl1;
-        private HMC8015SettingsControl hmC8015SettingsControl1;
+        private HMC8015SettingsControl hmC8015SettingsControl1 { get { return (HMC8015SettingsControl)wpfParts[2]; } set { wpfParts[2] = value; } }
         private TrendchartControl TrendChartControl;
         private ToolStripStatusLabel lUpdating;
         private ToolStripButton tRegistersVisible;
-        private NumericListControl numericListControl1;
+        private NumericListControl numericListControl1 { get { return (NumericListControl)wpfParts[3]; } set { wpfParts[3] = value; } }
         private string Curve = "";
         private string SettingsPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Bellefen-Prisator\HMExplorer\Power\";
         private string SettingsPathGlobal = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Bellefen-Prisator\HMExplorer\GlobalSettings\";

@@ -7,8 +7,8 @@ namespace Power
     public class MeasurementIsReceivedEventArgs
     {
         /// <summary>
-        /// Operation and Questioanable are the register objects of the worker's Settings, not
-        /// snapshots, so later passes keep updating them.
+        /// Operation and Questioanable are copies of the worker's registers taken when the
+        /// measurement was reported.
         /// </summary>
         public MeasurementIsReceivedEventArgs( PowerMeasurementItemList measurement, float[] fifoVoltage, float[] fifoCurrent, HMC8015OperationStatusRegisterClass operation, HMC8015QuestioanableStatusRegisterClass questioanable, Exception er, ScpiError scpierr)
         {

@@ -124,7 +124,7 @@ namespace Power
             switch (result.State)
             {
              case bgState.bgMeasurement:
-                    if (MeasurementIsReceived != null) MeasurementIsReceived(this, new MeasurementIsReceivedEventArgs(result.Measurement, result.FifoVoltage, result.FifoCurrent, result.Settings.OperationRegister, result.Settings.QuestioanableRegister, null, new ScpiError(result.ScpiError, result.Step)));
+                    if (MeasurementIsReceived != null) MeasurementIsReceived(this, new MeasurementIsReceivedEventArgs(result.Measurement, result.FifoVoltage, result.FifoCurrent, result.Operation, result.Questioanable, null, new ScpiError(result.ScpiError, result.Step)));
                     break;
              case bgState.bgStarted:
                     if (MeasurementIsStarted != null) MeasurementIsStarted(this, new MeasurementIsStartedEventArgs(e.ProgressPercentage, null));

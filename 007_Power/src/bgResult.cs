@@ -16,6 +16,8 @@ namespace Power
         public float[] FifoVoltage { get; private set; }
         public float[] FifoCurrent { get; private set; }
         public HMC8015SettingsClass Settings { get; private set; }
+        public HMC8015OperationStatusRegisterClass Operation { get; private set; }
+        public HMC8015QuestioanableStatusRegisterClass Questioanable { get; private set; }
         public Exception Error { get; private set; }
         /// <summary>
         /// step and scpierror must not be null. They reach ScpiError, whose constructor calls
@@ -43,6 +45,13 @@ namespace Power
             }
             
             this.Settings = settings;
+            // The registers are copied on the worker thread: its next pass overwrites the live
+            // objects before the report reaches the UI thread.
+            if (settings != null)
+            {
+                this.Operation = settings.OperationRegister.Copy();
+                this.Questioanable = settings.QuestioanableRegister.Copy();
+            }
             this.Step = step;
             this.ScpiError = scpierror;
         }

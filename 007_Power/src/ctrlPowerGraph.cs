@@ -59,9 +59,9 @@ namespace Power
                 switch (StreamFormat)
                 {
                     case HMPowerMeterMeasumentListWriterFormat.CSV:
-                        return StreamPath + StreamFileName + ".csv";
+                        return Path.Combine(StreamPath, StreamFileName + ".csv");
                     case HMPowerMeterMeasumentListWriterFormat.BIN:
-                        return StreamPath + StreamFileName + ".power";
+                        return Path.Combine(StreamPath, StreamFileName + ".power");
                     default:
                         return "";
                 }
