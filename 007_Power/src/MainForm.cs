@@ -42,6 +42,11 @@ namespace Power
             // This must run before SelectConnection, because the device dialog takes its labels
             // from rm, which LoadFolder sets through LoadLanguage.
             this.LoadFolder();
+            // Without a log folder from Global.set the logs go to the module's own folder.
+            if (this.Curve == "")
+            {
+                this.Curve = this.SettingsPath;
+            }
             // Handlers are attached before SelectConnection, so the settings read it starts
             // reports its progress to this form.
             this.Worker.MeasurementIsStarted += new MeasurementIsStartedEventHandler(this.Worker_MeasurementIsStarted);
@@ -103,9 +108,13 @@ namespace Power
                     io = form.SelectedItem.MivomexIO;
                 }
             }
+            // An instrument that does not answer as the HMC8015 leaves the form disconnected.
+            if (io != null && !this.device.ChooseDevice(io))
+            {
+                io = null;
+            }
             if (io != null)
             {
-                this.device.ChooseDevice(io);
                 this.Worker.Device = this.device.MivomexIO;
                 // IsBusy is set before the settings read starts. MainForm_FormClosing clears it
                 // again before closing the connection.
@@ -282,11 +291,12 @@ namespace Power
         {
             this.IsDeviceConnected(false, false);
             this.MeasurementsPerSecondLabel.Text = "Communication is stopped";
-            // Buttons and status text are reset before the error is rethrown, so they show the
+            // Buttons and status text are reset before the error is shown, so they show the
             // stopped state either way.
             if (e.Error != null)
             {
-                throw new Exception("Worker finished with exception", e.Error);
+                MessageBox.Show("Worker finished with exception\n" + e.Error.Message);
+                return;
             }
             if (this.StartAfterConnectionIsClosed)
             {
@@ -420,9 +430,11 @@ namespace Power
                     return;
                 }
 
-                // This is set only when a device was picked here. The next MeasurementIsCompleted
-                // clears it and calls this handler again.
+                // This is set only when a device was picked here. The settings read has just
+                // started; the next MeasurementIsCompleted clears the flag and calls this handler
+                // again, once the options are known.
                 this.StartAfterConnectionIsClosed = true;
+                return;
             }
 
             List<PowerMeasurementItemType> Types = new List<PowerMeasurementItemType>();
@@ -474,6 +486,7 @@ namespace Power
         {
             if (this.Recoder.StartRecord)
             {
+                this.bRecord.Checked = false;
                 this.bRecord_Click(this.bRecord, new EventArgs());
             }
 

@@ -55,6 +55,8 @@ namespace Power
             PowerMeasurementItemType.ITHD,
             PowerMeasurementItemType.WH,
             PowerMeasurementItemType.AH,
+            PowerMeasurementItemType.URAN,
+            PowerMeasurementItemType.IRAN,
                       };
         public TrendchartClass Trendchart { get; set; }
         private ContextMenu popupMenu = new ContextMenu();
@@ -141,6 +143,9 @@ namespace Power
                 if (buffer.Tag == null)
                 {
                     ComboBox curveComboBox = new ComboBox();
+                    // With a binding context of its own the box holds its items at once, so the
+                    // selection below takes hold before the box joins the panel.
+                    curveComboBox.BindingContext = new BindingContext();
                     curveComboBox.DataSource = null;
                     // Each box gets its own copy of the list because WinForms controls bound to
                     // the same data source object share one selection position, so picking a

@@ -11,6 +11,11 @@ namespace Tests.Power
 {
     public class MeasuringTests
     {
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.OfType<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
         [Fact]
         public void Start_measures_until_stop_and_releases_the_instrument()
         {
@@ -113,8 +118,15 @@ namespace Tests.Power
                 Assert.Equal(PowerMeasurementItemType.P, curve.Type);
                 Assert.True(curve.Count >= 5);
                 Assert.InRange(curve[curve.Count - 1].Y, 300, 500);
-                ZedGraphControl z = chart.Controls.OfType<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.OfType<Control>())).OfType<ZedGraphControl>().First();
+                ZedGraphControl z = All(chart).OfType<ZedGraphControl>().First();
                 Assert.Same(curve, z.GraphPane.CurveList[0].Points);
+                // A second curve (the add button) starts on the first item measured now.
+                Button add = All(chart).OfType<Button>().First(b => b.Name == "bAdd");
+                add.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(2, trend.MeasumentCurves.Count);
+                Assert.Equal(rig.Worker.Settings.Measument[0], trend.MeasumentCurves[1].Type);
+                Assert.Equal(2, z.GraphPane.CurveList.Count);
             }
         }
 
