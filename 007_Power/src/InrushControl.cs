@@ -6,8 +6,8 @@ namespace Power
 {
     /// <summary>
     /// The inrush view: on a measurement report that carries the inrush event it plots the
-    /// captured voltage (Y) and current (Y2) over the capture time, with their maximum and minimum
-    /// markers. The X range follows InrushXAxisClass (automatic by default).
+    /// captured voltage (Y2, as MarkerClass places voltage markers) and current (Y) over the
+    /// capture time, with their maximum and minimum markers. The X range follows InrushXAxisClass (automatic by default).
     /// </summary>
     public class InrushControl : UserControl
     {
@@ -26,8 +26,8 @@ namespace Power
             zInrush.Dock = DockStyle.Fill;
             zInrush.GraphPane.Title.Text = "Inrush";
             zInrush.GraphPane.XAxis.Title.Text = "s";
-            zInrush.GraphPane.YAxis.Title.Text = "V";
-            zInrush.GraphPane.Y2Axis.Title.Text = "A";
+            zInrush.GraphPane.YAxis.Title.Text = "A";
+            zInrush.GraphPane.Y2Axis.Title.Text = "V";
             zInrush.GraphPane.Y2Axis.IsVisible = true;
             this.Controls.Add(zInrush);
         }
@@ -58,13 +58,13 @@ namespace Power
             pane.GraphObjList.Clear();
             if (VoltageCurve.IsVisible)
             {
-                pane.AddCurve("U", VoltageCurve.Curve, System.Drawing.Color.Blue, SymbolType.None);
+                pane.AddCurve("U", VoltageCurve.Curve, System.Drawing.Color.Blue, SymbolType.None).IsY2Axis = true;
                 pane.GraphObjList.AddRange(VoltageCurve.MarkerMax.Marker);
                 pane.GraphObjList.AddRange(VoltageCurve.MarkerMin.Marker);
             }
             if (CurrentCurve.IsVisible)
             {
-                pane.AddCurve("I", CurrentCurve.Curve, System.Drawing.Color.Red, SymbolType.None).IsY2Axis = true;
+                pane.AddCurve("I", CurrentCurve.Curve, System.Drawing.Color.Red, SymbolType.None);
                 pane.GraphObjList.AddRange(CurrentCurve.MarkerMax.Marker);
                 pane.GraphObjList.AddRange(CurrentCurve.MarkerMin.Marker);
             }
@@ -72,14 +72,14 @@ namespace Power
             pane.XAxis.Scale.MaxAuto = XAxis.XMaxAuto;
             if (!XAxis.XMinAuto) pane.XAxis.Scale.Min = XAxis.XMin;
             if (!XAxis.XMaxAuto) pane.XAxis.Scale.Max = XAxis.XMax;
-            pane.YAxis.Scale.MinAuto = VoltageCurve.YMinAuto;
-            pane.YAxis.Scale.MaxAuto = VoltageCurve.YMaxAuto;
-            if (!VoltageCurve.YMinAuto) pane.YAxis.Scale.Min = VoltageCurve.YMin;
-            if (!VoltageCurve.YMaxAuto) pane.YAxis.Scale.Max = VoltageCurve.YMax;
-            pane.Y2Axis.Scale.MinAuto = CurrentCurve.YMinAuto;
-            pane.Y2Axis.Scale.MaxAuto = CurrentCurve.YMaxAuto;
-            if (!CurrentCurve.YMinAuto) pane.Y2Axis.Scale.Min = CurrentCurve.YMin;
-            if (!CurrentCurve.YMaxAuto) pane.Y2Axis.Scale.Max = CurrentCurve.YMax;
+            pane.Y2Axis.Scale.MinAuto = VoltageCurve.YMinAuto;
+            pane.Y2Axis.Scale.MaxAuto = VoltageCurve.YMaxAuto;
+            if (!VoltageCurve.YMinAuto) pane.Y2Axis.Scale.Min = VoltageCurve.YMin;
+            if (!VoltageCurve.YMaxAuto) pane.Y2Axis.Scale.Max = VoltageCurve.YMax;
+            pane.YAxis.Scale.MinAuto = CurrentCurve.YMinAuto;
+            pane.YAxis.Scale.MaxAuto = CurrentCurve.YMaxAuto;
+            if (!CurrentCurve.YMinAuto) pane.YAxis.Scale.Min = CurrentCurve.YMin;
+            if (!CurrentCurve.YMaxAuto) pane.YAxis.Scale.Max = CurrentCurve.YMax;
             zInrush.AxisChange();
             zInrush.Invalidate();
         }

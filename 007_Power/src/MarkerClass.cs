@@ -26,8 +26,8 @@ namespace Power
         {
             get
             {
-                // Source is not stored on its own; it is read back from Coord, so Voltage maps to
-                // AxisXY2Scale and anything else maps to Current.
+                // Source is not stored on its own; it is read back from Coord: the voltage is drawn
+                // against the Y2 axis (AxisXY2Scale), the current against the Y axis.
                 if (Coord == CoordType.AxisXY2Scale)
                     return CurveSource.Voltage;
                 else
@@ -38,7 +38,7 @@ namespace Power
                 if (value == CurveSource.Voltage)
                     Coord = CoordType.AxisXY2Scale;
                 else
-                    Coord = CoordType.PaneFraction;
+                    Coord = CoordType.AxisXYScale;
             }
         }
         CoordType Coord;

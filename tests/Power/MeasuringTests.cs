@@ -183,10 +183,16 @@ namespace Tests.Power
                 rig.Stop();
                 Assert.True(seen);
                 Assert.Equal(256, inrush.VoltageCurve.Curve.Count);
-                Assert.InRange(inrush.VoltageCurve.MarkerMax.Marker.Count, 1, 2);
                 Assert.InRange(inrush.VoltageCurve.Curve.Max(p => p.Y), 320, 326);
-                Assert.True(inrush.CurrentCurve.Curve.Max(p => p.Y) > 1.5 * 2.83);
+                double imax = inrush.CurrentCurve.Curve.Max(p => p.Y);
+                Assert.True(imax > 1.5 * 2.83);
                 Assert.Equal(2, inrush.Pane.CurveList.Count);
+                // The maximum markers sit on the peaks, against the axis each curve is drawn on.
+                TextObj mark = (TextObj)inrush.CurrentCurve.MarkerMax.Marker[0];
+                Assert.Equal(imax, mark.Location.Y, 3);
+                Assert.Equal(CoordType.AxisXYScale, mark.Location.CoordinateFrame);
+                Assert.Equal(CoordType.AxisXY2Scale, ((TextObj)inrush.VoltageCurve.MarkerMax.Marker[0]).Location.CoordinateFrame);
+                Assert.Equal(4, inrush.Pane.GraphObjList.Count);
                 Assert.False(rig.Worker.Settings.InrushActivate);
             }
         }
