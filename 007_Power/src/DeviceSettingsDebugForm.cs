@@ -45,11 +45,7 @@ namespace Power
             }
         }
 
-        public object SelectedObject { get { return grid.SelectedObject; } }
-
-        public string Command { get { return tCommand.Text; } set { tCommand.Text = value; } }
-
-        public void bSend_Click(object sender, EventArgs e)
+        private void bSend_Click(object sender, EventArgs e)
         {
             if (tCommand.Text == "") return;
             _Worker.Settings.ScpiCommands.Add(tCommand.Text);
