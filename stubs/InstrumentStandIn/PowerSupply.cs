@@ -19,8 +19,9 @@ namespace InstrumentStandIn
             // the version as the fourth field.
             Identity = m.StartsWith("HMP") ? "MIVOMEX," + Model + "," + Serial + ",HW50020003,SW02.511"
                                            : "MIVOMEX," + Model + "," + Serial + ",01.234";
-            supplyMaxVolt = m.StartsWith("NGL") || m.StartsWith("NGM") || m.StartsWith("NGU") ? 20.05 : 32.05;
-            supplyMaxCurr = m.StartsWith("HMP") ? 10.01 : m.StartsWith("NG") ? 6.01 : 3.01;
+            bool ngx = m.StartsWith("NGL") || m.StartsWith("NGM") || m.StartsWith("NGU");
+            supplyMaxVolt = ngx ? 20.05 : 32.05;
+            supplyMaxCurr = m.StartsWith("HMP") ? 10.01 : ngx ? 6.01 : 3.01;
             FamilyCommand = PowerSupplyCommand;
         }
 
@@ -51,19 +52,28 @@ namespace InstrumentStandIn
                 else State[key] = c.Args.ToUpperInvariant() == "1" || c.Args.ToUpperInvariant() == "ON" ? "ON" : "OFF";
                 return true;
             }
-            if (h == "ARB:CLE") { State.Remove("OUT" + supplyChannel + ":ARB:DATA"); return true; }
-            // ARB:STOP/TRAN/STARt name their channel in the argument.
-            if (h == "ARB:STOP" || h == "ARB:TRAN" || h == "ARB:STAR")
+            // The arbitrary table is edited in one buffer: HMP models copy it to a channel with
+            // ARB:TRANsfer n, the others load it into the selected channel directly.
+            if (h == "ARB:CLE") { State.Remove("ARB:DATA"); State.Remove("OUT" + supplyChannel + ":ARB:DATA"); return true; }
+            if (h == "ARB:TRAN" || h == "ARB:STAR" || h == "ARB:STOP")
             {
                 int ch;
-                State["OUT" + (int.TryParse(c.Args, out ch) ? ch : supplyChannel) + ":" + h] = DateTime.Now.ToString("o");
+                if (!int.TryParse(c.Args, out ch)) ch = supplyChannel;
+                if (h == "ARB:TRAN")
+                    foreach (string k in new System.Collections.Generic.List<string>(State.Keys))
+                        if (k.StartsWith("ARB:")) State["OUT" + ch + ":" + k] = State[k];
+                State["OUT" + ch + ":ARB:STAT"] = h == "ARB:STOP" ? "OFF" : h == "ARB:STAR" ? "ON" : Get("OUT" + ch + ":ARB:STAT", "OFF");
                 return true;
             }
             if (h == "VOLT" || h == "CURR" || h.StartsWith("ARB"))
             {
                 string key = "OUT" + supplyChannel + ":" + h;
                 if (c.IsQuery) c.Reply(Get(key, h == "VOLT" ? "0.000" : h == "CURR" ? Num(supplyMaxCurr) : "0") + "\n");
-                else State[key] = c.Args.Trim('"');
+                else
+                {
+                    State[key] = c.Args.Trim('"');
+                    if (h.StartsWith("ARB")) State[h] = State[key];
+                }
                 return true;
             }
             if (c.IsQuery && (h == "MEAS:VOLT" || h == "MEAS:CURR"))

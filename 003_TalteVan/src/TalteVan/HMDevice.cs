@@ -746,9 +746,11 @@ namespace TalteVan
                     if (Powersupply.GetName().Contains(io.Name) == true)
                     {
                         Name = io.Name;
-                        // Device is assigned before Init runs. If Init then fails the driver is
-                        // nulled, but Device still holds this model.
+                        // Device is assigned before Init runs, and given to the IO, whose Instrument
+                        // tells Init the channel count. If Init then fails the driver is nulled,
+                        // but Device still holds this model.
                         Device = BriviNor.DeviceToEnum.ConvertStringToEnum(Name);
+                        io.Instrument = Device;
                         if (Powersupply.Init() == false) Powersupply = null;
                     }
                     else Powersupply = null;
@@ -770,6 +772,7 @@ namespace TalteVan
 
                         Name = io.Name;
                         Device = BriviNor.DeviceToEnum.ConvertStringToEnum(Name);
+                        io.Instrument = Device;
                         if (Powersupply.Init() == false) Powersupply = null;
                     }
                     else Powersupply = null;
@@ -790,6 +793,7 @@ namespace TalteVan
 
                         Name = io.Name;
                         Device = BriviNor.DeviceToEnum.ConvertStringToEnum(Name);
+                        io.Instrument = Device;
                         if (Powersupply.Init() == false) Powersupply = null;
                     }
                     else Powersupply = null;

@@ -356,7 +356,7 @@ namespace TalteVan.Functiongenerator
             // has a synchronization context, as with Windows Forms.
             if (this.ImageProgressReadyEvent != null)
                 this.ImageProgressReadyEvent(this,
-                    new ImageReadyEventArgs((Image)e.Result, e.Cancelled, e.Error));
+                    new ImageReadyEventArgs(e.Cancelled || e.Error != null ? null : (Image)e.Result, e.Cancelled, e.Error));
         }
 
         private void LoadImageFromDevice_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -352,7 +352,7 @@ namespace TalteVan.Functiongenerator
 
                         if (IO.IsOpen() == false)
                         {
-                            worker.ReportProgress(0, LoadingCurveStage.Error);
+                            worker.ReportProgress(0, TransferringCurveStage.Error);
                             // Jumping to stage 0 sets e.Cancel, so the completed handler reports
                             // NaN values.
                             stage = 0;

@@ -412,7 +412,7 @@ namespace TalteVan.Oscilloscope
             // Exit bgWorker and send result
             if (this.ImageProgressReady != null)
             {
-                this.ImageProgressReady(this, new ImageReadyEventArgs((System.Drawing.Image)e.Result, e.Cancelled, e.Error));
+                this.ImageProgressReady(this, new ImageReadyEventArgs(e.Cancelled || e.Error != null ? null : (System.Drawing.Image)e.Result, e.Cancelled, e.Error));
             }
         }
 
@@ -930,7 +930,7 @@ namespace TalteVan.Oscilloscope
             // Exit bgWorker and send result
             if (this.TraceProgressReady != null)
             {
-                this.TraceProgressReady(this, new TraceReadyEventArgs((Trace)e.Result, e.Cancelled, e.Error));
+                this.TraceProgressReady(this, new TraceReadyEventArgs(e.Cancelled || e.Error != null ? null : (Trace)e.Result, e.Cancelled, e.Error));
             }
         }
 

@@ -99,13 +99,12 @@ namespace TalteVan.Powersupply
             if (IO.IsOpen()) was_open = true; else { was_open = false; IO.Open(); }
             this.IO.Write("*idn?\n");
             string name = Read_From_Device();
-            // Keeps the six characters after "SW". For example, "SW1.2345X" gives "1.2345", then
-            // "1,2345" for parsing with the current culture.
+            // Keeps the six characters after "SW". For example, "SW1.2345X" gives "1.2345", parsed
+            // with a decimal point.
             name = name.Remove(0, name.IndexOf("SW") + 2);
             name = name.Remove(6,name.Length-6);
-            name = name.Replace('.', ',');
             if (!was_open) IO.Close();
-            return System.Convert.ToDouble(name);
+            return System.Convert.ToDouble(name, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

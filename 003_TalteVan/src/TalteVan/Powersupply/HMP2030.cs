@@ -101,12 +101,11 @@ namespace TalteVan.Powersupply
             this.IO.Write("*idn?\n");
             string name = Read_From_Device();
             // The six characters after "SW" are kept. For example, "SW1.2345X" gives "1.2345",
-            // then "1,2345", which is parsed with the current culture.
+            // which is parsed with a decimal point.
             name = name.Remove(0, name.IndexOf("SW") + 2);
             name = name.Remove(6, name.Length - 6);
-            name = name.Replace('.', ',');
             if (!was_open) IO.Close();
-            return System.Convert.ToDouble(name);
+            return System.Convert.ToDouble(name, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

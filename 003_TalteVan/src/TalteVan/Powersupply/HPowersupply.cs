@@ -481,7 +481,7 @@ namespace TalteVan.Powersupply
             private void LoadImageFromDevice_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
             {
                 if (this.ImageProgressReady != null)
-                    this.ImageProgressReady(this, new ImageReadyEventArgs((Image)e.Result, e.Cancelled, e.Error));
+                    this.ImageProgressReady(this, new ImageReadyEventArgs(e.Cancelled || e.Error != null ? null : (Image)e.Result, e.Cancelled, e.Error));
             }
             private void LoadImageFromDevice_ProgressChanged(object sender, ProgressChangedEventArgs e)
             {
@@ -540,7 +540,7 @@ namespace TalteVan.Powersupply
                             }
                             if (!this.IO.IsOpen())
                             {
-                                worker.ReportProgress(0, LoadingCurveStage.Error);
+                                worker.ReportProgress(0, TransferringCurveStage.Error);
                                 State = 0;
                             }
                             break;

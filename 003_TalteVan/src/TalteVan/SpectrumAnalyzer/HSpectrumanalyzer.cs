@@ -485,7 +485,7 @@ namespace TalteVan.SpectrumAnalyzer
             {
                 // BackgroundWorker raises this on the synchronization context of the thread that
                 // called RunWorkerAsync, such as the UI thread in WinForms.
-                ImageReady.Invoke(this, new ImageReadyEventArgs((Image)e.Result, e.Cancelled, e.Error));
+                ImageReady.Invoke(this, new ImageReadyEventArgs(e.Cancelled || e.Error != null ? null : (Image)e.Result, e.Cancelled, e.Error));
             }
         }
 
@@ -730,8 +730,9 @@ namespace TalteVan.SpectrumAnalyzer
         {
             if (CurveReady != null)
             {
-                // Unpacks the pair built at the end of LoadCurveFromDevice_DoWork.
-                object[] temp = (object[])e.Result;
+                // Unpacks the pair built at the end of LoadCurveFromDevice_DoWork; a cancelled or
+                // failed run has none.
+                object[] temp = e.Cancelled || e.Error != null ? new object[2] : (object[])e.Result;
                 CurveReady.Invoke(this, new CurveReadyEventArgs((double[])temp[0], (double[])temp[1], e.Cancelled, e.Error));
             }
         }
