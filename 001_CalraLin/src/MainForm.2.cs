@@ -1111,6 +1111,7 @@ namespace CalraLin
 			this.toolStripMenuItem_Marker_Copy.Name = "toolStripMenuItem_Marker_Copy";
 			this.toolStripMenuItem_Marker_Copy.Size = new Size(176, 22);
 			this.toolStripMenuItem_Marker_Copy.Text = "Copy";
+			this.toolStripMenuItem_Marker_Copy.Click += new EventHandler(this.copyToolStripMenuItem1_Click);
 			this.toolStripMenuItem_Language.DisplayStyle = ToolStripItemDisplayStyle.Text;
 			ToolStripItemCollection dropDownItems13 = this.toolStripMenuItem_Language.DropDownItems;
 			ToolStripItem[] toolStripItemArray35 = new ToolStripItem[4];

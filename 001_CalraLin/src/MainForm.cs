@@ -393,7 +393,8 @@ namespace CalraLin
 
             // The trailing backslash is stripped before the directory is created.
             if (!Directory.Exists(ProgDataUserPath)) Directory.CreateDirectory(ProgDataUserPath.Remove(ProgDataUserPath.Length - 1, 1));
-            if (!Directory.Exists(ProgDataCommonPath)) Directory.CreateDirectory(ProgDataCommonPath.Remove(ProgDataCommonPath.Length - 1, 1));
+            // The common folder (/usr/share under Mono) is not writable for a plain user there.
+            try { if (!Directory.Exists(ProgDataCommonPath)) Directory.CreateDirectory(ProgDataCommonPath.Remove(ProgDataCommonPath.Length - 1, 1)); } catch (UnauthorizedAccessException) { }
 
             resourcemanager = new ResourceManager("CalraLin.Lang_en", typeof(MainForm).Assembly);
             plotter = new HPlotter(zedPlotter);

@@ -17,7 +17,7 @@ namespace InstrumentStandIn
         void SetUpSpectrumAnalyzer()
         {
             Family = "SpectrumAnalyzer";
-            Identity = "MIVOMEX," + Model + "," + Serial + ",HW50010003,SW02.000";
+            Identity = "MIVOMEX," + Model + "," + Serial + ",HW50010003,SW02.030";
             State["SYST:MODE"] = "SWE";
             State["SWE:MODE"] = "CONT";
             State["FREQ:STAR"] = "0";

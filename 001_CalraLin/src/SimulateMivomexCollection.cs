@@ -4,39 +4,41 @@ namespace CalraLin
     using BriviNor;
     using System.Windows.Forms;
     using System.ComponentModel;
-    using HMDevice;
     using ZedGraph;
 
     /// <summary>
-    /// Description of SimulateHamegCollection.
+    /// Description of SimulateMivomexCollection.
     /// </summary>
-    internal class SimulateHamegCollection : BriviNor.HamegIOCollection
+    internal class SimulateMivomexCollection : BriviNor.MivomexIOCollection
     {
         MainForm Main;
 
-        public SimulateHamegCollection(MainForm m)
+        public SimulateMivomexCollection(MainForm m)
         {
             Main = m;
         }
 
-        public override BriviNor.HamegIO AddNewDevice()
+        public override BriviNor.MivomexIO AddNewDevice()
         {
             // Opens the connection dialog for one device; its settings are stored under a fixed
             // subfolder of the user's application data folder.
-            Main.device.GetConnectionOneDevice("HMS", true, true, null, 0, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\BrasaLia\\HM PreCom EMC\\");
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\BrasaLia\\HM PreCom EMC\\";
+            // The dialog stores its settings there, so the folder must exist on the first run.
+            System.IO.Directory.CreateDirectory(path);
+            Main.device.GetConnectionOneDevice("HMS", true, true, null, 0, path);
             // Always null: the new connection is reached through the main form's device, not
             // through this return value.
             return null;
         }
 
-        public override bool Contains(BriviNor.HamegIO io)
+        public override bool Contains(BriviNor.MivomexIO io)
         {
             return base.Contains(io);
         }
 
-        public override BriviNor.HamegIOCollectionItem[] GetItems(BriviNor.DeviceType[] OnlyThisDevices)
+        public override BriviNor.MivomexIOCollectionItem[] GetItems(BriviNor.DeviceType[] OnlyThisDevices)
         {
-            BriviNor.HamegIOCollectionItem[] hl = new BriviNor.HamegIOCollectionItem[0];
+            BriviNor.MivomexIOCollectionItem[] hl = new BriviNor.MivomexIOCollectionItem[0];
             // Empty array, never null, when there is no device or no spectrum analyzer.
             if (Main.device != null)
             {
@@ -44,8 +46,8 @@ namespace CalraLin
                 // an item.
                 if (Main.device.Spectrumanalyzer != null)
                 {
-                    hl = new BriviNor.HamegIOCollectionItem[1];
-                    hl[0] = new BriviNor.HamegIOCollectionItem(Main.device.HamegIO);
+                    hl = new BriviNor.MivomexIOCollectionItem[1];
+                    hl[0] = new BriviNor.MivomexIOCollectionItem(Main.device.MivomexIO);
                 }
 
             }
@@ -59,7 +61,7 @@ namespace CalraLin
             base.ScanForDevices();
         }
 
-        public override BriviNor.HamegIOCollectionItem[] GetItems()
+        public override BriviNor.MivomexIOCollectionItem[] GetItems()
         {
             return base.GetItems() ;
         }
