@@ -172,6 +172,9 @@ namespace CalraLin
         private void MainForm_Load(object sender, EventArgs e)
         {
             AllowDrop = true;
+            // Peaklist.SetReadonly decides per row (user peaks keep an editable frequency); a
+            // read-only column would lock every row.
+            dataGridviewPeaks_column_Freqeuncy.ReadOnly = false;
             // the language stored in the settings
             SetLanguage(Langauge);
             measurement.PreMeasureProgress += new EventHandler(measurement_Progress);
@@ -430,6 +433,7 @@ namespace CalraLin
             }
             if (measurement.LastResult == MeasurementResult.ConnectionFail) Status(Message_DeviceConnectionError);
             peaklist.CalcDeltaLimits();
+            peaklist.SetReadonly();
             UpdateControls();
             if (restartPending)
             {

@@ -129,7 +129,7 @@ namespace Tests.CalraLin
         /// </summary>
         protected static void WhenFileDialog(string path)
         {
-            WhenOpen(f => f.GetType().Name.Contains("FileDialog"), f =>
+            WhenOpen(f => f.GetType().Name == "DialogForm" && All(f).OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown), f =>
             {
                 ComboBox name = All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
                 name.Text = path;
