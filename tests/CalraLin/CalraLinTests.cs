@@ -39,7 +39,7 @@ namespace Tests.CalraLin
     {
         protected readonly CalraLinFixture fx;
         protected MainForm form;
-        private InstrumentStandIn.InstrumentStandIn standIn;
+        protected InstrumentStandIn.InstrumentStandIn standIn;
 
         protected CalraLinTestBase(CalraLinFixture f)
         {
@@ -174,7 +174,20 @@ namespace Tests.CalraLin
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\BrasaLia\\HM PreCom EMC\\";
             Directory.CreateDirectory(dir);
             File.WriteAllText(dir + "default.cfg", "[0]\nBaudrate=0\nHandshake=0\nParity=0\nStopbits=0\nIP=127.0.0.1\nPort=" + standIn.Port + "\nLastPort=LAN [HMS3010]\n");
-            // the dialog's first probe of the default LAN port (nothing there) reports it in a message box
+            System.Windows.Forms.Timer boxes = CloseMessageBoxes();
+            Call("toolStripMenuItem_Device_DropDownOpening");
+            ((ToolStripMenuItem)Item("toolStripMenuItem_Device")).DropDownItems["toolStripMenuItem_Device_Add"].PerformClick();
+            boxes.Dispose();
+            Call("toolStripMenuItem_Device_DropDownClosed");
+            Assert.NotNull(form.device.Spectrumanalyzer);
+        }
+
+        /// <summary>
+        /// The interface dialog's probe of its default LAN port (nothing listens there) reports
+        /// the refused connection in a message box: closed while the dialog runs.
+        /// </summary>
+        protected static System.Windows.Forms.Timer CloseMessageBoxes()
+        {
             System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
             boxes.Interval = 50;
             boxes.Tick += delegate
@@ -182,12 +195,7 @@ namespace Tests.CalraLin
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList()) f.Close();
             };
             boxes.Start();
-            Call("toolStripMenuItem_Device_DropDownOpening");
-            ((ToolStripMenuItem)Item("toolStripMenuItem_Device")).DropDownItems["toolStripMenuItem_Device_Add"].PerformClick();
-            boxes.Stop();
-            boxes.Dispose();
-            Call("toolStripMenuItem_Device_DropDownClosed");
-            Assert.NotNull(form.device.Spectrumanalyzer);
+            return boxes;
         }
 
         protected void Premeasure()
@@ -207,8 +215,26 @@ namespace Tests.CalraLin
         public void Connect_ThroughInterfaceDialog_ThenChooseAmongInstruments()
         {
             Start();
-            ConnectStandIn();
+            standIn = new InstrumentStandIn.InstrumentStandIn();
+            standIn.Start("HMS3010", 0);
+            // first run: nothing stored, the dialog shows; LAN address typed, scanned, chosen
+            WhenOpen(f => f.GetType().Name == "Form_SelectInterface", f =>
+            {
+                Field<TextBox>(f, "textBox_LAN_IP").Text = "127.0.0.1";
+                Field<TextBox>(f, "textBox_LAN_Port").Text = standIn.Port.ToString();
+                Field<Button>(f, "Transfer_Button_Refresh").PerformClick();
+                ListBox list = Field<ListBox>(f, "listBox_interface");
+                list.SelectedItem = list.Items.Cast<string>().Single(i => i == "LAN [HMS3010]");
+                Field<Button>(f, "SelectInterface_Button_OK").PerformClick();
+            });
+            System.Windows.Forms.Timer boxes = CloseMessageBoxes();
+            Call("toolStripMenuItem_Device_DropDownOpening");
+            ((ToolStripMenuItem)Item("toolStripMenuItem_Device")).DropDownItems["toolStripMenuItem_Device_Add"].PerformClick();
+            boxes.Dispose();
+            Call("toolStripMenuItem_Device_DropDownClosed");
+            Assert.NotNull(form.device.Spectrumanalyzer);
             Assert.Equal("HMS3010", form.device.Name);
+            Assert.True(Item("toolStripMenuItem_Measurement_New").Enabled);
 
             // the Device menu now lists the instrument, checked; choosing it keeps it
             Call("toolStripMenuItem_Device_DropDownOpening");

@@ -219,5 +219,48 @@ namespace Tests.CalraLin
             Assert.Equal(levels, form.measurement.spectrum.Levels);
             Assert.Equal(3, form.peaklist.GetPeaksCount());
         }
+
+        [Fact]
+        public void Print_OpensThePrintDialog()
+        {
+            LoadSpectrum();
+            bool shown = false;
+            WhenOpen(f => f.GetType().Name == "DialogForm", f =>
+            {
+                shown = true;
+                f.DialogResult = DialogResult.Cancel;
+                f.Close();
+            });
+            Click("toolStripMenuItem_Data_Print");
+            Assert.True(shown);
+        }
+
+        [Fact]
+        public void View_ShowHidePeakAndMarkerPanels_AndDemoModeItem()
+        {
+            LoadSpectrum();
+            SplitContainer lower = Field<SplitContainer>(form, "splitContainerVertLower");
+            ToolStripMenuItem peaks = (ToolStripMenuItem)Item("peakdetektorToolStripMenuItem");
+            ToolStripMenuItem markers = (ToolStripMenuItem)Item("markerToolStripMenuItem");
+            Call("ansichtToolStripMenuItem_DropDownOpening");
+            Assert.True(peaks.Checked && markers.Checked);
+            peaks.PerformClick();
+            Assert.True(lower.Panel1Collapsed);
+            Call("ansichtToolStripMenuItem_DropDownOpening");
+            Assert.False(peaks.Checked);
+            peaks.PerformClick();
+            markers.PerformClick();
+            Assert.False(lower.Panel1Collapsed);
+            Assert.True(lower.Panel2Collapsed);
+            markers.PerformClick();
+            Assert.False(lower.Panel2Collapsed);
+
+            Click("toolStripMenuItem_Data_Demo");
+            Assert.True(form.DemoMode);
+            Assert.True(((ToolStripMenuItem)Item("toolStripMenuItem_Data_Demo")).Checked);
+            Click("toolStripMenuItem_Data_Demo");
+            Assert.False(form.DemoMode);
+            Assert.Null(form.device.Spectrumanalyzer);
+        }
     }
 }
