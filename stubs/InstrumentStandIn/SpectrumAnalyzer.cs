@@ -27,8 +27,14 @@ namespace InstrumentStandIn
             FamilyCommand = SpectrumAnalyzerCommand;
         }
 
-        // A generated spectrum: a noise floor with a few carriers, in dBuV.
-        static double Level(double f)
+        // A generated spectrum: a noise floor with a few carriers, in the unit :AMPL:UNIT chose
+        // (dBuV, or dBm 107 dB lower).
+        double Level(double f)
+        {
+            return Math.Round(LevelDbuV(f) - (Get("AMPL:UNIT", "DBUV").ToUpperInvariant() == "DBM" ? 107 : 0), 2);
+        }
+
+        static double LevelDbuV(double f)
         {
             double mhz = f / 1e6;
             double l = 20 + 3 * Math.Sin(mhz * 7.3) + 2 * Math.Cos(mhz * 2.1);
