@@ -10,6 +10,7 @@ namespace Power
     using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
+    using CalraLin;
     using TalteVan;
     using TalteVan.Poweranalyzer;
     using BriviNor;
@@ -41,6 +42,11 @@ namespace Power
             // This must run before SelectConnection, because the device dialog takes its labels
             // from rm, which LoadFolder sets through LoadLanguage.
             this.LoadFolder();
+            // Without a log folder from Global.set the logs go to the module's own folder.
+            if (this.Curve == "")
+            {
+                this.Curve = this.SettingsPath;
+            }
             // Handlers are attached before SelectConnection, so the settings read it starts
             // reports its progress to this form.
             this.Worker.MeasurementIsStarted += new MeasurementIsStartedEventHandler(this.Worker_MeasurementIsStarted);
@@ -102,9 +108,13 @@ namespace Power
                     io = form.SelectedItem.MivomexIO;
                 }
             }
+            // An instrument that does not answer as the HMC8015 leaves the form disconnected.
+            if (io != null && !this.device.ChooseDevice(io))
+            {
+                io = null;
+            }
             if (io != null)
             {
-                this.device.ChooseDevice(io);
                 this.Worker.Device = this.device.MivomexIO;
                 // IsBusy is set before the settings read starts. MainForm_FormClosing clears it
                 // again before closing the connection.
@@ -281,11 +291,12 @@ namespace Power
         {
             this.IsDeviceConnected(false, false);
             this.MeasurementsPerSecondLabel.Text = "Communication is stopped";
-            // Buttons and status text are reset before the error is rethrown, so they show the
+            // Buttons and status text are reset before the error is shown, so they show the
             // stopped state either way.
             if (e.Error != null)
             {
-                throw new Exception("Worker finished with exception", e.Error);
+                MessageBox.Show("Worker finished with exception\n" + e.Error.Message);
+                return;
             }
             if (this.StartAfterConnectionIsClosed)
             {
@@ -344,8 +355,8 @@ namespace Power
                 }
                 this.TimerCounter++;
 
-                this.lVoltageRange.Text = e.Measurement[PowerMeasurementItemType.ChannelVoltageRange].ValueString + " V";
-                this.lCurrentRange.Text = e.Measurement[PowerMeasurementItemType.ChannelCurrentRange].ValueString + " A";
+                this.lVoltageRange.Text = e.Measurement[PowerMeasurementItemType.URAN].ValueString + " V";
+                this.lCurrentRange.Text = e.Measurement[PowerMeasurementItemType.IRAN].ValueString + " A";
             }
             // An inrush event checks the Inrush button, and its CheckedChanged handler then shows
             // the inrush view.
@@ -419,14 +430,16 @@ namespace Power
                     return;
                 }
 
-                // This is set only when a device was picked here. The next MeasurementIsCompleted
-                // clears it and calls this handler again.
+                // This is set only when a device was picked here. The settings read has just
+                // started; the next MeasurementIsCompleted clears the flag and calls this handler
+                // again, once the options are known.
                 this.StartAfterConnectionIsClosed = true;
+                return;
             }
 
             List<PowerMeasurementItemType> Types = new List<PowerMeasurementItemType>();
             Types.AddRange(Enum.GetValues(typeof(PowerMeasurementItemType)) as PowerMeasurementItemType[]);
-            Types.Remove(PowerMeasurementItemType.NoData);
+            Types.Remove(PowerMeasurementItemType.EMPTY);
             // Types of options the device lacks are replaced by NoData rather than removed, so the
             // array keeps one slot per remaining enum value in Enum.GetValues order.
             foreach (PowerMeasurementOptionItemStruct item in PowerMeasurementItemList.Options)
@@ -439,7 +452,7 @@ namespace Power
                         {
                             if (Types[j] == type)
                             {
-                                Types[j] = PowerMeasurementItemType.NoData;
+                                Types[j] = PowerMeasurementItemType.EMPTY;
                             }
                         }
                     }
@@ -473,6 +486,7 @@ namespace Power
         {
             if (this.Recoder.StartRecord)
             {
+                this.bRecord.Checked = false;
                 this.bRecord_Click(this.bRecord, new EventArgs());
             }
 
@@ -827,14 +841,17 @@ namespace Power
         private ToolStripButton tCurrentrangeUp;
         private ToolStripButton tCurrentrangeDown;
         private FlowLayoutPanel flowLayoutPanel1;
-        private System.Windows.Forms.Integration.ElementHost NummericList;
-        private System.Windows.Forms.Integration.ElementHost elementHostSettings;
+        // The four WPF parts are kept behind properties over one object array, so that the type
+        // loads without WPF (Mono) and the explorer can call the static methods below.
+        private object[] wpfParts = new object[4];
+        private System.Windows.Forms.Integration.ElementHost NummericList { get { return (System.Windows.Forms.Integration.ElementHost)wpfParts[0]; } set { wpfParts[0] = value; } }
+        private System.Windows.Forms.Integration.ElementHost elementHostSettings { get { return (System.Windows.Forms.Integration.ElementHost)wpfParts[1]; } set { wpfParts[1] = value; } }
         private WaveformControl waveformControl1;
-        private HMC8015SettingsControl hmC8015SettingsControl1;
+        private HMC8015SettingsControl hmC8015SettingsControl1 { get { return (HMC8015SettingsControl)wpfParts[2]; } set { wpfParts[2] = value; } }
         private TrendchartControl TrendChartControl;
         private ToolStripStatusLabel lUpdating;
         private ToolStripButton tRegistersVisible;
-        private NumericListControl numericListControl1;
+        private NumericListControl numericListControl1 { get { return (NumericListControl)wpfParts[3]; } set { wpfParts[3] = value; } }
         private string Curve = "";
         private string SettingsPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Bellefen-Prisator\HMExplorer\Power\";
         private string SettingsPathGlobal = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Bellefen-Prisator\HMExplorer\GlobalSettings\";
