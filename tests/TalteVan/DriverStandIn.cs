@@ -15,9 +15,12 @@ namespace Tests.TalteVan
         public readonly StandIn Instrument = new StandIn();
         public readonly HMDevice Device = new HMDevice();
         public readonly MivomexIO IO;
+        readonly System.Threading.SynchronizationContext context = System.Threading.SynchronizationContext.Current;
 
         public DriverStandIn(string model)
         {
+            // The drivers' workers report to the thread that started them, as on a program's UI thread.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Instrument.Start(model, 0);
             IO = Device.CreateIO("LAN", "127.0.0.1", Instrument.Port);
             IO.Name = model;
@@ -40,6 +43,7 @@ namespace Tests.TalteVan
         {
             if (IO.IsOpen()) IO.Close();
             Instrument.Stop();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
         }
     }
 }

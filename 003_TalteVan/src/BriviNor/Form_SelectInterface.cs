@@ -384,6 +384,7 @@ namespace BriviNor
             listBox_interface.Items.AddRange(StrCom);
             listBox_interface.Items.AddRange(StrGPIB);
             listBox_interface.Items.AddRange(StrLAN);
+            listBox_interface.Items.AddRange(new MivomexIO_Demo().GetPortNames());
         }
 
         private void Scan()                                   // Scans for available interfaces and in addition for a SCPI device if desired

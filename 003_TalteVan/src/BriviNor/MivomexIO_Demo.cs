@@ -62,11 +62,14 @@ namespace BriviNor
                     // instead.
                     if (this.main.Nodes.Count == 0) //noch keine Commads angelegt, also im Hardcoded Modus
                     {
-                        switch (cmdl[0].ToLower())
+                        // The drivers write these commands with or without the leading colon.
+                        switch (cmdl[0].ToLower().TrimStart(':'))
                         {
                             case "*idn?": Lesepuffer.AddRange(Common.String2ByteArray("MIVOMEX,HMO3524,012345678, HW50231024,SW08.123\n")); break;
-                            case ":syst:dev?": Lesepuffer.AddRange(Common.String2ByteArray("HMO3524\n")); break;
+                            // Answers the model the caller named it (HMDevice names it HMS3010 for an HMS), else HMO3524.
+                            case "syst:dev?": Lesepuffer.AddRange(Common.String2ByteArray((Name == "unknow" || Name == "" ? "HMO3524" : Name) + "\n")); break;
                             case "rmod:freq": HMS_Freq = cmdl[1]; break;
+                            case "rmod:data?":
                             // The reading is (NextDouble - 0.5) * 6, so it lies in [-3, 3) with 5
                             // decimals; for example 0.75 gives 1.5. A decimal comma is swapped for
                             // a dot so the reply reads the same under any culture.
@@ -158,7 +161,7 @@ namespace BriviNor
         //Liste der möglichen Schnittstellen für das Kontro eintragen, Im Kontro entsprechende Kommunikationswege (zbsp COM) wählen oder IP eingeben, Kontro wählt entsprechende Connection
         public override string[] GetPortNames()
         {
-            return new string[] { "DemoPort" };
+            return new string[] { "DemoDevice" };
         }
 
         //Funktionen, die nix machen, werden einfach ignoriert, da Rückgabewerte true sind, soll Kontro weiter machen.
