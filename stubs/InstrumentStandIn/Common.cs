@@ -27,7 +27,8 @@ namespace InstrumentStandIn
                 return 1;
             }
             InstrumentStandIn s = new InstrumentStandIn();
-            s.Start(args[0], int.Parse(args[1]));
+            try { s.Start(args[0], int.Parse(args[1])); }
+            catch (Exception e) { Console.WriteLine(e.Message); return 1; }
             Console.WriteLine("{0} stand-in ({1}) listening on 127.0.0.1:{2}", s.Model, s.Family, s.Port);
             Thread.Sleep(Timeout.Infinite);
             return 0;
