@@ -21,22 +21,15 @@ namespace Tests.TalteVan
             try
             {
                 string[] offered = null;
-                Timer t = new Timer { Interval = 200 };
-                t.Tick += (o, e) =>
+                Ui.WhenShown("Form_SelectInterface", f =>
                 {
-                    Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "Form_SelectInterface");
-                    if (f == null) return;
-                    t.Stop();
-                    ListBox list = (ListBox)f.Controls.Find("listBox_interface", true)[0];
+                    ListBox list = Ui.Find<ListBox>(f, "listBox_interface");
                     offered = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                     list.SelectedItem = "DemoDevice";
-                    ((Button)f.Controls.Find("SelectInterface_Button_OK", true)[0]).PerformClick();
-                };
-                t.Start();
+                    Ui.Find<Button>(f, "SelectInterface_Button_OK").PerformClick();
+                });
                 HMDevice dev = new HMDevice();
                 bool connected = dev.GetConnectionOneDevice("HMS", false, false, "en-US", 0, dir);
-                // A timer an earlier dialog test left running may close the first dialog before ours acts.
-                if (offered == null) connected = dev.GetConnectionOneDevice("HMS", false, false, "en-US", 0, dir);
                 Assert.True(connected);
                 Assert.Contains("DemoDevice", offered);
 

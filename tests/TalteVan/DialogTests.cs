@@ -10,7 +10,7 @@ namespace Tests.TalteVan
     /// <summary>Drives a modal dialog the way a user does: a timer finds it once it is shown.</summary>
     static class Ui
     {
-        public static void WhenShown(string formType, Action<Form> act, int timeoutMs = 30000)
+        public static Timer WhenShown(string formType, Action<Form> act, int timeoutMs = 30000)
         {
             Timer t = new Timer { Interval = 100 };
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
@@ -24,6 +24,7 @@ namespace Tests.TalteVan
                 foreach (Form o in Application.OpenForms.Cast<Form>().ToArray()) if (o.GetType().Name == formType) o.Close();
             };
             t.Start();
+            return t;
         }
         public static T Find<T>(Control c, string name) where T : Control { return (T)c.Controls.Find(name, true).Single(); }
     }
@@ -73,8 +74,9 @@ namespace Tests.TalteVan
             Assert.Equal("LAN [HMO3524]", new HConfiguration.CfgFile(dir + "default.cfg").getValue_String("0", "LastPort"));
 
             // autoconnect: the dialog stays hidden and connects to the saved entry on its own
-            Ui.WhenShown("Form_SelectInterface", f => { }, 15000);
+            Timer guard = Ui.WhenShown("Form_SelectInterface", f => { }, 15000);
             MivomexIO again = new MivomexIO().SelectInterface("en-US", true, 0, true, dir);
+            guard.Stop();
             Assert.IsType<MivomexIO_Ethernet>(again);
             Assert.Equal("HMO3524", again.Name);
         }
