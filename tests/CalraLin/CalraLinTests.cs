@@ -44,6 +44,10 @@ namespace Tests.CalraLin
         protected CalraLinTestBase(CalraLinFixture f)
         {
             fx = f;
+            // settings of a first run in each test
+            string config = Path.Combine(fx.Root, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(config);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
         }
 
         public virtual void Dispose()

@@ -255,9 +255,13 @@ namespace Tests.CalraLin
             markers.PerformClick();
             Assert.False(lower.Panel2Collapsed);
 
+            // demo mode: the DEMO connection posing as an HMS3010
             Click("toolStripMenuItem_Data_Demo");
             Assert.True(form.DemoMode);
             Assert.True(((ToolStripMenuItem)Item("toolStripMenuItem_Data_Demo")).Checked);
+            Assert.NotNull(form.device.Spectrumanalyzer);
+            Assert.Equal(BriviNor.ConnectionType.DEMO, form.device.Spectrumanalyzer.IO.ConnectionsType);
+            Assert.True(Item("toolStripMainButton_StartPremeasure").Enabled);
             Click("toolStripMenuItem_Data_Demo");
             Assert.False(form.DemoMode);
             Assert.Null(form.device.Spectrumanalyzer);

@@ -75,7 +75,7 @@ namespace Tests.TalteVan
             using (DriverStandIn s = new DriverStandIn("HMS3010"))
             {
                 HSpectrumanalyzer hms = s.Device.Spectrumanalyzer;
-                Assert.Equal(2.0, hms.GetFirmware(), 3);
+                Assert.Equal(2.03, hms.GetFirmware(), 3);
                 Assert.Equal("MIVOMEX", hms.GetVendor());
                 Assert.Equal(12345678, hms.GetSerialnummber());
                 Assert.True(hms.CheckPreamplifier());
