@@ -391,7 +391,7 @@ namespace Tests.CalraLin
             Click("toolStripMainButton_PlotterLinLog");
             Assert.True(((ToolStripButton)Item("toolStripMainButton_PlotterLinLog")).Checked);
             Call("markerToolStripMenuItem_Click");   // hides the marker panel (item was checked)
-            form.Close();
+            Click("toolStripMenuItem_Data_Exit");
             Assert.True(form.IsDisposed);
 
             Start();
