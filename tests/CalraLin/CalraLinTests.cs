@@ -173,8 +173,15 @@ namespace Tests.CalraLin
         /// </summary>
         protected void ConnectStandIn()
         {
-            standIn = new InstrumentStandIn.InstrumentStandIn();
-            standIn.Start("HMS3010", 0);
+            InstrumentStandIn.InstrumentStandIn s = new InstrumentStandIn.InstrumentStandIn();
+            s.Start("HMS3010", 0);
+            ConnectStandIn(s);
+            Assert.NotNull(form.device.Spectrumanalyzer);
+        }
+
+        protected void ConnectStandIn(InstrumentStandIn.InstrumentStandIn s)
+        {
+            standIn = s;
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\BrasaLia\\HM PreCom EMC\\";
             Directory.CreateDirectory(dir);
             File.WriteAllText(dir + "default.cfg", "[0]\nBaudrate=0\nHandshake=0\nParity=0\nStopbits=0\nIP=127.0.0.1\nPort=" + standIn.Port + "\nLastPort=LAN [HMS3010]\n");
@@ -183,7 +190,6 @@ namespace Tests.CalraLin
             ((ToolStripMenuItem)Item("toolStripMenuItem_Device")).DropDownItems["toolStripMenuItem_Device_Add"].PerformClick();
             boxes.Dispose();
             Call("toolStripMenuItem_Device_DropDownClosed");
-            Assert.NotNull(form.device.Spectrumanalyzer);
         }
 
         /// <summary>
@@ -247,6 +253,35 @@ namespace Tests.CalraLin
             Assert.True(listed.Checked);
             listed.PerformClick();
             Assert.NotNull(form.device.Spectrumanalyzer);
+        }
+
+        /// <summary>The analyzer stand-in with a firmware older than the program needs.</summary>
+        private class OldFirmwareStandIn : InstrumentStandIn.InstrumentStandIn
+        {
+            public OldFirmwareStandIn()
+            {
+                Start("HMS3010", 0);
+                Func<Command, bool> analyzer = FamilyCommand;
+                FamilyCommand = c =>
+                {
+                    if (c.Header != "*IDN") return analyzer(c);
+                    c.Reply(Identity.Replace("SW02.030", "SW02.010") + "\n");
+                    return true;
+                };
+            }
+        }
+
+        [Fact]
+        public void Connect_OldFirmware_IsRefused()
+        {
+            Start();
+            string shown = null;
+            WhenOpen(f => f.GetType().Name == "MessageBoxForm" && f.Text == form.NameOfThisSoftware, f => { shown = All(f).OfType<Label>().Select(l => l.Text).FirstOrDefault(t => t.Contains("2.022")) ?? "?"; f.Close(); });
+            ConnectStandIn(new OldFirmwareStandIn());
+            Assert.Null(form.device.Spectrumanalyzer);
+            Assert.NotNull(shown);
+            NewMeasurement(1000000, 2000000, 100000);
+            Assert.False(Item("toolStripMainButton_StartPremeasure").Enabled);
         }
 
         [Fact]
