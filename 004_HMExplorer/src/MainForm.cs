@@ -906,7 +906,7 @@ namespace HMExplorer
                         switch (ItemsH[i].IO.ConnectionsType)
                         {
                             #region COM
-                            case ConnectionType.ComSerialPort:
+                            case ConnectionType.COM:
                                 {
                                     Parameters = ItemsH[i].IO.GetParameter();
 
@@ -1040,11 +1040,12 @@ namespace HMExplorer
                     Console.Write("Con not creat list with GPIB because of \n" + er.Message);
                 }
             }
+            String[] v = new String[] { };
             if (sVirtual)
             {
                 try
                 {
-                    u = new MivomexIO_Demo().GetPortNames();
+                    v = new MivomexIO_Demo().GetPortNames();
                 }
                 catch (Exception er)
                 {
@@ -1057,6 +1058,7 @@ namespace HMExplorer
             ports.AddRange(s);
             ports.AddRange(t);
             ports.AddRange(u);
+            ports.AddRange(v);
 
             Console.WriteLine("Founded interfaces");
             foreach (String p in ports)
@@ -1528,10 +1530,10 @@ namespace HMExplorer
                 }
                 else
                 {
-                    IconListLarge.Images.Add(name, IconListLarge.Images["Device_unknow"]);
-                    IconListLarge.Images.Add(name + "2", IconListLarge.Images["Device_unknow"]);
-                    IconListSmall.Images.Add(name, IconListSmall.Images["Device_unknow"]);
-                    IconListSmall.Images.Add(name + "2", IconListSmall.Images["Device_unknow"]);
+                    IconListLarge.Images.Add(name, IconListLarge.Images[DeviceType.UNKNOW.ToString()]);
+                    IconListLarge.Images.Add(name + "2", IconListLarge.Images[DeviceType.UNKNOW.ToString()]);
+                    IconListSmall.Images.Add(name, IconListSmall.Images[DeviceType.UNKNOW.ToString()]);
+                    IconListSmall.Images.Add(name + "2", IconListSmall.Images[DeviceType.UNKNOW.ToString()]);
                     ItemsH[ItemsH.Count - 1].SetImage(name);
                 }
 
@@ -1607,7 +1609,7 @@ namespace HMExplorer
         }
         private void RefreshDevices(ConnectionType type)
         {
-            // Leaves timerDevices disabled; this method does not enable it again.
+            // Stops timerDevices; RefreshGroups at the end starts it again.
             timerDevices.Enabled = false;
             // Blocks the calling thread for one timer interval.
             Thread.Sleep(timerDevices.Interval);
@@ -1665,11 +1667,11 @@ namespace HMExplorer
             #region Remove ExeModul
             // DetectApps rebuilds external-program entries from ordner, so edits made to label or
             // parameters must be copied back here.
-            for (int i = 0; i < ItemsH.Count - 1; i++)
+            for (int i = 0; i < ItemsH.Count; i++)
             {
                 if (ItemsH[i].ModulPfad.Contains(".exe"))
                 {
-                    for (int j = 0; j < ordner.Count - 1; j++)
+                    for (int j = 0; j < ordner.Count; j++)
                     {
                         if (ItemsH[i].ModulPfad == ordner[j][0])
                         {
@@ -1698,10 +1700,9 @@ namespace HMExplorer
         }
         private void RefreshGroups()
         {
-            foreach (ListViewItem litem in this.MainListView.Items)
-            {
-                litem.Remove();
-            }
+            // Clear instead of Remove inside a foreach: Mono enumerates the live collection and
+            // skipped every second item, which then could not be added again.
+            this.MainListView.Items.Clear();
             {
                 // Filled in reverse, so the DeviceAdd entry at index 0 is added last.
                 for (int i = ItemsH.Count - 1; i >= 0; i--)
@@ -1728,6 +1729,7 @@ namespace HMExplorer
                     if (item.Group.Name == "HMModul" && soft) this.MainListView.Items.Add(item);
                 }
             }
+            timerDevices.Enabled = true;
         }
         #endregion
         #region Такая ли нужна была функция
@@ -2184,7 +2186,7 @@ namespace HMExplorer
                                             foundModul = true; j = ItemsH[i].SupportedDevices.Length;
                                         }
                                 }
-                                if (!foundModul) { ItemsH[i].Enable(); } 
+                                if (!foundModul) { ItemsH[i].Disable(); } 
                             }
                         }
                         return;
@@ -2340,6 +2342,7 @@ namespace HMExplorer
                 resIO.Close();
                 RefreshAll(false);
             }
+            timerDevices.Enabled = true;
 
             return resIO;
         }
@@ -2636,7 +2639,7 @@ namespace HMExplorer
                     if (!exist && !ItemsH[i].IO.IsOpen()) RefreshDevices(ConnectionType.USB);
 
                 }
-                else if (ItemsH[i].Type == ItemType.Device && ItemsH[i].IO.ConnectionsType == ConnectionType.ComSerialPort) { }
+                else if (ItemsH[i].Type == ItemType.Device && ItemsH[i].IO.ConnectionsType == ConnectionType.COM) { }
                 else
                 {
                     // LAN devices are pinged only when the counter exceeds CheckPingEvery. The
@@ -3103,7 +3106,7 @@ namespace HMExplorer
                                     if (sUSB) { ItemsH.RemoveAt(i); i = 0; }
                                 }
                                 break;
-                            case ConnectionType.ComSerialPort:
+                            case ConnectionType.COM:
                                 {
                                     if (sCOM) { ItemsH.RemoveAt(i); i = 0; }
                                 }

@@ -86,6 +86,7 @@ namespace BriviNor
         NGA102,
         NGA141,
         NGA142,
-        SwUnit
+        SwUnit,
+        Virtual_Device
     }
 }
