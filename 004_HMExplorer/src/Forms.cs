@@ -236,8 +236,8 @@ namespace HMExplorer
             // beside the folder and their names begin with its name.
             String dir = Path.GetDirectoryName(Program.ExceptionsPath);
             if (Directory.Exists(dir))
-                foreach (String f in Directory.GetFiles(dir, "*.hmex", SearchOption.AllDirectories))
-                    lFiles.Items.Add(f);
+                foreach (String f in Directory.GetFiles(dir, "*.hmex"))
+                    if (f.StartsWith(Program.ExceptionsPath.TrimEnd('\\'))) lFiles.Items.Add(f);
         }
         void lFiles_SelectedIndexChanged(object sender, EventArgs e)
         {

@@ -27,7 +27,10 @@ namespace Tests.Explorer
         static readonly string[] PersonalDirs = { "Screenshots\\", "Device Settings\\", "Curve\\", "HM PreCom EMC\\" };
         readonly string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         readonly List<string> created = new List<string>();
+        readonly Timer watchdog = new Timer { Interval = 500 };
+        readonly Dictionary<Form, DateTime> modal = new Dictionary<Form, DateTime>();
         public MainForm Form;
+        public InstrumentStandIn.InstrumentStandIn Instrument;
 
         public ExplorerHost()
         {
@@ -37,6 +40,16 @@ namespace Tests.Explorer
             foreach (string d in PersonalDirs)
                 if (!Directory.Exists(Personal + d)) created.Add(Personal + d);
             TestModul.Reset();
+            // A dialog no test expects would block the run: each modal window is closed after 15 s.
+            watchdog.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (!modal.ContainsKey(f)) modal[f] = DateTime.Now;
+                    else if ((DateTime.Now - modal[f]).TotalSeconds > 15) { Console.WriteLine("Closing " + f.Text); f.Close(); }
+                }
+            };
+            watchdog.Start();
         }
 
         public static string GlobalSet { get { return MainForm.SettingsPathGlobal + "Global.set"; } }
@@ -60,6 +73,16 @@ namespace Tests.Explorer
             for (int i = 0; i < lan.Length; i++)
                 l.AddRange(new[] { "[" + (i + 1) + "]", "ConnectionType=LAN", "DeviceName=HMO3524", "IP=" + lan[i].Split(':')[0], "Port=" + lan[i].Split(':')[1] });
             File.WriteAllLines(Ini, l);
+        }
+
+        /// <summary>The instrument stand-in on 127.0.0.1, saved in settings.ini as a LAN device.</summary>
+        public MainForm StartWithInstrument(string model = "HMO3524")
+        {
+            Instrument = new InstrumentStandIn.InstrumentStandIn();
+            Instrument.Start(model, 0);
+            WriteGlobalSet("en-US");
+            WriteIni(false, "127.0.0.1:" + Instrument.Port);
+            return Start();
         }
 
         public MainForm Start()
@@ -141,10 +164,13 @@ namespace Tests.Explorer
 
         public void Dispose()
         {
+            watchdog.Stop();
+            watchdog.Dispose();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 if (f != Form) { f.Close(); f.Dispose(); }
             if (Form != null && !Form.IsDisposed) { Form.Close(); Form.Dispose(); }
             Application.DoEvents();
+            if (Instrument != null) Instrument.Stop();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
             try { Directory.Delete(Root, true); } catch (DirectoryNotFoundException) { }
             foreach (string d in created) if (Directory.Exists(d)) Directory.Delete(d, true);
