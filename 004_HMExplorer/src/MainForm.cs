@@ -1951,6 +1951,12 @@ namespace HMExplorer
                         MenuForModuls(d, itType);
                     }
                 }
+                else
+                {
+                    // The "Add device" tile: no Refresh or Remove left over from a device's menu.
+                    refreshSmallMenu.Visible = false;
+                    removeSmallMenu.Visible = false;
+                }
             }
             else
             {

@@ -396,5 +396,22 @@ namespace Tests.Explorer
                 dev.IO.Close();
             }
         }
+    
+        [Fact]
+        public void TheAddDeviceTileOffersNoRefreshLeftFromADevicesMenu()
+        {
+            using (ExplorerHost x = new ExplorerHost())
+            {
+                x.WriteGlobalSet("en-US");
+                x.WriteIni(true);
+                x.Start();
+                x.OpenContextMenu(x.Items.Single(h => h.Type == ItemType.Device));
+                x.CloseContextMenu();
+                Assert.True(x.Get<ToolStripMenuItem>("refreshSmallMenu").Available);
+                x.OpenContextMenu(x.Items[0]);
+                Assert.False(x.Get<ToolStripMenuItem>("refreshSmallMenu").Available);
+                Assert.False(x.Get<ToolStripMenuItem>("removeSmallMenu").Available);
+            }
+        }
     }
 }
