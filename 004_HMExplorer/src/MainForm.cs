@@ -1413,6 +1413,13 @@ namespace HMExplorer
             {
                 typePoint = assembly.GetTypes();
             }
+            catch (ReflectionTypeLoadException er)
+            {
+                // Types whose base assembly is missing (WPF under Mono) are left out; the others
+                // are still searched, so such a module is listed and fails only when started.
+                Console.WriteLine("Not all types of {0} could be loaded: {1}", path, er.LoaderExceptions[0].Message);
+                typePoint = Array.FindAll(er.Types, t => t != null);
+            }
             catch (Exception er)
             {
                 HMExceptionCreator.Create(er, Program.ExceptionsPath);
