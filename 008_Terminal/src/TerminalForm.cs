@@ -77,8 +77,8 @@ namespace Terminal
         private bool BinToFile = true;
         private string BinToAsciiFormat = "x{0:X2}";
         private string SettingsPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\HMExplorer\\Terminal\\";
-        private string SettingsPathGlobal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\HMExplorer\\GlobalSettings\\";
-        private string AppTempPath = Path.GetTempPath() + "Terminal\\";
+        private string SettingsPathGlobal = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Bellefen-Prisator\\HMExplorer\\GlobalSettings\\";
+        private string AppTempPath = Path.Combine(Path.GetTempPath(), "Terminal") + Path.DirectorySeparatorChar;
 
         private MivomexIOCollection DeviceList;
         private Skript Skript;
@@ -293,7 +293,6 @@ namespace Terminal
                         this.TimeStampFormat = (string)Formatter.Deserialize(stream);
 
                         stream.Close();
-                        this.OpenSCPITreeAutomatically = true;
                         this.Invalidate();
                     }
                 }
@@ -636,6 +635,7 @@ namespace Terminal
                 this.Worker.IO = io;
                 this.tInput.Enabled = true;
                 this.bSend.Enabled = true;
+                this.bPlay.Enabled = true;
                 this.OutputAddString(DateTime.Now.ToString(this.TimeStampFormat) + " " + this.Worker.IO.Instrument + "# " + rm.GetString("ConnectToDevice"));
                 SendData("*IDN?");
                 if (OpenSCPITreeAutomatically)
@@ -780,6 +780,10 @@ namespace Terminal
             this.SaveLokalSettings();
         }
 
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
 
 
         #endregion MainWindow
@@ -1050,7 +1054,7 @@ namespace Terminal
                 case DeviceType.HMS1010:
                 case DeviceType.HMS3000:
                 case DeviceType.HMS3010:
-                case DeviceType.HMSX:
+                case DeviceType.HMS:
                     LoadSCPI(new MemoryStream(Properties.Resources.HMS_SCPI));
                     break;
                 case DeviceType.HMP2020:
