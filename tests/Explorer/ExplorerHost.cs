@@ -46,7 +46,7 @@ namespace Tests.Explorer
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     if (!modal.ContainsKey(f)) modal[f] = DateTime.Now;
-                    else if ((DateTime.Now - modal[f]).TotalSeconds > 15) { Console.WriteLine("Closing " + f.Text); f.Close(); }
+                    else if ((DateTime.Now - modal[f]).TotalSeconds > 15) { Console.WriteLine("Closing " + f.GetType().Name + " " + f.Text); f.Close(); }
                 }
             };
             watchdog.Start();
@@ -136,19 +136,23 @@ namespace Tests.Explorer
         /// Acts on the next dialog whose type name is typeName, from a timer that runs in the
         /// dialog's own message loop. After 30 s every modal window is closed, so no test hangs.
         /// </summary>
-        public static void OnDialog(string typeName, Action<Form> act)
+        static readonly List<Timer> dialogTimers = new List<Timer>();
+        public static void OnDialog(string typeName, Action<Form> act, Func<Form, bool> ready = null)
         {
             Timer t = new Timer { Interval = 100 };
+            dialogTimers.Add(t);
             Stopwatch sw = Stopwatch.StartNew();
             t.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
-                    if (f.GetType().Name == typeName && f.Visible)
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f.GetType().Name == typeName && (f.Visible || f.Modal) && (ready == null || ready(f)))
                     {
                         t.Stop(); t.Dispose();
                         act(f);
                         return;
                     }
+                }
                 if (sw.Elapsed.TotalSeconds > 30)
                 {
                     t.Stop(); t.Dispose();
@@ -157,6 +161,27 @@ namespace Tests.Explorer
             };
             t.Start();
         }
+        /// <summary>
+        /// "Add device" through the interface dialog of 003 as a user does it: IP 127.0.0.1 and
+        /// the stand-in's port, Refresh, the LAN entry that now shows the model, OK. The dialog's
+        /// first scan probes the default LAN address (MIVOMEX_LAN_IP, port 50000), where nothing
+        /// listens: its "Connection refused" box is closed.
+        /// </summary>
+        public void AddDeviceOnLan()
+        {
+            OnDialog("MessageBoxForm", f => f.Close());
+            OnDialog("Form_SelectInterface", f =>
+            {
+                Control<TextBox>(f, "textBox_LAN_IP").Text = "127.0.0.1";
+                Control<TextBox>(f, "textBox_LAN_Port").Text = Instrument.Port.ToString();
+                Control<Button>(f, "Transfer_Button_Refresh").PerformClick();
+                ListBox l = Control<ListBox>(f, "listBox_interface");
+                l.SelectedIndex = l.Items.Cast<object>().ToList().FindIndex(o => o.ToString().StartsWith("LAN [HMO3524]"));
+                Control<Button>(f, "SelectInterface_Button_OK").PerformClick();
+            }, f => Control<Button>(f, "Transfer_Button_Refresh").Enabled);
+            Form.StartAppOrDevice(Items[0].Item, false);
+        }
+
         public static T Control<T>(Form f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
@@ -166,6 +191,8 @@ namespace Tests.Explorer
         {
             watchdog.Stop();
             watchdog.Dispose();
+            foreach (Timer t in dialogTimers) t.Dispose();
+            dialogTimers.Clear();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 if (f != Form) { f.Close(); f.Dispose(); }
             if (Form != null && !Form.IsDisposed) { Form.Close(); Form.Dispose(); }

@@ -65,15 +65,7 @@ namespace Tests.Explorer
                 x.WriteGlobalSet("en-US");
                 x.WriteIni(false);
                 x.Start();
-                ExplorerHost.OnDialog("Form_SelectInterface", f =>
-                {
-                    ListBox l = ExplorerHost.Control<ListBox>(f, "listBox_interface");
-                    l.SelectedIndex = l.Items.Cast<object>().ToList().FindIndex(o => o.ToString().Contains("LAN"));
-                    ExplorerHost.Control<TextBox>(f, "textBox_LAN_IP").Text = "127.0.0.1";
-                    ExplorerHost.Control<TextBox>(f, "textBox_LAN_Port").Text = x.Instrument.Port.ToString();
-                    ExplorerHost.Control<Button>(f, "SelectInterface_Button_OK").PerformClick();
-                });
-                x.Form.StartAppOrDevice(x.Items[0].Item, false);
+                x.AddDeviceOnLan();
 
                 HItem dev = x.Find("HMO3524");
                 Assert.Equal(ItemType.DeviceUser, dev.Type);
@@ -349,15 +341,7 @@ namespace Tests.Explorer
                 x.WriteGlobalSet("en-US");
                 x.WriteIni(false);
                 x.Start();
-                ExplorerHost.OnDialog("Form_SelectInterface", f =>
-                {
-                    ListBox l = ExplorerHost.Control<ListBox>(f, "listBox_interface");
-                    l.SelectedIndex = l.Items.Cast<object>().ToList().FindIndex(o => o.ToString().Contains("LAN"));
-                    ExplorerHost.Control<TextBox>(f, "textBox_LAN_IP").Text = "127.0.0.1";
-                    ExplorerHost.Control<TextBox>(f, "textBox_LAN_Port").Text = x.Instrument.Port.ToString();
-                    ExplorerHost.Control<Button>(f, "SelectInterface_Button_OK").PerformClick();
-                });
-                x.Form.StartAppOrDevice(x.Items[0].Item, false);
+                x.AddDeviceOnLan();
                 x.Click("detailsIconMainMenu");
                 x.Click("hideMenuMainMenu");
                 x.Form.Size = new Size(640, 420);
