@@ -450,14 +450,17 @@ namespace HMExplorer
                         if (st != null)
                         {
                             BinaryFormatter bf = new BinaryFormatter();
+                            // The separators follow the platform: under Mono "\\" is part of a name,
+                            // and these folders would land beside the home folder, where a user
+                            // may not write, so the first start failed there.
                             String PathScr = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                                "\\Bellefen-Prisator\\HMExplorer\\Screenshots\\";
+                                "\\Bellefen-Prisator\\HMExplorer\\Screenshots\\".Replace('\\', Path.DirectorySeparatorChar);
                             String PathDevSetting = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                                "\\Bellefen-Prisator\\HMExplorer\\Device Settings\\";
+                                "\\Bellefen-Prisator\\HMExplorer\\Device Settings\\".Replace('\\', Path.DirectorySeparatorChar);
                             String PathCurve = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                                "\\Bellefen-Prisator\\HMExplorer\\Curve\\";
+                                "\\Bellefen-Prisator\\HMExplorer\\Curve\\".Replace('\\', Path.DirectorySeparatorChar);
                             String PathPrecom = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                                "\\Bellefen-Prisator\\HMExplorer\\HM PreCom EMC\\";
+                                "\\Bellefen-Prisator\\HMExplorer\\HM PreCom EMC\\".Replace('\\', Path.DirectorySeparatorChar);
 
                             Directory.CreateDirectory(PathScr);
                             Directory.CreateDirectory(PathDevSetting);

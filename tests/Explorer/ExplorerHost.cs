@@ -23,8 +23,10 @@ namespace Tests.Explorer
         // inside Root, beside its folder "cfg".
         static readonly string Root = Path.Combine(Path.GetTempPath(), "hmexplorer-tests" + Process.GetCurrentProcess().Id);
         public static readonly string Config = Path.Combine(Root, "cfg");
-        static readonly string Personal = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\Bellefen-Prisator\\HMExplorer\\";
-        static readonly string[] PersonalDirs = { "Screenshots\\", "Device Settings\\", "Curve\\", "HM PreCom EMC\\" };
+        // The folders the first start makes under My Documents ($HOME under Mono).
+        public static readonly string Documents = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Bellefen-Prisator");
+        static readonly string[] PersonalDirs = { Documents, Path.Combine(Documents, "HMExplorer"), Path.Combine(Documents, "HMExplorer", "Screenshots"),
+            Path.Combine(Documents, "HMExplorer", "Device Settings"), Path.Combine(Documents, "HMExplorer", "Curve"), Path.Combine(Documents, "HMExplorer", "HM PreCom EMC") };
         readonly string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         readonly List<string> created = new List<string>();
         readonly Timer watchdog = new Timer { Interval = 500 };
@@ -38,7 +40,7 @@ namespace Tests.Explorer
             if (Directory.Exists(Root)) Directory.Delete(Root, true);
             Directory.CreateDirectory(Config);
             foreach (string d in PersonalDirs)
-                if (!Directory.Exists(Personal + d)) created.Add(Personal + d);
+                if (!Directory.Exists(d)) created.Add(d);
             TestModul.Reset();
             // A dialog no test expects would block the run: each modal window is closed after 15 s.
             watchdog.Tick += delegate
@@ -200,7 +202,7 @@ namespace Tests.Explorer
             if (Instrument != null) Instrument.Stop();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
             try { Directory.Delete(Root, true); } catch (DirectoryNotFoundException) { }
-            foreach (string d in created) if (Directory.Exists(d)) Directory.Delete(d, true);
+            foreach (string d in created.AsEnumerable().Reverse()) if (Directory.Exists(d)) Directory.Delete(d, true);
         }
     }
 

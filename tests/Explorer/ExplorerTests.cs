@@ -24,6 +24,7 @@ namespace Tests.Explorer
                 });
                 MainForm m = x.Start();
                 Assert.True(File.Exists(ExplorerHost.GlobalSet));
+                Assert.True(Directory.Exists(Path.Combine(ExplorerHost.Documents, "HMExplorer", "Curve")));
                 Assert.Equal("de-DE", m.Language);
                 Assert.NotNull(m.rm);
                 Assert.True(m.Visible);
