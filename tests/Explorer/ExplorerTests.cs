@@ -398,5 +398,24 @@ namespace Tests.Explorer
                 Assert.False(x.Get<ToolStripMenuItem>("removeSmallMenu").Available);
             }
         }
+    
+        [Fact]
+        public void ListsPowerAndStartsItLikeTheOtherModules()
+        {
+            // Power.dll's WPF types do not load under Mono: the module is listed all the same,
+            // and starting it ends in a report and a message instead of its window.
+            using (ExplorerHost x = new ExplorerHost())
+            {
+                x.StartWithInstrument("HMC8015");
+                HItem power = x.Items.Single(h => h.ModulName == "Power.dll:Power.MainForm");
+                Assert.Equal(DeviceType.HMC8015, power.SupportedDevices.Single());
+                string message = null;
+                ExplorerHost.OnDialog("MessageBoxForm", f => { message = f.Text; f.Close(); });
+                ExplorerHost.OnDialog("FormStartWith", f => { ((FormStartWith)f).lModuls.SelectedItem = power.ModulLabel; ((FormStartWith)f).bStart.PerformClick(); });
+                x.Form.StartAppOrDevice(x.Find("HMC8015").Item, false);
+                Assert.Equal("HMExplorer", message);
+                Assert.NotEmpty(Directory.GetFiles(Path.GetDirectoryName(MainForm.SettingsPathGlobal), "*.hmex"));
+            }
+        }
     }
 }
