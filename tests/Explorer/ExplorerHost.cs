@@ -37,7 +37,13 @@ namespace Tests.Explorer
         public ExplorerHost()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Config);
-            if (Directory.Exists(Root)) Directory.Delete(Root, true);
+            // Also what a run that ended early (a crashed test host) left behind.
+            foreach (string d in Directory.GetDirectories(Path.GetTempPath(), "hmexplorer-tests*"))
+            {
+                int pid;
+                if (d == Root || (int.TryParse(d.Substring(d.LastIndexOf("tests") + 5), out pid) && !Process.GetProcesses().Any(p => p.Id == pid)))
+                    Directory.Delete(d, true);
+            }
             Directory.CreateDirectory(Config);
             foreach (string d in PersonalDirs)
                 if (!Directory.Exists(d)) created.Add(d);
