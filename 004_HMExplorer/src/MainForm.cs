@@ -450,9 +450,8 @@ namespace HMExplorer
                         if (st != null)
                         {
                             BinaryFormatter bf = new BinaryFormatter();
-                            // The separators follow the platform: under Mono "\\" is part of a name,
-                            // and these folders would land beside the home folder, where a user
-                            // may not write, so the first start failed there.
+                            // The platform's separator keeps these folders inside My Documents under
+                            // Mono too, where "\\" is part of a name and would put them beside it.
                             String PathScr = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
                                 "\\Bellefen-Prisator\\HMExplorer\\Screenshots\\".Replace('\\', Path.DirectorySeparatorChar);
                             String PathDevSetting = Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
@@ -1710,8 +1709,7 @@ namespace HMExplorer
         }
         private void RefreshGroups()
         {
-            // Clear instead of Remove inside a foreach: Mono enumerates the live collection and
-            // skipped every second item, which then could not be added again.
+            // Clear, not Remove inside a foreach: Mono enumerates the live collection.
             this.MainListView.Items.Clear();
             {
                 // Filled in reverse, so the DeviceAdd entry at index 0 is added last.
