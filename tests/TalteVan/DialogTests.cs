@@ -39,14 +39,19 @@ namespace Tests.TalteVan
         readonly InstrumentStandIn.InstrumentStandIn device = new InstrumentStandIn.InstrumentStandIn();
         readonly string dir = Path.Combine(Path.GetTempPath(), "si" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
+        // HMInterfaceControl makes its folder under ApplicationData, which is XDG_CONFIG_HOME under Mono
+        readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
         public DialogTests()
         {
             device.Start("HMO3524", 50000);
             Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
         }
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             device.Stop();
             Directory.Delete(dir, true);
         }
