@@ -254,7 +254,7 @@ namespace Dalsavik
     /// </summary>
     public static class StartNewModul
     {
-        public static void Run(MivomexIO io, MivomexIOCollection col, String NameSpace, String Pfad, String Form)
+        public static void Run(MivomexIO io, MivomexIOCollection col, String NameSpace, String Pfad, String Form, String Label)
         {
             try
             {
@@ -263,7 +263,7 @@ namespace Dalsavik
             }
             catch (Exception ex)
             {
-                Failed(ex, Form);
+                Failed(ex, Label);
             }
         }
         internal static void Failed(Exception ex, String modul)

@@ -2424,7 +2424,7 @@ namespace HMExplorer
                     modul_index = GetModul(modulsUnique[st_tag]);
                     if (st_tag >= 0 && !ItemsH[modul_index].ModulPfad.Contains(".exe"))
                     {
-                        StartNewModul.Run(ItemsH[i].IO, Collection, ItemsH[modul_index].NameSpace, ItemsH[modul_index].ModulPfad, ItemsH[modul_index].Form);
+                        StartNewModul.Run(ItemsH[i].IO, Collection, ItemsH[modul_index].NameSpace, ItemsH[modul_index].ModulPfad, ItemsH[modul_index].Form, ItemsH[modul_index].ModulLabel);
                     } else if (st_tag >= 0 && ItemsH[modul_index].ModulPfad.Contains(".exe")) { ItemsH[modul_index].ToDo(Collection); }
                 }
             }
@@ -2437,7 +2437,7 @@ namespace HMExplorer
         {
             if (!ItemsH[modul].ModulPfad.Contains(".exe"))
             {
-                StartNewModul.Run(ItemsH[device].IO, Collection, ItemsH[modul].NameSpace, ItemsH[modul].ModulPfad, ItemsH[modul].Form);
+                StartNewModul.Run(ItemsH[device].IO, Collection, ItemsH[modul].NameSpace, ItemsH[modul].ModulPfad, ItemsH[modul].Form, ItemsH[modul].ModulLabel);
             }
             else if (ItemsH[modul].ModulPfad.Contains(".exe")) { ItemsH[modul].ToDo(Collection); }
         }
@@ -2735,7 +2735,7 @@ namespace HMExplorer
             }
             // -2 sizes the column to its header, and as the last column it takes up the remaining
             // width.
-            cComment.Width = -2;
+            if (MainListView.View == View.Details) cComment.Width = -2;
         }
 
         #endregion

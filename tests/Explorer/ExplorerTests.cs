@@ -249,6 +249,25 @@ namespace Tests.Explorer
         }
 
         [Fact]
+        public void SmallIconsKeepsItsEntriesAnIconApartAfterTheSavedSizeIsApplied()
+        {
+            // Mono steps the Small icons columns by the narrowest column's width (Port, 60 px):
+            // the icons stand apart, longer labels run under the next entry.
+            using (ExplorerHost x = new ExplorerHost())
+            {
+                x.WriteGlobalSet("en-US");
+                x.WriteIni(true);
+                x.Start();
+                x.Click("smallIconMainMenu");
+                Rectangle[] b = x.List.Items.Cast<ListViewItem>().Select(i => i.Bounds).ToArray();
+                Assert.True(b.Length > 2);
+                for (int i = 0; i < b.Length; i++)
+                    for (int j = i + 1; j < b.Length; j++)
+                        Assert.False(b[i].Y == b[j].Y && Math.Abs(b[i].X - b[j].X) < x.List.SmallImageList.ImageSize.Width, b[i] + " " + b[j]);
+            }
+        }
+
+        [Fact]
         public void SettingsDialogTurnsTheDemoConnectionOnForTheNextStart()
         {
             using (ExplorerHost x = new ExplorerHost())
@@ -410,10 +429,11 @@ namespace Tests.Explorer
                 HItem power = x.Items.Single(h => h.ModulName == "Power.dll:Power.MainForm");
                 Assert.Equal(DeviceType.HMC8015, power.SupportedDevices.Single());
                 string message = null;
-                ExplorerHost.OnDialog("MessageBoxForm", f => { message = f.Text; f.Close(); });
+                // Mono's message box keeps its text in a field of its own.
+                ExplorerHost.OnDialog("MessageBoxForm", f => { message = f.Text + "|" + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f); f.Close(); });
                 ExplorerHost.OnDialog("FormStartWith", f => { ((FormStartWith)f).lModuls.SelectedItem = power.ModulLabel; ((FormStartWith)f).bStart.PerformClick(); });
                 x.Form.StartAppOrDevice(x.Find("HMC8015").Item, false);
-                Assert.Equal("HMExplorer", message);
+                Assert.StartsWith("HMExplorer|" + power.ModulLabel + ": ", message);
                 Assert.NotEmpty(Directory.GetFiles(Path.GetDirectoryName(MainForm.SettingsPathGlobal), "*.hmex"));
             }
         }
