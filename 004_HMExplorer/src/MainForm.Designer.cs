@@ -557,11 +557,12 @@ namespace HMExplorer
             // cPort
             // 
             this.cPort.Text = "Port";
+            this.cPort.Width = 150;
             // 
             // cSerialNummber
             // 
             this.cSerialNummber.Text = "Serial number";
-            this.cSerialNummber.Width = 100;
+            this.cSerialNummber.Width = 150;
             // 
             // cComment
             // 

@@ -249,10 +249,9 @@ namespace Tests.Explorer
         }
 
         [Fact]
-        public void SmallIconsKeepsItsEntriesAnIconApartAfterTheSavedSizeIsApplied()
+        public void SmallIconsShowsEveryEntryApartAfterTheSavedSizeIsApplied()
         {
-            // Mono steps the Small icons columns by the narrowest column's width (Port, 60 px):
-            // the icons stand apart, longer labels run under the next entry.
+            // Mono steps the Small icons columns by the narrowest column's width.
             using (ExplorerHost x = new ExplorerHost())
             {
                 x.WriteGlobalSet("en-US");
@@ -263,7 +262,7 @@ namespace Tests.Explorer
                 Assert.True(b.Length > 2);
                 for (int i = 0; i < b.Length; i++)
                     for (int j = i + 1; j < b.Length; j++)
-                        Assert.False(b[i].Y == b[j].Y && Math.Abs(b[i].X - b[j].X) < x.List.SmallImageList.ImageSize.Width, b[i] + " " + b[j]);
+                        Assert.False(b[i].IntersectsWith(b[j]), b[i] + " " + b[j]);
             }
         }
 
