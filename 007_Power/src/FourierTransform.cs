@@ -12,8 +12,8 @@ namespace Power
     }
 
     /// <summary>
-    /// Discrete Fourier transform in place. Forward uses exp(-i...) and divides by the length;
-    /// Backward uses exp(+i...) unscaled, so a spectrum of RMS-scaled amplitudes gives the samples
+    /// Discrete Fourier transform in place. Forward uses exp(+i...) and divides by the length;
+    /// Backward uses exp(-i...) unscaled, so a spectrum of RMS-scaled amplitudes gives the samples
     /// of one period.
     /// </summary>
     public static class FourierTransform
@@ -29,7 +29,7 @@ namespace Power
                 double re = 0, im = 0;
                 for (int j = 0; j < n; j++)
                 {
-                    double arg = -(int)direction * 2.0 * Math.PI * k * j / n;
+                    double arg = (int)direction * 2.0 * Math.PI * k * j / n;
                     double cos = Math.Cos(arg), sin = Math.Sin(arg);
                     re += data[j].Re * cos - data[j].Im * sin;
                     im += data[j].Re * sin + data[j].Im * cos;

@@ -220,7 +220,7 @@ namespace InstrumentStandIn
                 // Odd harmonics fall off as 1/k (current) and 1/k^2 (voltage); even ones are near zero.
                 double fu = k == 1 ? 1 : (k % 2 == 1 ? 0.03 / k : 0.001), fi = k == 1 ? 1 : (k % 2 == 1 ? 0.3 / k : 0.002);
                 v["UK" + k] = urms * fu; v["IK" + k] = irms * fi;
-                v["PHIUK" + k] = 0; v["PHIIK" + k] = -phi * k;
+                v["PHIUK" + k] = 0; v["PHIIK" + k] = phi * k;
             }
             string[] items = Get("CHAN:MEAS:FUNC", "URMS").Split(',');
             float[] r = new float[items.Length];

@@ -162,6 +162,32 @@ namespace Tests.Power
         }
 
         [Fact]
+        public void Rebuilt_waveform_rises_from_a_0_degree_fundamental_and_the_current_lags()
+        {
+            using (PowerRig rig = new PowerRig())
+            using (Form f = new Form())
+            {
+                WaveformControl wave = new WaveformControl();
+                f.Controls.Add(wave);
+                f.Show();
+                wave.Worker = rig.Worker;
+                int updates = 0;
+                rig.Worker.MeasurementIsReceived += (s, e) => { if (e.Operation.IsUpdatingEvent) updates++; };
+                rig.Connect();
+                rig.Start();
+                rig.Pump(() => updates >= 2, 10000);
+                rig.Stop();
+                ZedGraphControl z = wave.Controls.OfType<ZedGraphControl>().First();
+                GraphPane waveform = z.MasterPane.PaneList.First(p => p.CurveList[0].Points.Count == 128);
+                IPointList u = waveform.CurveList[0].Points, i = waveform.CurveList[1].Points;
+                // The voltage's harmonics have phase 0: u = 230 * sqrt(2) * sin(wt), plus 3 % harmonics.
+                Assert.InRange(u[32].Y, 310, 340);
+                // The inductive load's current lags by 30 degrees, so it is still negative at t = 0.
+                Assert.True(i[0].Y < 0);
+            }
+        }
+
+        [Fact]
         public void Inrush_capture_is_fetched_and_drawn()
         {
             using (PowerRig rig = new PowerRig())
