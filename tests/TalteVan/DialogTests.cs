@@ -94,6 +94,13 @@ namespace Tests.TalteVan
         }
 
         [Fact]
+        public void ShortOverloadOpensTheDialog()
+        {
+            using (Ui.WhenShown("Form_SelectInterface", f => Ui.Find<Button>(f, "SelectInterface_Button_Abbrechen").PerformClick()))
+                new MivomexIO().SelectInterface();
+        }
+
+        [Fact]
         public void SelectDeviceGivesTheChosenConnectionNamedAfterTheChosenInstrumentAndSavesIt()
         {
             Form_SelectDevice form = new Form_SelectDevice(new[] { "*Oscilloscopes", "HMO3524", "HMO2524" }, new MivomexIO(), "en-US", 2, dir);

@@ -87,13 +87,13 @@ namespace BriviNor
             switch (lang)
             {
                 case "de-DE":
-                    rm = new ResourceManager("BriviNor.Language_de", typeof (Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_de", typeof (Form_SelectInterface).Assembly);
                     break;
                 case "en-US":
-                    rm = new ResourceManager("BriviNor.Language_en", typeof (Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_en", typeof (Form_SelectInterface).Assembly);
                     break;
                 default:
-                    rm = new ResourceManager("BriviNor.Language_en", typeof (Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_en", typeof (Form_SelectInterface).Assembly);
                     break;
             }
             #endregion Sprachabfrage
@@ -120,13 +120,13 @@ namespace BriviNor
             switch ("")
             {
                 case "de-DE":
-                    rm = new ResourceManager("BriviNor.Language_de", typeof(Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_de", typeof(Form_SelectInterface).Assembly);
                     break;
                 case "en-US":
-                    rm = new ResourceManager("BriviNor.Language_en", typeof(Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_en", typeof(Form_SelectInterface).Assembly);
                     break;
                 default:
-                    rm = new ResourceManager("BriviNor.Language_en", typeof(Form_SelectInterface).Assembly);
+                    rm = new ResourceManager("TalteVan.Language_en", typeof(Form_SelectInterface).Assembly);
                     break;
             }
             #endregion Sprachabfrage
