@@ -48,6 +48,8 @@ namespace CalraLin
             curveBackground = pane.AddCurve("Background", background, Color.SkyBlue, SymbolType.None);
             pane.Legend.IsVisible = false;
             zed.IsShowPointValues = true;
+            // visible before the form shows and never hidden: Mono does not place a ZedGraph window that starts hidden
+            zed.Visible = true;
             Refresh();
         }
 
@@ -75,12 +77,6 @@ namespace CalraLin
             Fill(background, f, l);
             Refresh();
         }
-
-        public int SpectrumCount { get { return spectrum.Count; } }
-        public int BackgroundCount { get { return background.Count; } }
-        public int PeaksCount { get { return peaks.Count; } }
-        public PointPair GetPeakPoint(int i) { return peaks[i]; }
-        public int MarkersCount { get { return markers.Count; } }
 
         public void SetLimitLine(LimitLine ll)
         {
@@ -242,7 +238,11 @@ namespace CalraLin
             }
             button_OK.SetBounds(70, 122, 75, 25);
             button_OK.Text = "OK";
-            button_OK.Click += delegate { if (Apply()) { DialogResult = DialogResult.OK; Close(); } };
+            button_OK.Click += delegate
+            {
+                if (Apply()) { DialogResult = DialogResult.OK; Close(); }
+                else MessageBox.Show(this, Calraro.Common.GetString("Message_InvalidInput", rm), Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            };
             button_Cancel.SetBounds(155, 122, 75, 25);
             button_Cancel.Text = Calraro.Common.GetString("Cancel", rm);
             if (string.IsNullOrEmpty(button_Cancel.Text)) button_Cancel.Text = "Cancel";

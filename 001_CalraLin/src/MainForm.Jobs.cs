@@ -126,7 +126,7 @@ namespace CalraLin
             toolStripMainButton_PlotterZoomIN.Enabled = toolStripMainButton_PlotterZoomOUT.Enabled = toolStripMainButton_PlotterZoomFULL.Enabled = exists;
             toolStripMainButton_PlotterZoomHAND.Enabled = toolStripButton_Scale.Enabled = exists;
             toolStripMainButton_PlotterDotsLine.Enabled = toolStripMainButton_PlotterLinLog.Enabled = exists;
-            zedPlotter.Visible = dataGridViewPeaks.Visible = dataGridViewMarker.Visible = exists;
+            dataGridViewPeaks.Visible = dataGridViewMarker.Visible = exists;
             splitContainerVertLower.Panel1.Enabled = splitContainerVertLower.Panel2.Enabled = exists;
             ProgressBar.Visible = ProgressBar.Enabled = statusStripMainLabel_Percentage.Visible = run;
             statusStripMainLabel_Traces.Visible = statusStripMainLabe_Traces_Fore.Visible = exists;
@@ -323,7 +323,7 @@ namespace CalraLin
                 return;
             }
             if (!AskSave()) return;
-            SetupForm f = new SetupForm(measurement.Setup, T("toolStripMenuItem_Measurement_MeasurementSetup"));
+            SetupForm f = new SetupForm(measurement.Setup, T("toolStripMenuItem_Measurement_MeasurementSetup"), T("Message_InvalidInput"));
             if (f.ShowDialog(this) != DialogResult.OK) return;
             peaklist.ClearAll();
             markerlist.ClearAll();
@@ -345,7 +345,7 @@ namespace CalraLin
         private void toolStripMenuItem_Measurement_MeasurementSetup_Click(object sender, EventArgs e)
         {
             if (measurement.Running) return;
-            SetupForm f = new SetupForm(measurement.Setup, T("toolStripMenuItem_Measurement_MeasurementSetup"));
+            SetupForm f = new SetupForm(measurement.Setup, T("toolStripMenuItem_Measurement_MeasurementSetup"), T("Message_InvalidInput"));
             if (f.ShowDialog(this) != DialogResult.OK) return;
             MeasurementSetup o = measurement.Setup;
             if (o.StartFrequency != f.Setup.StartFrequency || o.StopFrequency != f.Setup.StopFrequency || o.StepFrequency != f.Setup.StepFrequency)
@@ -893,6 +893,8 @@ namespace CalraLin
 
         private void RemovePeak()
         {
+            // an open edit in the grid goes first: Mono's grid would keep the removed row's cell current and throw on the next move
+            dataGridViewPeaks.CancelEdit();
             peaklist.RemoveSelected();
             Saved = false;
             UpdateControls();
@@ -903,6 +905,7 @@ namespace CalraLin
 
         private void ClearPeaks()
         {
+            dataGridViewPeaks.CancelEdit();
             peaklist.ClearAll();
             Saved = false;
             UpdateControls();
@@ -1000,7 +1003,7 @@ namespace CalraLin
         public PropertyGrid grid = new PropertyGrid();
         public Button button_OK = new Button(), button_Cancel = new Button();
 
-        public SetupForm(MeasurementSetup setup, string title)
+        public SetupForm(MeasurementSetup setup, string title, string invalid)
         {
             Setup = setup.Clone();
             Text = title;
@@ -1012,7 +1015,11 @@ namespace CalraLin
             button_OK.Text = "OK";
             button_OK.Click += delegate
             {
-                if (Setup.StepFrequency == 0 || Setup.StartFrequency >= Setup.StopFrequency || Setup.MeasTime <= 0) return;
+                if (Setup.StepFrequency == 0 || Setup.StartFrequency >= Setup.StopFrequency || Setup.MeasTime <= 0)
+                {
+                    MessageBox.Show(this, invalid, Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return;
+                }
                 DialogResult = DialogResult.OK;
             };
             button_Cancel.SetBounds(275, 345, 75, 25);

@@ -298,6 +298,24 @@ namespace Tests.CalraLin
         }
 
         [Fact]
+        public void NewMeasurement_StartAboveStop_IsRefusedWithMessage()
+        {
+            Start();
+            string shown = null;
+            WhenOpen<SetupForm>(f =>
+            {
+                f.Setup.StartFrequency = 2000000;
+                f.Setup.StopFrequency = 1000000;
+                WhenOpen(m => m.GetType().Name == "MessageBoxForm", m => { shown = Field<string>(m, "msgbox_text"); m.Close(); });
+                f.button_OK.PerformClick();
+                f.button_Cancel.PerformClick();
+            });
+            Click("toolStripMenuItem_Data_NewMeasurement");
+            Assert.Equal("Invalid input", shown);
+            Assert.False(form.measurement.Exists);
+        }
+
+        [Fact]
         public void Premeasure_EachDetector_DrawsSpectrumAsItComes()
         {
             Start();

@@ -36,6 +36,8 @@ namespace Tests.CalraLin
 
         private DataGridView Peaks { get { return form.dataGridViewPeaks; } }
 
+        private ZedGraph.IPointList Curve(string label) { return form.zedPlotter.GraphPane.CurveList[label].Points; }
+
         [Fact]
         public void Peaks_SearchAddRemoveCopyToMarkersClear_AndEditingMovesThePlotPeak()
         {
@@ -44,7 +46,7 @@ namespace Tests.CalraLin
             Field<ToolStripTextBox>(form, "toolStripPeaksTextBox_PeakNumber").Text = "2";
             Click("toolStripPeaksButton_PeakDetect");
             Assert.Equal(new[] { F(50), F(20) }, form.peaklist.blPeaks.Select(p => p.Frequency));
-            Assert.Equal(2, form.plotter.PeaksCount);
+            Assert.Equal(2, Curve("Peaks").Count);
 
             // a user peak, then its frequency typed into the grid: the plot peak follows
             Click("toolStripPeaksButton_PeakAddManual");
@@ -55,7 +57,7 @@ namespace Tests.CalraLin
             Peaks.EditingControl.Text = "7990000";
             Assert.True(Peaks.EndEdit());
             Assert.Equal(F(70), form.peaklist.blPeaks[2].Frequency);
-            Assert.Equal(F(70), form.plotter.GetPeakPoint(form.peaklist.blPeaks[2].Index).X);
+            Assert.Equal(F(70), Curve("Peaks")[form.peaklist.blPeaks[2].Index].X);
 
             Peaks.ClearSelection();
             Peaks.Rows[1].Selected = true;
@@ -63,13 +65,31 @@ namespace Tests.CalraLin
             Assert.Equal(F(20), form.markerlist.blMarkers.Single().frequency);
             Click("toolStripMenuItem_Peak_Remove");
             Assert.Equal(2, form.peaklist.GetPeaksCount());
-            Assert.Equal(2, form.plotter.PeaksCount);
+            Assert.Equal(2, Curve("Peaks").Count);
 
             Click("toolStripMenuItem_Peak_Copy");
             Assert.Contains(F(50).ToString(), Clipboard.GetText());
             Click("toolStripMenuItem_Peak_Clear");
             Assert.Equal(0, form.peaklist.GetPeaksCount());
-            Assert.Equal(0, form.plotter.PeaksCount);
+            Assert.Equal(0, Curve("Peaks").Count);
+        }
+
+        [Fact]
+        public void Peaks_EditedUserPeakRemovedThenClear_LeavesGridUsable()
+        {
+            LoadSpectrum();
+            Click("toolStripPeaksButton_PeakAddManual");
+            Click("toolStripPeaksButton_PeakAddManual");
+            Peaks.CurrentCell = Peaks.Rows[1].Cells["dataGridviewPeaks_column_Freqeuncy"];
+            Assert.True(Peaks.BeginEdit(true));
+            Peaks.EditingControl.Text = "7990000";
+            Click("toolStripMenuItem_Peak_Remove");
+            Assert.Equal(1, Peaks.Rows.Count);
+            // the next click on the other peak's frequency opens its edit, then Clear
+            Peaks.CurrentCell = Peaks.Rows[0].Cells["dataGridviewPeaks_column_Freqeuncy"];
+            Assert.True(Peaks.BeginEdit(true));
+            Click("toolStripMenuItem_Peak_Clear");
+            Assert.Equal(0, Peaks.Rows.Count);
         }
 
         [Fact]
@@ -85,7 +105,7 @@ namespace Tests.CalraLin
             Assert.Equal(F(80), m.frequency);
             Click("toolStripMenuItem_MarkerContext_SetRef");
             Click("toolStripMenuItem_Marker_Add");
-            Assert.Equal(2, form.plotter.MarkersCount);
+            Assert.Equal(2, Curve("Marker").Count);
             form.dataGridViewMarker.ClearSelection();
             form.dataGridViewMarker.Rows[1].Selected = true;
             Assert.Equal(20.0, form.markerlist.blMarkers[1].deltaRef);
@@ -101,7 +121,7 @@ namespace Tests.CalraLin
             Assert.Equal(F(80), form.markerlist.blMarkers.Single().frequency);
             Click("toolStripMenuItem_Marker_Clear");
             Assert.Empty(form.markerlist.blMarkers);
-            Assert.Equal(0, form.plotter.MarkersCount);
+            Assert.Equal(0, Curve("Marker").Count);
         }
 
         [Fact]
@@ -165,6 +185,36 @@ namespace Tests.CalraLin
         }
 
         [Fact]
+        public void Plot_ShowsTheSpectrumOnScreen()
+        {
+            LoadSpectrum();
+            Pump(() => false, 200);
+            Rectangle r = Rectangle.Intersect(form.zedPlotter.RectangleToScreen(form.zedPlotter.ClientRectangle), Screen.PrimaryScreen.Bounds);
+            using (Bitmap b = new Bitmap(r.Width, r.Height))
+            {
+                using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(r.Location, Point.Empty, r.Size);
+                Assert.Contains(Enumerable.Range(0, b.Width * b.Height), i => b.GetPixel(i % b.Width, i / b.Width).ToArgb() == Color.Blue.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void Scale_MinAboveMax_IsRefusedWithMessage()
+        {
+            LoadSpectrum();
+            string shown = null;
+            WhenOpen<GraphSettings>(g =>
+            {
+                g.textBox_XMin.Text = "9000000";
+                g.textBox_XMax.Text = "1000000";
+                WhenOpen(m => m.GetType().Name == "MessageBoxForm", m => { shown = Field<string>(m, "msgbox_text"); m.Close(); });
+                g.button_OK.PerformClick();
+                g.button_Cancel.PerformClick();
+            });
+            Click("toolStripButton_Scale");
+            Assert.Equal("Invalid input", shown);
+        }
+
+        [Fact]
         public void Files_SaveLoadDropTracesSwapCsvPrint()
         {
             LoadSpectrum();
@@ -182,7 +232,7 @@ namespace Tests.CalraLin
             WhenFileDialog(trc);
             Click("toolStripMenuItem_Data_Load_BackgroundTrace");
             Assert.Equal(levels, form.measurement.Background_Levels);
-            Assert.Equal(100, form.plotter.BackgroundCount);
+            Assert.Equal(100, Curve("Background").Count);
             form.measurement.Background_Levels[0] = 99;
             Click("toolStripMenuItem_Trace_Swap");
             Assert.Equal(99, form.measurement.spectrum.Levels[0]);
@@ -211,7 +261,7 @@ namespace Tests.CalraLin
             Assert.Equal(levels, form.measurement.spectrum.Levels);
             Assert.Equal(new[] { F(50), F(20), F(80) }, form.peaklist.blPeaks.Select(p => p.Frequency));
             Assert.Equal(F(20), form.markerlist.blMarkers.Single().frequency);
-            Assert.Equal(3, form.plotter.PeaksCount);
+            Assert.Equal(3, Curve("Peaks").Count);
 
             NewMeasurement(1000000, 2000000, 100000);
             DataObject drop = new DataObject(DataFormats.FileDrop, new[] { emc });
