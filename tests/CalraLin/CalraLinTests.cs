@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -179,13 +180,13 @@ namespace Tests.CalraLin
             Assert.NotNull(form.device.Spectrumanalyzer);
         }
 
-        protected void ConnectStandIn(InstrumentStandIn.InstrumentStandIn s)
+        protected void ConnectStandIn(InstrumentStandIn.InstrumentStandIn s, List<string> boxTitles = null)
         {
             standIn = s;
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\VelreFen\\BrasaLia\\HM PreCom EMC\\";
             Directory.CreateDirectory(dir);
             File.WriteAllText(dir + "default.cfg", "[0]\nBaudrate=0\nHandshake=0\nParity=0\nStopbits=0\nIP=127.0.0.1\nPort=" + standIn.Port + "\nLastPort=LAN [HMS3010]\n");
-            System.Windows.Forms.Timer boxes = CloseMessageBoxes();
+            System.Windows.Forms.Timer boxes = CloseMessageBoxes(boxTitles);
             Call("toolStripMenuItem_Device_DropDownOpening");
             ((ToolStripMenuItem)Item("toolStripMenuItem_Device")).DropDownItems["toolStripMenuItem_Device_Add"].PerformClick();
             boxes.Dispose();
@@ -196,13 +197,13 @@ namespace Tests.CalraLin
         /// The interface dialog's probe of its default LAN port (nothing listens there) reports
         /// the refused connection in a message box: closed while the dialog runs.
         /// </summary>
-        protected static System.Windows.Forms.Timer CloseMessageBoxes()
+        protected static System.Windows.Forms.Timer CloseMessageBoxes(List<string> titles = null)
         {
             System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
             boxes.Interval = 50;
             boxes.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList()) f.Close();
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList()) { titles?.Add(f.Text); f.Close(); }
             };
             boxes.Start();
             return boxes;
@@ -275,11 +276,10 @@ namespace Tests.CalraLin
         public void Connect_OldFirmware_IsRefused()
         {
             Start();
-            string shown = null;
-            WhenOpen(f => f.GetType().Name == "MessageBoxForm" && f.Text == form.NameOfThisSoftware, f => { shown = All(f).OfType<Label>().Select(l => l.Text).FirstOrDefault(t => t.Contains("2.022")) ?? "?"; f.Close(); });
-            ConnectStandIn(new OldFirmwareStandIn());
+            List<string> boxes = new List<string>();
+            ConnectStandIn(new OldFirmwareStandIn(), boxes);
             Assert.Null(form.device.Spectrumanalyzer);
-            Assert.NotNull(shown);
+            Assert.Contains(form.NameOfThisSoftware, boxes);
             NewMeasurement(1000000, 2000000, 100000);
             Assert.False(Item("toolStripMainButton_StartPremeasure").Enabled);
         }
