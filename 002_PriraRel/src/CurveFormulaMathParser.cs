@@ -95,7 +95,7 @@ namespace PriraRel
             if (Take('('))
             {
                 double value = Sum();
-                if (!Take(')')) throw new FormatException("Missing ')'");
+                if (!Take(')')) throw new FormatException("Missing ')' at " + pos);
                 return value;
             }
             int start = pos;
@@ -115,7 +115,7 @@ namespace PriraRel
             }
             if (!Take('(')) throw new FormatException("Unknown name " + name);
             double arg = Sum();
-            if (!Take(')')) throw new FormatException("Missing ')'");
+            if (!Take(')')) throw new FormatException("Missing ')' at " + pos);
             double angle = radians ? arg : arg * Math.PI / 180;
             switch (name)
             {

@@ -15,6 +15,12 @@ namespace HMExplorer
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // An exception from a window's event is reported and shown; the explorer goes on.
+            Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                HMExceptionCreator.Create(e.Exception, ExceptionsPath);
+                MessageBox.Show(e.Exception.Message, "HMExplorer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            };
             Application.Run(new MainForm());
         }
     }

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PriraRel;
+using Tests.Explorer;
 using Xunit;
 
 namespace Tests.PriraRel
@@ -50,6 +52,64 @@ namespace Tests.PriraRel
                 if (kind == 6) Assert.Equal(21 * 32, curve.Count);
                 else Assert.Equal(250000f, curve.Frequency);
             }
+        }
+
+        /// <summary>
+        /// In the explorer as Program.Main runs it, the formula panel's Calculate clicked (through the
+        /// window procedure, as a user's click) on a formula without its ')': the parser's message is
+        /// shown and the explorer goes on.
+        /// </summary>
+        [Fact]
+        public void InvalidFormulaShowsTheParsersMessageAndTheExplorerStays()
+        {
+            string message = null;
+            using (ExplorerHost host = new ExplorerHost())
+            {
+                host.WriteGlobalSet("en-US");
+                host.WriteIni(false);
+                Dialog.When("MainForm", explorer =>
+                {
+                    using (Editor editor = new Editor())
+                    {
+                        Dialog.When("FreqCurveWizardForm", f =>
+                        {
+                            ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
+                            if (type.SelectedIndex != 5) { type.SelectedIndex = 5; return false; }
+                            Dialog.All(f).OfType<TextBox>().First().Text = "0.5*sin(2*pi*x/100";
+                            Dialog.When("MessageBoxForm", box =>
+                            {
+                                message = Dialog.Field<string>(box, "msgbox_text");
+                                box.Close();
+                                f.Close();
+                                return true;
+                            });
+                            Button calc = Dialog.All(f).OfType<Button>().First(b => b.Text == "Calculate");
+                            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+                            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+                            MethodInfo send = xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+                            foreach (int m in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                                send.Invoke(null, new object[] { calc.Handle, Enum.ToObject(msg, m), IntPtr.Zero, (IntPtr)0x50005 });
+                            return true;
+                        });
+                        editor.Click("addToolStripMenuItem");
+                    }
+                    // Thrown from the timer, out of Main: an explorer that ended would not end Main's loop.
+                    Assert.True(explorer.Visible, "The explorer ended");
+                    Application.ExitThread();
+                    return true;
+                });
+                try
+                {
+                    typeof(HMExplorer.MainForm).Assembly.GetType("HMExplorer.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                }
+                finally
+                {
+                    // Main's handler would stay on Application for the other tests.
+                    typeof(Application).GetField("ThreadException", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                }
+            }
+            Assert.Equal("Missing ')' at 18", message);
         }
     }
 }
