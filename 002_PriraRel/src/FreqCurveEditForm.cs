@@ -96,7 +96,7 @@ namespace PriraRel
             set
             {
                 // Keeps its own FreqCurve, so edits reach the caller only through a save.
-                FreqCurve Curve = new FreqCurve(value.Name, value.Points);
+                FreqCurve Curve = new FreqCurve(value.Name, value.Points, value.Frequency);
                 this._Curve = Curve;
                 PointPairList list = new PointPairList();
                 for (int i = 0; i < value.Points.Length; i++)
@@ -305,7 +305,7 @@ namespace PriraRel
                 p[i] = this.zedGraphControl1.GraphPane.CurveList[0].Points[i].Y;
             }
 
-            this._Curve = new FreqCurve(this._Curve.Name == null ? "" : this._Curve.Name, p);
+            this._Curve = new FreqCurve(this._Curve.Name == null ? "" : this._Curve.Name, p, this._Curve.Frequency);
 
             // OK means saved in place and Yes means saved as a new copy, which lets the caller
             // tell the two apart.
@@ -323,7 +323,7 @@ namespace PriraRel
             }
 
             // The leading asterisk marks the copy's name.
-            this._Curve = new FreqCurve("*" + this._Curve.Name, p);
+            this._Curve = new FreqCurve("*" + this._Curve.Name, p, this._Curve.Frequency);
 
             this.DialogResult = System.Windows.Forms.DialogResult.Yes;
             this.Close();

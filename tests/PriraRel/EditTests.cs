@@ -112,6 +112,21 @@ namespace Tests.PriraRel
             }
         }
 
+        [Theory]
+        [InlineData("tSave")]
+        [InlineData("tSaveAsNew")]
+        public void SaveKeepsTheFrequency(string button)
+        {
+            using (Editor editor = new Editor())
+            {
+                editor.Add("wizard", 0, 1, 0);
+                editor.Curves[0].Frequency = 625000f;
+                Dialog.When("FreqCurveEditForm", f => { Press(f, button); return true; });
+                editor.Click("tEdit");
+                Assert.Equal(625000f, editor.Curves.Last().Frequency);
+            }
+        }
+
         [Fact]
         public void AmplitudeScalesThePeakToTheValueEntered()
         {
