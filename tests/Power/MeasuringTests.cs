@@ -150,40 +150,18 @@ namespace Tests.Power
                 rig.Stop();
                 ZedGraphControl z = wave.Controls.OfType<ZedGraphControl>().First();
                 GraphPane waveform = z.MasterPane.PaneList.First(p => p.CurveList[0].Points.Count == 128);
-                IPointList u = waveform.CurveList[0].Points;
+                IPointList u = waveform.CurveList[0].Points, i = waveform.CurveList[1].Points;
                 double max = Enumerable.Range(0, u.Count).Max(k => u[k].Y);
                 // 230 V rms with 3 % harmonics: the peak lies near 230 * sqrt(2).
                 Assert.InRange(max, 310, 345);
+                // The voltage's harmonics have phase 0, so u rises from t = 0 and peaks a quarter period
+                // later; the inductive load's current lags by 30 degrees, still negative at t = 0.
+                Assert.InRange(u[32].Y, 310, 340);
+                Assert.True(i[0].Y < 0);
                 Assert.Equal(0.02 * 127 / 128, u[127].X, 4);
                 GraphPane harmonics = z.MasterPane.PaneList.First(p => p != waveform);
                 Assert.InRange(harmonics.CurveList[0].Points[0].Y, 229, 231);
                 Assert.Equal(230 * 0.01, harmonics.CurveList[0].Points[2].Y, 1);
-            }
-        }
-
-        [Fact]
-        public void Rebuilt_waveform_rises_from_a_0_degree_fundamental_and_the_current_lags()
-        {
-            using (PowerRig rig = new PowerRig())
-            using (Form f = new Form())
-            {
-                WaveformControl wave = new WaveformControl();
-                f.Controls.Add(wave);
-                f.Show();
-                wave.Worker = rig.Worker;
-                int updates = 0;
-                rig.Worker.MeasurementIsReceived += (s, e) => { if (e.Operation.IsUpdatingEvent) updates++; };
-                rig.Connect();
-                rig.Start();
-                rig.Pump(() => updates >= 2, 10000);
-                rig.Stop();
-                ZedGraphControl z = wave.Controls.OfType<ZedGraphControl>().First();
-                GraphPane waveform = z.MasterPane.PaneList.First(p => p.CurveList[0].Points.Count == 128);
-                IPointList u = waveform.CurveList[0].Points, i = waveform.CurveList[1].Points;
-                // The voltage's harmonics have phase 0: u = 230 * sqrt(2) * sin(wt), plus 3 % harmonics.
-                Assert.InRange(u[32].Y, 310, 340);
-                // The inductive load's current lags by 30 degrees, so it is still negative at t = 0.
-                Assert.True(i[0].Y < 0);
             }
         }
 
