@@ -429,7 +429,7 @@ namespace Tests.Explorer
                 Assert.Equal(DeviceType.HMC8015, power.SupportedDevices.Single());
                 string message = null;
                 // Mono's message box keeps its text in a field of its own.
-                ExplorerHost.OnDialog("MessageBoxForm", f => { message = f.Text + "|" + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f); f.Close(); });
+                ExplorerHost.OnDialog("MessageBoxForm", f => { message = f.Text + "|" + Tests.PriraRel.Dialog.Field<string>(f, "msgbox_text"); f.Close(); });
                 ExplorerHost.OnDialog("FormStartWith", f => { ((FormStartWith)f).lModuls.SelectedItem = power.ModulLabel; ((FormStartWith)f).bStart.PerformClick(); });
                 x.Form.StartAppOrDevice(x.Find("HMC8015").Item, false);
                 Assert.StartsWith("HMExplorer|" + power.ModulLabel + ": ", message);
