@@ -468,7 +468,7 @@ namespace CalraLin
                     // layout.
                     ToolsPeakdetektor = cfg.getValue_Bool("0", "PanelPeakdetektor");
                     ToolsMarker = cfg.getValue_Bool("0", "PanelMarker");
-                    if(ToolsMarker == ToolsPeakdetektor) splitContainerVertLower.SplitterDistance = (splitContainerVertLower.Width - splitContainerVertLower.Bounds.Width) / 2;
+                    if(ToolsMarker == ToolsPeakdetektor) splitContainerVertLower.SplitterDistance = splitContainerVertLower.Width / 2;
                     // Only recorded here, without calling SetLanguage. If Global.set is read
                     // below, its language replaces this one.
                     Langauge = cfg.getValue_String("0", "lang");
