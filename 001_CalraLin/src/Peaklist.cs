@@ -133,6 +133,7 @@ namespace CalraLin
                         return 0;
                     }
                 });
+                OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
             }
 
             protected override void RemoveSortCore()
@@ -331,7 +332,7 @@ namespace CalraLin
             if (ItemToBeDeletedByUser==true)
             {
                 UpdatePlotter();
-                ItemToBeDeletedByUser=false;
+                dgv.BeginInvoke(new MethodInvoker(delegate { ItemToBeDeletedByUser = false; }));
             }
         }
         // poziadavky na klavesy pri kliknuti na peaklist
@@ -339,8 +340,8 @@ namespace CalraLin
         {
             if (e.KeyData == Keys.Delete)
             {
-                // The flag is set only when there are rows, so the RowsRemoved that follows a
-                // Delete key redraws the markers once and then clears the flag.
+                // The flag is set only when there are rows, so each RowsRemoved that follows a
+                // Delete key redraws the markers, and the flag is cleared once the key is handled.
                 if (blPeaks.Count>0) this.ItemToBeDeletedByUser = true;
             }
         }
@@ -537,11 +538,11 @@ namespace CalraLin
                 {
                     retDouble = Convert.ToDouble(NumericOnly(input)) * 1000.0d;
                 }
-                else if (input.Contains("MHz") || input.Contains("mhz") || input.Contains("m"))
+                else if (input.Contains("MHz") || input.Contains("mhz") || input.Contains("m") || input.Contains("M"))
                 {
                     retDouble = Convert.ToDouble(NumericOnly(input)) * 1000000.0d;
                 }
-                else if (input.Contains("GHz") || input.Contains("ghz") || input.Contains("g"))
+                else if (input.Contains("GHz") || input.Contains("ghz") || input.Contains("g") || input.Contains("G"))
                 {
                     retDouble = Convert.ToDouble(NumericOnly(input)) * 1000000000.0d;
                 }
@@ -707,6 +708,7 @@ namespace CalraLin
             for (int i = 0; i < blPeaks.Count; i++)
             {
                 plotter.AddPeak(blPeaks[i].Frequency);
+                blPeaks[i].Index = i;
                 // Final peaks are moved to their measured level; the i passed in is the marker
                 // just added, since markers are added in list order after the clear.
                 if (blPeaks[i].Source == 3) plotter.MovePeak(i, blPeaks[i].Frequency, blPeaks[i].Level);
