@@ -63,11 +63,18 @@ namespace PriraRel
             // Point count and frequency are only written back when a handler is attached.
             if (CurveIsRefreshed != null)
             {
-                Parameter.Pointsnumber = (uint)Curve.Curve.Count;
+                if (Curve.Curve.Count > 0)
+                {
+                    Parameter.Pointsnumber = (uint)Curve.Curve.Count;
+                }
                 // The divisor is the number of bits in the curve, so this yields the bit-pattern
                 // repeat rate. Example: 9600 baud, 320 points, 32 points per bit gives 10 bits and
                 // 960. The cast drops the baud rate's decimal places.
-                Curve.Curve.Frequency = (uint)nBaudrate.Value / (Parameter.Pointsnumber / Curve.PunkteProBit);
+                var bits = Parameter.Pointsnumber / Curve.PunkteProBit;
+                if (bits > 0)
+                {
+                    Curve.Curve.Frequency = (uint)nBaudrate.Value / bits;
+                }
                 CurveIsRefreshed(this, new EventArgs());
             }
         }
