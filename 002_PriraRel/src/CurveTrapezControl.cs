@@ -68,9 +68,9 @@ namespace PriraRel
       this.nFall.Value = (decimal)this.Curve.Fall;
       this.nLow.Value = (decimal)this.Curve.Low;
       // Loading the start values above raised the ValueChanged handlers, which set this flag.
-      // Clearing it here means nothing is recalculated until the user or the wizard changes
-      // something.
-      this.doRefresh = false;
+      // Keeping it set here lets the first timer tick calculate the start curve and raise the
+      // refresh event.
+      this.doRefresh = true;
       this.timer1.Enabled = true;
 
 			this.lLevelHigh.Text = rm.GetString("LevelHigh");
