@@ -130,8 +130,8 @@ namespace PriraRel
         private bool CalcParityOf(uint data)
         {
             uint sum = 0;
-            // This counts all 32 bits of data, not only the first DataBits bits.
-            for (int i = 0; i < 32; i++)
+            // This counts only the first DataBits bits of data, the ones that are sent.
+            for (int i = 0; i < DataBits; i++)
             {
                 sum += ((data >> i) & 0x01);
             }
