@@ -42,7 +42,7 @@ namespace PriraRel
         /// </summary>
         public new void Add(PriraRel.FreqCurveSpektrum spektral)
         {
-            spektral = new FreqCurveSpektrum(new FreqCurve("", Pointsnumber));
+            spektral = spektral ?? new FreqCurveSpektrum(new FreqCurve("", Pointsnumber));
             
             // Setting index to -1 restarts the scan after each increment. The new line then ends
             // up with a Harmonic no other entry in the list holds: with harmonics 0 and 1 present,
@@ -74,9 +74,13 @@ namespace PriraRel
         /// <returns></returns>
         public object Clone()
         {
-            // This is a shallow copy. Curve is shared with the original, and so is the list's
-            // internal storage.
-            return this.MemberwiseClone();
+            // This is a shallow copy. Curve and the spectral lines are shared with the original,
+            // but the list's internal storage is not.
+            FreqCurveSpektrumList copy = new FreqCurveSpektrumList();
+            copy.Curve = this.Curve;
+            copy.Pointsnumber = this.Pointsnumber;
+            copy.AddRange(this);
+            return copy;
         }
     }
 
