@@ -237,11 +237,11 @@ namespace PriraRel
                     {
                         // Math.Log with a base of 1 or a non-positive argument yields NaN or
                         // infinity, so short edges give non-finite points.
-                        daten[n] = Math.Log(n - 1, anstieg) * (gesAmplitude) - AmplitudeHigh;
+                        daten[n] = Math.Log(n + 1, anstieg) * (gesAmplitude) + AmplitudeLow;
                     }
                     else
                     {
-                        daten[n] = -1 * (Math.Log(anstieg - n - 1, anstieg) * (gesAmplitude) - AmplitudeHigh);
+                        daten[n] = -1 * (Math.Log(anstieg - n, anstieg) * (gesAmplitude) - AmplitudeHigh);
                     }
                 }
                 else
@@ -261,7 +261,7 @@ namespace PriraRel
                 {
                     if (FallLogInv)
                     {
-                        daten[n] = Math.Log(abfall - n - 1, abfall - plateauUp) * (gesAmplitude) - AmplitudeHigh;
+                        daten[n] = Math.Log(abfall - n, abfall - plateauUp) * (gesAmplitude) + AmplitudeLow;
                     }
                     else
                     {
