@@ -173,7 +173,7 @@ namespace BriviNor
                 string port = settings.Interface;
                 // Removes the " [description]" suffix that Scan appends to the list text.
                 if (port.Contains("["))
-                    port = port.Remove(port.IndexOf('['), port.Length - port.IndexOf('['));
+                    port = port.Remove(port.IndexOf('['), port.Length - port.IndexOf('[')).TrimEnd();
                 port = port.Replace("COM", "");
 
                 ios = new MivomexIO_Serialport();
