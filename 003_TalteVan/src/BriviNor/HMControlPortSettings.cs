@@ -250,6 +250,8 @@ namespace BriviNor
         {
             // Device info is fetched before the labels are filled, and subscribers are told only
             // after the labels show the new data.
+            if (Interface == null)
+                return;
             Interface.GetDeviceInfo();
             FillDevice();
             // Skips raising the event when nothing is subscribed.
@@ -372,7 +374,7 @@ namespace BriviNor
         private void bPing_Click(object sender, System.EventArgs e)
         {
 
-            if (Interface.ConnectionsType == ConnectionType.LAN)
+            if (Interface != null && Interface.ConnectionsType == ConnectionType.LAN)
             {
                 MivomexIO_Ethernet io = (MivomexIO_Ethernet)Interface;
                 // A successful ping shows the "ok" image and a failed one shows "fail". These keys
