@@ -87,7 +87,8 @@ namespace BriviNor
                     {
                         // Assigning through the property, not the field, runs the
                         // create-and-append logic again for the default path.
-                        Folder = DefaultFolder;
+                        if (value != DefaultFolder) Folder = DefaultFolder;
+                        else _Folder = value;
                     }
                 }
                 // Paths are built by plain concatenation with SettingsFileName, so the folder must
@@ -411,6 +412,7 @@ namespace BriviNor
             // Replaces or strips the bracketed name after the settings panel refreshes the device.
             // "COM3 [Old]" becomes "COM3 " + "[New]" = "COM3 [New]", because the space before '['
             // is kept.
+            if (SelectedNode == null) return;
             string s = SelectedNode.Text;
             if(SelectedNode.Tag!=null)
             {
@@ -552,6 +554,8 @@ namespace BriviNor
                 HConfiguration.CfgFile ConfigurationFile;
                 ConfigurationFile = new HConfiguration.CfgFile(_Folder+SettingsFileName);
                 int InterfacsCount = ConfigurationFile.getValue_INT32("general", "interfacescount");
+                UserInterfacesCOM.Clear();
+                UserInterfacesLAN.Clear();
                 for (int i = 0; i < InterfacsCount; i++)
                 {
                     string s = ConfigurationFile.getValue_String("interfaces", i.ToString());
@@ -573,8 +577,8 @@ namespace BriviNor
                             {
                                 MivomexIO_Serialport comport = new MivomexIO_Serialport();
                                 comport.SetParameter(portname, baudrate, handshake, parity, stopbits);
-                                // Entries are appended to the existing lists without clearing them
-                                // first, so loading the same file twice lists each entry twice.
+                                // Entries are appended to the lists, which are cleared before
+                                // the file is read.
                                 UserInterfacesCOM.Add(comport);
                             }
                             break;
