@@ -385,11 +385,14 @@ namespace BriviNor
         public string ReadTo(char Zeichen)
         {
             string s = "";
-            // There is no time limit: this returns only once the end character has been read, and
-            // that character is not part of the result.
+            // There is no time limit: this returns once the end character has been read or a read
+            // fails, and that character is not part of the result.
+            byte[] d = new byte[1];
             while (true)
             {
-                char b = ReadChar();
+                if (!Read(d, 1))
+                    break;
+                char b = (char)d[0];
                 if (b == Zeichen)
                     break;
                 s += b;
