@@ -111,7 +111,7 @@ namespace BriviNor
                         // If any path segment is missing, nothing is queued and the caller gets no
                         // reply.
                         TreeNode n = FindEndNode(s, 0, this.main);
-                        if (n != null)
+                        if (n != null && n.Tag != null)
                         {
 
                             //Parameter holen
@@ -123,7 +123,7 @@ namespace BriviNor
                             {
 
                                 case "System.String": Lesepuffer.AddRange(Common.String2ByteArray((string)n.Tag)); break;
-                                case "System.Double": Lesepuffer.AddRange(Common.String2ByteArray(((double)n.Tag).ToString())); break;
+                                case "System.Double": Lesepuffer.AddRange(Common.String2ByteArray(((double)n.Tag).ToString().Replace(',', '.'))); break;
                                 case "System.Integer": break;
 
                             }
