@@ -70,6 +70,7 @@ namespace BriviNor
             try
             {
                 sockel.Send(data, length, SocketFlags.None);
+                return true;
             }
             catch (Exception e)
             {
@@ -79,8 +80,7 @@ namespace BriviNor
         }
         public override bool Read(byte[] data, int length)
         {
-            sockel.Receive(data);
-            return true;
+            return sockel.Receive(data, length, SocketFlags.None) > 0;
         }
         public override bool Open()
         {
@@ -155,7 +155,8 @@ namespace BriviNor
         public override void Purge()
         {
             byte[] Buffer = new byte[sockel.SendBufferSize];
-            Read(Buffer, sockel.Available);
+            if (sockel.Available > 0)
+                Read(Buffer, Math.Min(sockel.Available, Buffer.Length));
         }
         public override bool IsOpen()
         {
