@@ -69,9 +69,9 @@ namespace BriviNor
                     Close();
                     return false;
                 }
-                // Success only when the status equals exactly IOComplete; a status with further
-                // flags set returns false.
-                if (device.LastStatus == GpibStatusFlags.IOComplete)
+                // Success when the IOComplete flag is set in the status; other flags may also be
+                // set.
+                if ((device.LastStatus & GpibStatusFlags.IOComplete) == GpibStatusFlags.IOComplete)
                 {
                     return true;
                 }
