@@ -46,8 +46,14 @@ namespace BriviNor
         }
         public override bool Read(byte[] data, int length)
         {
-            Port.Read(data, 0, length);
-            return true;
+            try
+            {
+                int got = 0;
+                while (got < length)
+                    got += Port.Read(data, got, length - got);
+                return true;
+            }
+            catch { return false; }
         }
         public override bool Open()
         {
@@ -114,7 +120,7 @@ namespace BriviNor
         public static string ReadExisting(SerialPort com)
         {
             byte[] data = new byte[com.BytesToRead];
-            com.Read(data, 0, com.BytesToRead);
+            com.Read(data, 0, data.Length);
             string ans = "";
             foreach (byte c in data)
                 ans += (char)c;
