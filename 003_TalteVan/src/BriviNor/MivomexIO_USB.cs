@@ -315,6 +315,8 @@ namespace BriviNor
             ftdi.GetDeviceList(ftdiDeviceList);
             List<string> Ret = new List<string>();
             int y = 0;
+            bool wasOpen = ftdi.IsOpen;
+            if (wasOpen) Close();
             for (uint i = 0; i < deviceCount; i++)
             {
 
@@ -323,9 +325,8 @@ namespace BriviNor
                 if (ftdiDeviceList[i].Description.ToLower().Contains("mivomex") || (!Hamegonly))
                 {
                     string COM = "";
-                    // Open(i) overwrites DeviceNr, so after the loop it holds the last listed
-                    // index.
-                    Open(i);
+                    // Opened by index directly, so DeviceNr keeps the configured device.
+                    ftStatus = ftdi.OpenByIndex(i);
                     ftStatus = ftdi.GetCOMPort(out COM);
                     Close();
                     if (COM == "")
@@ -335,6 +336,7 @@ namespace BriviNor
                     y++;
                 }
             }
+            if (wasOpen) Open();
             return Ret.ToArray();
 
 
