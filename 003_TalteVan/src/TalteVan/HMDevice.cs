@@ -429,7 +429,7 @@ namespace TalteVan
                     if (Spectrumanalyzer.GetName().Contains(io.Name) == true)
                     {
                         Name = io.Name;
-                        Device = DeviceType.HMS1010;
+                        Device = DeviceType.HMS1000;
                     }
                     else Spectrumanalyzer = null;
                     break;
