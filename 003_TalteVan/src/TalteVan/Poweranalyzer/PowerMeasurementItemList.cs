@@ -394,7 +394,7 @@ namespace TalteVan.Poweranalyzer
                  *  The instrument may report the empty item as "EMPT",
                  *  which is mapped to EMPTY here.
                  */
-                if (    type == "EMPT" )
+                if (    type.Replace( "\"", "" ) == "EMPT" )
                     output.Add(
                         (PowerMeasurementItemType) Enum.Parse(
                             typeof( PowerMeasurementItemType ),
@@ -423,7 +423,7 @@ namespace TalteVan.Poweranalyzer
                                                                             );
             } catch ( Exception ex )
             {
-                if (    stringType == "EMPT" )
+                if (    stringType.Replace( "\"", "" ) == "EMPT" )
                 {
                     type                                                = PowerMeasurementItemType.EMPTY;
                 } else throw ex;
