@@ -101,6 +101,7 @@ namespace TalteVan.Powersupply
             if (s.Contains(","))
             {
                 string[] ss = s.Split(',');
+                if (!IsOpen) IO.Close();
                 // The *idn? reply is manufacturer, model, serial and firmware. This returns the
                 // model.
                 return ss[1];
@@ -132,7 +133,7 @@ namespace TalteVan.Powersupply
             }
             else return 0;
             if (!IsOpen) IO.Close();
-            return Convert.ToDouble(s);
+            return Convert.ToDouble(s, CultureInfo.InvariantCulture);
         }
 
         private string Comma2Point(string s)
@@ -182,7 +183,7 @@ namespace TalteVan.Powersupply
         public override bool TransferArbitraryCurve(float[] Voltage, float[] Current, float[] Time, byte[] Interpolation)
         {
 
-            if (Voltage.Length != Time.Length && Current.Length != Time.Length && Voltage.Length != Current.Length) return false;
+            if (Voltage.Length != Time.Length || Current.Length != Time.Length || Voltage.Length != Current.Length || Interpolation.Length < Time.Length) return false;
             switch (TransferAs)
             {
                 case HMPCurveType.Current:
