@@ -97,7 +97,10 @@ namespace TalteVan.Powersupply
             this.IO.Write("*idn?\n");
             string name = Read_From_Device();
             if (name.Contains(","))
+            {
+                if (!was_open) IO.Close();
                 return name.Split(',')[1];
+            }
             else
             {
                 if (!was_open) IO.Close();
@@ -118,7 +121,7 @@ namespace TalteVan.Powersupply
                 name = name.Split(',')[3];
             else return 0;
             if (!was_open) IO.Close();
-            return System.Convert.ToDouble(name);
+            return System.Convert.ToDouble(name, CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Turns every ',' into '.', so culture-formatted numbers always carry a point. For
