@@ -100,7 +100,10 @@ namespace TalteVan.Powersupply
             this.IO.Write("*idn?\n");
             string name = Read_From_Device();
             if (name.Contains(","))
+            {
+                if (!was_open) IO.Close();
                 return name.Split(',')[1];
+            }
             else
             {
                 if (!was_open) IO.Close();
@@ -121,7 +124,7 @@ namespace TalteVan.Powersupply
                 name = name.Split(',')[3];
             else return 0;
             if (!was_open) IO.Close();
-            return System.Convert.ToDouble(name);
+            return System.Convert.ToDouble(name, CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Turns every ',' into '.', so numbers formatted with the current culture always carry a
