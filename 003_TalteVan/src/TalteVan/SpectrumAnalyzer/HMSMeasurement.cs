@@ -265,7 +265,7 @@ namespace TalteVan.SpectrumAnalyzer
             // The closing point may be off that grid, so the last element is checked as well.
             int index = (int)((Frequency - _StartFrequency) / _StepFrequency);
 
-            if (index > Spectrum.Length-1)
+            if (Frequency < _StartFrequency || index < 0 || index > Spectrum.Length-1)
             {
                 Console.WriteLine("This frequency is not in measurement! Last frequency is {0}, try to find {1}", Spectrum[Spectrum.Length - 1].Frequency, Frequency);
                 // -1 means the frequency is not in the sweep; the caller has to check for it.
@@ -297,7 +297,7 @@ namespace TalteVan.SpectrumAnalyzer
         {
             int index = (int)((Frequency - _StartFrequency) / _StepFrequency);
 
-            if (index > Spectrum.Length-1)
+            if (Frequency < _StartFrequency || index < 0 || index > Spectrum.Length-1)
             {
                 Console.WriteLine("This frequency is not in measurement! Last frequency is {0}, try to find {1}", Spectrum[Spectrum.Length - 1].Frequency, Frequency);
                 return -1;
