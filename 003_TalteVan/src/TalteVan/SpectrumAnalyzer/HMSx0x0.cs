@@ -655,15 +655,18 @@ namespace TalteVan.SpectrumAnalyzer
             if (!COMisOpen)
                 IO.Close();
 
-            // Hardware is the fourth comma field with "HW" removed, parsed with the current
-            // culture and no separator swap.
+            // Hardware is the fourth comma field with "HW" removed, parsed with a decimal point;
+            // a field that is no number gives 0.
             string[] res = result.Split(new char[] { ',' });
             if (res.Length < 4)
                 return 0;
 
             if(res[3].Contains("HW"))
                 res[3] =  res[3].Replace("HW", "");
-            return Convert.ToDouble(res[3]);
+            double hw;
+            if (!double.TryParse(res[3], NumberStyles.Float, CultureInfo.InvariantCulture, out hw))
+                return 0;
+            return hw;
 
         }
 
@@ -899,7 +902,7 @@ namespace TalteVan.SpectrumAnalyzer
                     temp += IO.ReadExisting();
                     int temp2 = temp.IndexOf('\n');
 
-                    while (temp2 > 0)
+                    while (temp2 >= 0)
                     {
                         // A complete line resets the idle count, so a long scan that keeps
                         // streaming never hits the timeout.
@@ -909,7 +912,8 @@ namespace TalteVan.SpectrumAnalyzer
                         Console.WriteLine(toaddin);
                         // Each line goes out with its trailing newline; Measurment_ProgressChanged
                         // parses it on the thread that started the worker.
-                        muh.ReportProgress(1, toaddin);
+                        if (toaddin.Trim().Length > 0)
+                            muh.ReportProgress(1, toaddin);
                         temp2 = temp.IndexOf('\n');
 
                     }
