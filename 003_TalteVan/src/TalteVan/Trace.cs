@@ -184,8 +184,8 @@ namespace TalteVan
         /// <param name="y">array</param>
         public void GetTrace(ref float[] x, ref float[] y)
         {
-            _x.CopyTo(x, 0);
-            _y1.CopyTo(y, 0);
+            for (int i = 0; i < _x.Length; i++) x[i] = (float)_x[i];
+            for (int i = 0; i < _y1.Length; i++) y[i] = (float)_y1[i];
         }
 
         /// <summary>
@@ -196,9 +196,9 @@ namespace TalteVan
         /// <param name="yMax">array</param>
         public void GetTrace(ref float[] x, ref float[] yMin, ref float[] yMax)
         {
-            _x.CopyTo(x, 0);
-            _y1.CopyTo(yMin, 0);
-            _y2.CopyTo(yMax, 0);
+            for (int i = 0; i < _x.Length; i++) x[i] = (float)_x[i];
+            for (int i = 0; i < _y1.Length; i++) yMin[i] = (float)_y1[i];
+            for (int i = 0; i < _y2.Length; i++) yMax[i] = (float)_y2[i];
         }
 
         /// <summary>
@@ -256,14 +256,14 @@ namespace TalteVan
         {
             List<string> csv = new List<string>();
 
-            csv.Add(String.Format("V{0}t", separator));
+            csv.Add(String.Format("t{0}V", separator));
 
             // _y1 must be at least as long as _x. Each row ends in "\n"; the header row does not.
             for (int i = 0; i < _x.Length; i++)
             {
-                // With '.' the value format is "#.#": one decimal place and no forced digits. So
-                // 12.34 gives 12.3 in the current culture's separator, and 0 gives an empty field.
-                csv.Add(String.Format("{0}{1}{2}\n", _x[i].ToString("#" + decimalSeparator + "#"), separator, _y1[i].ToString("#" + decimalSeparator + "#")));
+                // Values are written in invariant form with '.' replaced by decimalSeparator, so
+                // no digits are dropped and 0 gives "0".
+                csv.Add(String.Format("{0}{1}{2}\n", _x[i].ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', decimalSeparator), separator, _y1[i].ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('.', decimalSeparator)));
             }
             return csv.ToArray();
         }
