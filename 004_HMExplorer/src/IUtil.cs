@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Diagnostics;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace HMExplorer
@@ -109,6 +110,7 @@ namespace HMExplorer
         {
             Stream s = File.OpenRead(file);
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new ReportBinder();
 
             float ver = (float)bf.Deserialize(s);
             switch (ver)
@@ -118,6 +120,19 @@ namespace HMExplorer
 
             s.Close();
 
+        }
+
+        private sealed class ReportBinder : SerializationBinder
+        {
+            private static readonly Type[] allowed = { typeof(float), typeof(string), typeof(DateTime), typeof(TimeSpan), typeof(int), typeof(long), typeof(byte[]), typeof(object[]) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = Type.GetType(typeName + ", " + assemblyName, false);
+                if (t != null && (allowed.Contains(t) || t.IsEnum || typeof(Exception).IsAssignableFrom(t) || t.FullName.StartsWith("System.Collections.ListDictionaryInternal")))
+                    return t;
+                throw new SerializationException("Unexpected type in report: " + typeName);
+            }
         }
 
         private void V02(Stream st, BinaryFormatter bf)
