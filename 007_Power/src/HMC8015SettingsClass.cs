@@ -1102,9 +1102,9 @@ namespace Power
             set
             {
                 this.ApplyPropertyChange(ref _InrushTime, x => x._InrushTime, value);
-                // Any change to an inrush parameter turns off an active capture, so the new value
-                // is not applied to a capture already running.
-                if (InrushActivate)
+                // Any change the user makes to an inrush parameter turns off an active capture, so
+                // the new value is not applied to a capture already running.
+                if (InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 // Auto trigger is cleared only when the user changes the time, not while a reply
@@ -1124,7 +1124,7 @@ namespace Power
             {
                 this.ApplyPropertyChange(ref _InrushTriggerMode, x => x._InrushTriggerMode, value);   
                          
-                if(InrushActivate)
+                if(InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 // Every trigger setting change clears auto trigger, even while a reply is being
@@ -1142,7 +1142,7 @@ namespace Power
             set
             {
                 this.ApplyPropertyChange(ref _InrushTriggerVoltageSlope, x => x._InrushTriggerVoltageSlope, value);
-                if (InrushActivate)
+                if (InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 InrushAutoTrigger = false;
@@ -1157,7 +1157,7 @@ namespace Power
             set
             {
                 this.ApplyPropertyChange(ref _InrushTriggerVoltageLevel, x => x._InrushTriggerVoltageLevel, value); 
-                if (InrushActivate)
+                if (InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 InrushAutoTrigger = false;
@@ -1172,7 +1172,7 @@ namespace Power
             set
             {
                 this.ApplyPropertyChange(ref _InrushTriggerCurrentSlope, x => x._InrushTriggerCurrentSlope, value);  
-                if (InrushActivate)
+                if (InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 InrushAutoTrigger = false;
@@ -1187,7 +1187,7 @@ namespace Power
             set
             {
                 this.ApplyPropertyChange(ref _InrushTriggerCurrentLevel, x => x._InrushTriggerCurrentLevel, value);  
-                if (InrushActivate)
+                if (InrushActivate && IsTrackingEnabled())
                     InrushActivate = false;
 
                 InrushAutoTrigger = false;
@@ -1566,13 +1566,16 @@ namespace Power
 
         /// <summary>
         /// An entry with the default option value needs no option. Any other entry is allowed only
-        /// if Options contains it. Options is null until *OPT has been read, in which case this
-        /// loop throws.
+        /// if Options contains it. Options is null until *OPT has been read, in which case no
+        /// option-gated command is allowed.
         /// </summary>
         bool IsCommandAllowed(HMC8015OptionType option)
         {
             if (option == default(HMC8015OptionType))
                 return true;
+
+            if (Options == null)
+                return false;
 
             foreach (var item in Options)
             {
