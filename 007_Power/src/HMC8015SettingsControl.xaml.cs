@@ -246,9 +246,8 @@ namespace Power
         }
         private void IntegratorDurationSpanHour_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // The start date must also be set, so the duration is not stored while the date picker
-            // is empty, even though the duration does not use the date.
-            if (Worker == null || IntegratorDurationSpanHour.SelectedItem == null || IntegratorDurationSpanMinute.SelectedItem == null || IntegratorDurationSpanSecond.SelectedItem == null || IntegratorStartTime.SelectedDate == null)
+            // The duration does not use the start date, so only the three time parts must be set.
+            if (Worker == null || IntegratorDurationSpanHour.SelectedItem == null || IntegratorDurationSpanMinute.SelectedItem == null || IntegratorDurationSpanSecond.SelectedItem == null)
                 return;
 
             // The combo ranges keep this between 0:00:00 and 23:59:59. For example, 1, 30 and 0
