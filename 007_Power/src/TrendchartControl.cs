@@ -256,12 +256,11 @@ namespace Power
             foreach (CurveItem item in zTrendChart.GraphPane.CurveList)
             {
                 PowerMeasurementItem pitem = new PowerMeasurementItem(((CircularBuffer)item.Tag).Type);
-                string text = "";
-                // Axis titles exist only in separate-axis mode; in shared mode the legend text
-                // written here is empty.
+                string text = pitem.Name + " [" + pitem.Unit + "]";
+                // Axis titles exist only in separate-axis mode; the legend text is written in
+                // both modes.
                 if (!UseOneAxis)
                 {
-                    text = pitem.Name + " [" + pitem.Unit + "]";
                     zTrendChart.GraphPane.YAxisList[item.YAxisIndex].Title.Text = text;
                 }
                 item.Label.Text = text;
