@@ -475,7 +475,7 @@ namespace Power
             measList.AddRange(Worker.Settings.Measument);
 
             int h = 0;
-            while (h <= 51)
+            while (h < 51)
             {
                 if (h >= 1)
                 {
