@@ -222,7 +222,7 @@ namespace BriviNor
 
             if (settings.Interface.StartsWith("COM") || settings.Interface.StartsWith("/dev/"))
             {
-                string str = settings.Interface;
+                string str = settings.Interface.TrimEnd();
                 str = str.Replace("COM", "");
 
                 ReturnIO = new MivomexIO_Serialport();
