@@ -155,5 +155,29 @@ namespace Tests.TalteVan
             Assert.Contains("LAN;127.0.0.1;50000", Enumerable.Range(0, count).Select(i => cfg.getValue_String("interfaces", i.ToString())));
             host.Close();
         }
+
+        [Fact]
+        public void RefreshAndPingBeforeAnyInterfaceIsAssignedDoNothing()
+        {
+            HMControlPortSettings settings = new HMControlPortSettings();
+            Form host = new Form();
+            host.Controls.Add(settings);
+            host.Show();
+            Ui.Find<Button>(settings, "bRefresh").PerformClick();
+            Ui.Find<Button>(settings, "bPing").PerformClick();
+            Assert.Null(settings.Interface);
+            host.Close();
+        }
+
+        [Fact]
+        public void LoadingTheSettingsAgainListsEachSavedEntryOnce()
+        {
+            HMInterfaceControl control = new HMInterfaceControl();
+            control.Folder = dir;
+            File.WriteAllText(control.Folder + "SelectInterface.ini", "[General]\nInterfacesCount=1\n[interfaces]\n0=LAN;127.0.0.1;50000\n");
+            control.LoadSettings(HMInterfaceControl.HState.FromFile);
+            control.LoadSettings();
+            Assert.Single(Ui.Find<TreeView>(control, "Tree").Nodes[2].Nodes.Cast<TreeNode>());
+        }
     }
 }
