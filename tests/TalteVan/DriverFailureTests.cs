@@ -53,5 +53,17 @@ namespace Tests.TalteVan
                 Assert.True(sr.Cancelled);
             }
         }
+
+        [Fact]
+        public void ReadToEndsWhenTheInstrumentClosesTheLink()
+        {
+            using (DriverStandIn scope = new DriverStandIn("HMO3524"))
+            {
+                Assert.True(scope.IO.Open());
+                scope.Instrument.Stop();
+                System.Threading.Tasks.Task<string> read = System.Threading.Tasks.Task.Run(() => scope.IO.ReadTo('\n'));
+                Assert.True(read.Wait(10000), "ReadTo still waits on the closed link");
+            }
+        }
     }
 }
