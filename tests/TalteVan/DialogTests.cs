@@ -179,5 +179,14 @@ namespace Tests.TalteVan
             control.LoadSettings();
             Assert.Single(Ui.Find<TreeView>(control, "Tree").Nodes[2].Nodes.Cast<TreeNode>());
         }
+
+        [Fact]
+        public void InterfaceControlStartsWhenItsSettingsFolderCannotBeMade()
+        {
+            File.WriteAllText(dir + "config", "");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir + "config" + Path.DirectorySeparatorChar + "home");
+            HMInterfaceControl control = new HMInterfaceControl();
+            Assert.Equal(control.DefaultFolder + "\\", control.Folder);
+        }
     }
 }
