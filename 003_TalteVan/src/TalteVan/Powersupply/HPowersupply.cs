@@ -151,8 +151,8 @@ namespace TalteVan.Powersupply
             }
             public virtual bool TransferArbitraryCurve(float[] Voltage, float[] Current, float[] Time, byte[] Interpolation)
             {
-                if (Voltage.Length != Time.Length &&
-                    Current.Length != Time.Length &&
+                if (Voltage.Length != Time.Length ||
+                    Current.Length != Time.Length ||
                     Voltage.Length != Current.Length)
                     return false;
                
