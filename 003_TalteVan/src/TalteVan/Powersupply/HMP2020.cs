@@ -84,7 +84,10 @@ namespace TalteVan.Powersupply
             System.Threading.Thread.Sleep(70);
             string name = Read_From_Device();
             if (name.Contains(","))
+            {
+                if (!was_open)IO.Close();
                 return name.Split(',')[1];
+            }
             else
             {
                 if (!was_open)IO.Close();
