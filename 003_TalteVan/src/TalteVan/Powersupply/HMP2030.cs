@@ -86,7 +86,10 @@ namespace TalteVan.Powersupply
             string name = Read_From_Device();
             // With a comma in the *IDN? reply, the second comma-separated field is returned.
             if ( name.Contains(","))
+            {
+                if (!was_open) IO.Close();
                 return name.Split(',')[1];
+            }
             else
             {
                 if (!was_open) IO.Close();
