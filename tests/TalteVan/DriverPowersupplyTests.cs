@@ -38,6 +38,23 @@ namespace Tests.TalteVan
             }
         }
 
+        // The version in *IDN? is written with a point, whatever the culture of the program.
+        [Theory]
+        [InlineData("HMC8042")]
+        [InlineData("NGE102")]
+        [InlineData("NGL202")]
+        public void FirmwareReadUnderACommaCulture(string model)
+        {
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (DriverStandIn s = new DriverStandIn(model))
+                    Assert.Equal(1.234, s.Device.Powersupply.GetFirmware(), 3);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
         // The table goes to the channel, repetitions, fixed value and output chosen in the dialog.
         [Theory]
         [InlineData("HMP4040", "0.500,1.5000,0.50,1.000,1.5000,1.00")]
