@@ -56,6 +56,17 @@ namespace Tests.TalteVan
         }
 
         [Fact]
+        public void TraceCopiedAsFloatsAndWrittenAsCsv()
+        {
+            Trace t = new Trace(TraceBorder.NONE, TraceChannel.CH1, TraceFormat.ASC, TracePoints.DEF, TraceType.NORMAL);
+            t.SetCurve(new[] { 0.0, 0.5 }, new[] { 1.25, -2.0 }, 1, 0, 0, 1, 0, 0);
+            float[] x = new float[2], y = new float[2];
+            t.GetTrace(ref x, ref y);
+            Assert.Equal(new[] { 0.5f, -2f }, new[] { x[1], y[1] });
+            Assert.Equal(new[] { "t;V", "0;1,25\n", "0,5;-2\n" }, t.GetTraceAsCSV(',', ';'));
+        }
+
+        [Fact]
         public void CsvTraceOfTheChannelChosenInTheDialog()
         {
             using (DriverStandIn s = new DriverStandIn("HMO3524"))
