@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using TalteVan.Poweranalyzer;
 using Xunit;
 
 namespace Tests.TalteVan
@@ -35,6 +36,13 @@ namespace Tests.TalteVan
                 Assert.True(set(changed));
                 Assert.Equal(changed, get());
             }
+        }
+
+        [Fact]
+        public void QuotedEmptyItemOfThePowerAnalyzerRead()
+        {
+            Assert.Equal(new[] { PowerMeasurementItemType.URMS, PowerMeasurementItemType.EMPTY },
+                         PowerMeasurementItemList.ParseTypes("\"URMS\",\"EMPT\"\n"));
         }
     }
 }
