@@ -13,6 +13,8 @@ namespace InstrumentStandIn
     public partial class InstrumentStandIn
     {
         volatile bool scanning;
+        // Set by a test: the scan stream starts with an empty line.
+        public bool ScanEmptyLine;
 
         void SetUpSpectrumAnalyzer()
         {
@@ -97,7 +99,7 @@ namespace InstrumentStandIn
         void Scan(Connection conn, double start, double stop, double step)
         {
             if (step <= 0) step = 1;
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(ScanEmptyLine ? "\n" : "");
             for (double f = start; scanning && f <= stop; f += step)
             {
                 sb.Append(((ulong)f).ToString(CultureInfo.InvariantCulture)).Append(',')

@@ -50,6 +50,24 @@ namespace Tests.TalteVan
         }
 
         [Fact]
+        public void EmcScanReadsPastAnEmptyLine()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMS3010"))
+            {
+                HSpectrumanalyzer hms = s.Device.Spectrumanalyzer;
+                hms.Measurement = Grid(150000, 1000000, 50000);
+                s.Instrument.ScanEmptyLine = true;
+                MeasurementReadyEventArgs ready = null;
+                hms.MeasurementProgressChanged += (o, e) => { };
+                hms.MeasurementProgressReady += (o, e) => ready = e;
+                Assert.True(hms.StartMeasurement());
+                DriverStandIn.WaitFor(() => ready != null, 30000);
+                Assert.Equal(MeasurementResult.Finished, ready.Measurement.Result);
+                Assert.All(ready.Measurement.Spectrum, p => Assert.True(p.Applied));
+            }
+        }
+
+        [Fact]
         public void StoppedScanEndsAborted()
         {
             using (DriverStandIn s = new DriverStandIn("HMS3010"))
