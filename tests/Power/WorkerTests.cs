@@ -24,5 +24,26 @@ namespace Tests.Power
                 Assert.False(s.PropertysIsChanged);
             }
         }
+
+        [Fact]
+        public void Reading_the_settings_keeps_an_active_inrush_capture()
+        {
+            HMC8015SettingsClass s = new HMC8015SettingsClass();
+            // bg_DoWorkReadSettings goes through the table in order: INR:ACT before the time and trigger.
+            s.setDeviceSettings("InrushActivate", "1\n");
+            s.setDeviceSettings("InrushTime", "0.016\n");
+            s.setDeviceSettings("InrushTriggerMode", "VOLT\n");
+            s.setDeviceSettings("InrushTriggerVoltageLevel", "10\n");
+            Assert.True(s.InrushActivate);
+        }
+
+        [Fact]
+        public void Settings_changed_before_the_options_are_read_are_written()
+        {
+            HMC8015SettingsClass s = new HMC8015SettingsClass();
+            s.AcqMode = AcqModeType.AC;
+            s.Limit1High = 240.5f;
+            Assert.Contains("CHAN1:MODE AC", s.getDeviceSettings());
+        }
     }
 }
