@@ -131,6 +131,26 @@ namespace Tests.Power
         }
 
         [Fact]
+        public void Trend_chart_legend_names_a_quantity_picked_on_the_shared_axis()
+        {
+            using (PowerRig rig = new PowerRig())
+            using (Form f = new Form())
+            {
+                TrendchartClass trend = new TrendchartClass();
+                TrendchartControl chart = new TrendchartControl();
+                f.Controls.Add(chart);
+                f.Show();
+                trend.Worker = rig.Worker;
+                chart.Trendchart = trend;
+                chart.Worker = rig.Worker;
+                All(chart).OfType<Button>().First(b => b.Name == "bOneAxis").PerformClick();
+                All(chart).OfType<ComboBox>().First().SelectedItem = PowerMeasurementItemType.URMS;
+                PowerMeasurementItem u = new PowerMeasurementItem(PowerMeasurementItemType.URMS);
+                Assert.Equal(u.Name + " [" + u.Unit + "]", All(chart).OfType<ZedGraphControl>().First().GraphPane.CurveList[0].Label.Text);
+            }
+        }
+
+        [Fact]
         public void Harmonics_rebuild_one_period_of_the_waveform()
         {
             using (PowerRig rig = new PowerRig())
