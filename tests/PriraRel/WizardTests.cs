@@ -55,6 +55,100 @@ namespace Tests.PriraRel
         }
 
         /// <summary>
+        /// The digital panel with a bit longer than the wizard's point limit, or with no stop bit and
+        /// no data: the panel's timer recalculates without an exception and the wizard goes on.
+        /// </summary>
+        [Theory]
+        [InlineData(2000, 1, "Hi", 21 * 2000)]
+        [InlineData(32, 0, "", 0)]
+        public void DigitalFrameShorterThanABitOrEmpty(int pointsPerBit, int stopBits, string data, int count)
+        {
+            using (Editor editor = new Editor())
+            {
+                int ticks = 0;
+                Dialog.When("FreqCurveWizardForm", f =>
+                {
+                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
+                    if (type.SelectedIndex != 6) { type.SelectedIndex = 6; return false; }
+                    if (ticks == 0)
+                    {
+                        ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nPunkteProBit")).Value = pointsPerBit;
+                        ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nStopbits")).Value = stopBits;
+                        Dialog.All(f).OfType<RichTextBox>().First().Text = data;
+                        if (data != "") Dialog.Press(f, "Refresh");
+                    }
+                    if (++ticks < 6) return false;
+                    return Dialog.Press(f, "OK");
+                });
+                editor.Click("addToolStripMenuItem");
+                Assert.Equal(count, editor.Curves.Last().Count);
+            }
+        }
+
+        /// <summary>
+        /// Even parity over 8 data bits of the hex value 1FF: the 8 ones sent need a 0 parity bit,
+        /// drawn at the start bit's level (0 V) after the idle bit, the start bit and 8 data bits.
+        /// </summary>
+        [Fact]
+        public void DigitalParityCountsOnlyTheSentDataBits()
+        {
+            using (Editor editor = new Editor())
+            {
+                int ticks = 0;
+                Dialog.When("FreqCurveWizardForm", f =>
+                {
+                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
+                    if (type.SelectedIndex != 6) { type.SelectedIndex = 6; return false; }
+                    if (ticks == 0)
+                    {
+                        ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_format")).SelectedItem = "HEX";
+                        ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_parity")).SelectedItem = "Even";
+                        Dialog.All(f).OfType<RichTextBox>().First().Text = "1FF";
+                        Dialog.Press(f, "Refresh");
+                    }
+                    if (++ticks < 6) return false;
+                    return Dialog.Press(f, "OK");
+                });
+                editor.Click("addToolStripMenuItem");
+                FreqCurveForList curve = editor.Curves.Last();
+                Assert.Equal(12 * 32, curve.Count);
+                Assert.Equal(0, curve.Points[10 * 32]);
+            }
+        }
+
+        /// <summary>
+        /// The trapezoid with logarithmic rising and falling edges, plain or inverted: every point
+        /// lies between its levels -1 and 1.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TrapezoidWithLogarithmicEdgesStaysBetweenItsLevels(bool inverted)
+        {
+            using (Editor editor = new Editor())
+            {
+                int ticks = 0;
+                Dialog.When("FreqCurveWizardForm", f =>
+                {
+                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
+                    if (type.SelectedIndex != 2) { type.SelectedIndex = 2; return false; }
+                    if (ticks == 0)
+                    {
+                        foreach (string box in new[] { "cRiseLog", "cFallLog" })
+                            ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = true;
+                        foreach (string box in new[] { "cRiseLogInv", "cFallLogInv" })
+                            ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = inverted;
+                    }
+                    if (++ticks < 6) return false;
+                    return Dialog.Press(f, "OK");
+                });
+                editor.Click("addToolStripMenuItem");
+                FreqCurveForList curve = editor.Curves.Last();
+                Assert.All(curve.Points, p => Assert.InRange(p, -1, 1));
+            }
+        }
+
+        /// <summary>
         /// In the explorer as Program.Main runs it, the formula panel's Calculate clicked (through the
         /// window procedure, as a user's click) on a formula without its ')': the parser's message is
         /// shown and the explorer goes on.
