@@ -93,6 +93,43 @@ namespace Tests.CalraLin
         }
 
         [Fact]
+        public void Peaks_SearchedAgainBesideAUserPeak_EditingMovesItsOwnPlotPeak()
+        {
+            LoadSpectrum();
+            Field<ToolStripTextBox>(form, "toolStripPeaksTextBox_PeakWidth").Text = "5";
+            Field<ToolStripTextBox>(form, "toolStripPeaksTextBox_PeakNumber").Text = "2";
+            Click("toolStripPeaksButton_PeakDetect");
+            Click("toolStripPeaksButton_PeakAddManual");
+            Click("toolStripPeaksButton_PeakDetect");
+            Assert.Equal(2, form.peaklist.blPeaks[0].Source);
+            Peaks.CurrentCell = Peaks.Rows[0].Cells["dataGridviewPeaks_column_Freqeuncy"];
+            Assert.True(Peaks.BeginEdit(true));
+            Peaks.EditingControl.Text = "7990000";
+            Assert.True(Peaks.EndEdit());
+            Assert.Equal(form.peaklist.blPeaks.Select(p => p.Frequency).OrderBy(f => f), Enumerable.Range(0, 3).Select(i => Curve("Peaks")[i].X).OrderBy(f => f));
+        }
+
+        [Fact]
+        public void Peaks_SeveralRowsDeletedByKey_LeaveNoPlotPeaks()
+        {
+            LoadSpectrum();
+            Field<ToolStripTextBox>(form, "toolStripPeaksTextBox_PeakWidth").Text = "5";
+            Field<ToolStripTextBox>(form, "toolStripPeaksTextBox_PeakNumber").Text = "3";
+            Click("toolStripPeaksButton_PeakDetect");
+            Peaks.ClearSelection();
+            Peaks.Rows[0].Selected = true;
+            Peaks.Rows[1].Selected = true;
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            System.Reflection.MethodInfo send = xplat.GetMethod("SendMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            send.Invoke(null, new object[] { Peaks.Handle, Enum.ToObject(msg, 0x100), (IntPtr)Keys.Delete, IntPtr.Zero }); // WM_KEYDOWN
+            Pump(() => false, 200);
+            Assert.Equal(1, form.peaklist.GetPeaksCount());
+            Assert.Equal(1, Curve("Peaks").Count);
+        }
+
+        [Fact]
         public void Markers_AddHighestNextRefToPeaksRemoveCopyClear()
         {
             LoadSpectrum();
