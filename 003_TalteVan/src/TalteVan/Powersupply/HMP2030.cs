@@ -24,29 +24,29 @@ namespace TalteVan.Powersupply
             // after a successful open, whether Init succeeds or fails.
             if (!IO.IsOpen()) IO.Open();
             if (!IO.IsOpen()) return false;
-            string U, I;
+            string I, U;
             for (int i = 0; i < NummberOfChannels; i++)
             {
-                I = "";
                 U = "";
+                I = "";
                 this.IO.Write("inst out" + (i + 1).ToString() + "\n");
                 // The pause comes after the channel selection and before the max queries. The
                 // port's own Delay lengthens it.
                 System.Threading.Thread.Sleep(100 + IO.Delay);
                 this.IO.Write("volt max?\n");
-                I = Read_From_Device();
-                this.IO.Write("currn max?\n");
                 U = Read_From_Device();
+                this.IO.Write("currn max?\n");
+                I = Read_From_Device();
                 try
                 {
                     // The reply must contain a newline. Without one, IndexOf gives -1, Remove
                     // throws, and the catch below ends Init with false.
-                    I = I.Remove(I.IndexOf('\n'), 1);
-                    I = I.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
                     U = U.Remove(U.IndexOf('\n'), 1);
                     U = U.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
-                    MaxVoltageAtChannel[i] = System.Convert.ToDouble(I);
-                    MaxCurrentAtChannel[i] = System.Convert.ToDouble(U);
+                    I = I.Remove(I.IndexOf('\n'), 1);
+                    I = I.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
+                    MaxVoltageAtChannel[i] = System.Convert.ToDouble(U);
+                    MaxCurrentAtChannel[i] = System.Convert.ToDouble(I);
                 }
                 catch
                 {
