@@ -438,7 +438,7 @@ namespace TalteVan.Functiongenerator
             Console.WriteLine("bgWorker is started");
             BackgroundWorker worker = (BackgroundWorker)sender;
             byte position = 1;
-            bool StartConnections = false;
+            bool wasOpen = false;
             bool loop = true;
             List<byte> list = new List<byte>();
             int NumOfByteFrame = 0;
@@ -458,7 +458,7 @@ namespace TalteVan.Functiongenerator
                             // Remembers whether the port was already open. Step 5 closes it only
                             // if this run opened it, leaving a caller's open port untouched.
                             if (this.IO.IsOpen())
-                                StartConnections = true;
+                                wasOpen = true;
                             else
                                 this.IO.Open();
 
@@ -553,7 +553,7 @@ namespace TalteVan.Functiongenerator
                     case 5: //Get curve
                         position = 6; //need some limitations, for save from endless loop
                         {
-                            if (!StartConnections) this.IO.Close();
+                            if (!wasOpen) this.IO.Close();
                             if (e.Cancel)
                             {
                                 position = 0;
