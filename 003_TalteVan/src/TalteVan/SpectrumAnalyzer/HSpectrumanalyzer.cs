@@ -245,8 +245,8 @@ namespace TalteVan.SpectrumAnalyzer
             byte Stage = 1;
             // Length of the data transmission
             int Length = 0, PosisionOfData = 0;
-            bool finish = true;
-            while (finish)
+            bool running = true;
+            while (running)
             {
                 // Each case advances Stage first. A failing step overrides it with 0, which marks
                 // the run cancelled and leaves the loop on the next pass. Stages 2 and 3 only
@@ -255,7 +255,7 @@ namespace TalteVan.SpectrumAnalyzer
                 {
                     case 0:
                         e.Cancel = true;
-                        finish = false;
+                        running = false;
                         break;
                     // Stage 1 checking connection open
                     case 1:
@@ -467,11 +467,11 @@ namespace TalteVan.SpectrumAnalyzer
                         break;
                     // Final Stage
                     case 8:
-                        finish = false;
+                        running = false;
                         Console.WriteLine("bgWorker is ready");
                         break;
                     default:
-                        finish = false;
+                        running = false;
                         worker.ReportProgress(8, LoadingImageStage.Error);
                         Console.WriteLine("bgWorker dont know why he doing it: Position {0}", Stage);
                         break;
@@ -543,17 +543,17 @@ namespace TalteVan.SpectrumAnalyzer
             // Tempory Var to satry data
             bool temp = false;
             //Finisher
-            bool finish = true;
+            bool running = true;
 
             int Point = 0;
-            while (finish)
+            while (running)
             {
                 switch (Stage)
                 {
                     // Cancel Event
                     case 0:
                         e.Cancel = true;
-                        finish = false;
+                        running = false;
                         break;
 
                     // Stage1 Opening communication
@@ -644,7 +644,7 @@ namespace TalteVan.SpectrumAnalyzer
                         }
                         break;
                     case 6:
-                        finish = false;
+                        running = false;
                         break;
                     default:
                         break;
