@@ -541,7 +541,7 @@ namespace TalteVan.SpectrumAnalyzer
             // String storage for received data
             string HereData = "";
             // Tempory Var to satry data
-            bool temp = false;
+            bool wasOpen = false;
             //Finisher
             bool running = true;
 
@@ -558,12 +558,12 @@ namespace TalteVan.SpectrumAnalyzer
 
                     // Stage1 Opening communication
                     case 1:
-                        // temp records whether the link was already open, so stage 5 closes it
+                        // wasOpen records whether the link was already open, so stage 5 closes it
                         // only if this run opened it.
                         Stage++;
                         // Secament: if Communication is already open why we sould close a begin
                         if (IO.IsOpen())
-                            temp = true;
+                            wasOpen = true;
                         else
                             IO.Open();
 
@@ -635,7 +635,7 @@ namespace TalteVan.SpectrumAnalyzer
                     // Stage 5 Finishing
                     case 5:
                         Stage++;
-                        if (!temp)
+                        if (!wasOpen)
                             IO.Close();
                         // A cancelled run ends through stage 0, otherwise through stage 6.
                         if (e.Cancel)
