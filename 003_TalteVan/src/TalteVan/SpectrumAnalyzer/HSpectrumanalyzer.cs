@@ -829,7 +829,7 @@ namespace TalteVan.SpectrumAnalyzer
         #region Send functions
         protected string Read_From_Device()
         {
-            string Ho = "";
+            string reply = "";
             // Returns as soon as the collected text ends in '\n'. The counter resets on every
             // arrival. After 101 empty polls of 50 + IO.Delay / 2 ms (about 5 s at Delay 0) it
             // returns empty and drops any partial text.
@@ -837,10 +837,10 @@ namespace TalteVan.SpectrumAnalyzer
             {
                 if (IO.BytesToRead() > 0)
                 {
-                    Ho = Ho + IO.ReadExisting();
+                    reply = reply + IO.ReadExisting();
                     i = 0;
-                    if (Ho[Ho.Length - 1] == '\n')
-                        return Ho;
+                    if (reply[reply.Length - 1] == '\n')
+                        return reply;
                 }
                 Thread.Sleep(50 + IO.Delay / 2);
             }
