@@ -11,14 +11,14 @@ namespace TalteVan.Oscilloscope
         {
             // Remembers whether the port was already open, so only a port opened here gets closed
             // again.
-            bool flag;
+            bool open;
             if (IO.IsOpen())
             {
-                flag = true;
+                open = true;
             }
             else
             {
-                flag = false;
+                open = false;
                 IO.Open();
             }
             IO.Write("syst:dev?\n");
@@ -28,7 +28,7 @@ namespace TalteVan.Oscilloscope
             {
                 name = name.Remove(name.IndexOf('\n'), 1);
             }
-            if (!flag)
+            if (!open)
                 IO.Close();
             return name;
         }
