@@ -583,8 +583,8 @@ namespace TalteVan.Oscilloscope
                     Response = Response.Remove(Response.Length - 1, 1);
                 // Splits on ":TRAC:" and drops empty pieces, so each piece reads "NAME value" with
                 // an optional trailing ';'.
-                string[] ttt = Response.Split(new string[] { ":TRAC:" }, StringSplitOptions.RemoveEmptyEntries);
-                foreach (string temp in ttt)
+                string[] fields = Response.Split(new string[] { ":TRAC:" }, StringSplitOptions.RemoveEmptyEntries);
+                foreach (string temp in fields)
                 {
                     if (e.Cancel)
                     {
