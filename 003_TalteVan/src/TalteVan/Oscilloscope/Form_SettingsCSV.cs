@@ -12,7 +12,7 @@ namespace TalteVan.Oscilloscope
         /// assigns it after the language switch.
         /// </summary>
         HOscilloscope Oszi;
-        public DialogResult q;
+        public DialogResult Result;
         bool Multi = false;
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace TalteVan.Oscilloscope
             else
                 Oszi.Memory = true;
 
-            q = DialogResult.OK;
+            Result = DialogResult.OK;
             Close();
         }
 
@@ -139,7 +139,7 @@ namespace TalteVan.Oscilloscope
         private void button1_Click(object sender, EventArgs e)
         {
             // The form closes on its own because Button_Cancel carries DialogResult.Cancel.
-            q = DialogResult.Cancel;
+            Result = DialogResult.Cancel;
         }
 
         private void checkedListBox1_SelectedIndexChanged_1(object sender, EventArgs e)

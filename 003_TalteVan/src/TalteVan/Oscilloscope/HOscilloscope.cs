@@ -1259,7 +1259,7 @@ namespace TalteVan.Oscilloscope
         {
             Form_SettingsCSV frmCSV = new Form_SettingsCSV(this, multi, lang);
             frmCSV.ShowDialog();
-            return frmCSV.q;
+            return frmCSV.Result;
         }
 
         /// <summary>
