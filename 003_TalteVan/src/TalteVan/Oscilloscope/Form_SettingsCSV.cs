@@ -169,11 +169,11 @@ namespace TalteVan.Oscilloscope
             }
         }
 
-        private Lang cj;
+        private Lang sprache;
         Lang Sprache
         {
-            get { return cj; }
-            set { cj = value; }
+            get { return sprache; }
+            set { sprache = value; }
         }
 
         private void SwitschLang(Lang l)
