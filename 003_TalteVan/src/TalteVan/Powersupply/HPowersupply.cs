@@ -264,9 +264,9 @@ namespace TalteVan.Powersupply
             /// </summary>
             public DialogResult SetSettingsForTransfer(bool IsHMPCurve, String lang)
             {
-                SetSettingsForTransfer msfc = new SetSettingsForTransfer(this, IsHMPCurve, lang);
-                msfc.ShowDialog();
-                return msfc.DialogResult;
+                SetSettingsForTransfer dialog = new SetSettingsForTransfer(this, IsHMPCurve, lang);
+                dialog.ShowDialog();
+                return dialog.DialogResult;
             }
             /// <summary>
             /// ASCIIEncoding replaces any character outside ASCII with '?'.
