@@ -390,8 +390,8 @@ namespace TalteVan.Powersupply
                             // parsed, so the length and image bytes are contiguous.
                             for (int i = 0; i < data.Count; i++)
                             {
-                                if ((byte)data[i] == (byte)0xAD)
-                                    if ((byte)data[i + 1] == (byte)0x8E)
+                                if (data[i] == 0xAD)
+                                    if (data[i + 1] == 0x8E)
                                         data.RemoveRange(i, 5);
                             }
                             // DataSize_old is still 0 here, so this only requires more than three
@@ -402,7 +402,7 @@ namespace TalteVan.Powersupply
                                 // giving how many length digits follow, then the length itself.
                                 // For "#3123" DigitsCount is 3 and Expected becomes 123.
                                 int AdressOfDigitsCount = data.IndexOf((byte)0x23);
-                                int DigitsCount = (int)data[++AdressOfDigitsCount];
+                                int DigitsCount = data[++AdressOfDigitsCount];
                                 // Turns the ASCII digit into its value, so '4' (52) becomes 4.
                                 DigitsCount -= 48;
                                 string s = "";
