@@ -230,7 +230,7 @@ namespace Dalsavik
         /// Starts the module on its own: a program with its parameters, or the DLL form with the
         /// (MivomexIOCollection) constructor.
         /// </summary>
-        public void ToDo(MivomexIOCollection col)
+        public void StartModule(MivomexIOCollection col)
         {
             try
             {

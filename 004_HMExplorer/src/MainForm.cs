@@ -2155,7 +2155,7 @@ namespace HMExplorer
             int ModulPosition = GetModul(MainListView.SelectedItems[0]);
             if (ModulPosition > 0)
             {
-                ItemsH[ModulPosition].ToDo(Collection);
+                ItemsH[ModulPosition].StartModule(Collection);
             }
         }
         #endregion
@@ -2269,7 +2269,7 @@ namespace HMExplorer
                             #region Modul
                             case ItemType.Modul:
                                 {
-                                    ItemsH[i].ToDo(Collection);
+                                    ItemsH[i].StartModule(Collection);
                                 }
                                 break;
                             #endregion
@@ -2320,7 +2320,7 @@ namespace HMExplorer
                             #region ModulUser
                             case ItemType.ModulUser:
 
-                                ItemsH[i].ToDo(Collection);
+                                ItemsH[i].StartModule(Collection);
 
                                 break;
                             #endregion
@@ -2425,7 +2425,7 @@ namespace HMExplorer
                     if (st_tag >= 0 && !ItemsH[modul_index].ModulPfad.Contains(".exe"))
                     {
                         StartNewModul.Run(ItemsH[i].IO, Collection, ItemsH[modul_index].NameSpace, ItemsH[modul_index].ModulPfad, ItemsH[modul_index].Form, ItemsH[modul_index].ModulLabel);
-                    } else if (st_tag >= 0 && ItemsH[modul_index].ModulPfad.Contains(".exe")) { ItemsH[modul_index].ToDo(Collection); }
+                    } else if (st_tag >= 0 && ItemsH[modul_index].ModulPfad.Contains(".exe")) { ItemsH[modul_index].StartModule(Collection); }
                 }
             }
             else
@@ -2439,7 +2439,7 @@ namespace HMExplorer
             {
                 StartNewModul.Run(ItemsH[device].IO, Collection, ItemsH[modul].NameSpace, ItemsH[modul].ModulPfad, ItemsH[modul].Form, ItemsH[modul].ModulLabel);
             }
-            else if (ItemsH[modul].ModulPfad.Contains(".exe")) { ItemsH[modul].ToDo(Collection); }
+            else if (ItemsH[modul].ModulPfad.Contains(".exe")) { ItemsH[modul].StartModule(Collection); }
         }
         private void refToolStripMenuItem_Click(object sender, EventArgs e)
         {
