@@ -2762,7 +2762,7 @@ namespace HMExplorer
 
             ports.Clear();
 
-            String[] ss = new String[] { }, st = new String[] { }, su = new String[] { };
+            String[] usbPorts = new String[] { }, st = new String[] { }, su = new String[] { };
 
             Console.WriteLine("USB:{0},COM:{1},GPIB:{2}", sUSB, sCOM, sGPIB);
             
@@ -2772,10 +2772,10 @@ namespace HMExplorer
             {
                 try
                 {
-                    ss = new MivomexIO_USB().GetPortNames(true);
+                    usbPorts = new MivomexIO_USB().GetPortNames(true);
 
                     Console.WriteLine("Creating list with USB ports is ready");
-                    foreach (String s in ss)
+                    foreach (String s in usbPorts)
                     {
                         Console.WriteLine(s);
                     }
@@ -2784,7 +2784,7 @@ namespace HMExplorer
                 catch(Exception er)
                 {
                     Console.WriteLine("Can not creat list with USB Ports because of" + er.Message);
-                    ss = new String[] { };
+                    usbPorts = new String[] { };
                 }
             }
             //Find COM Interfaces
@@ -2829,14 +2829,14 @@ namespace HMExplorer
             {
                 // The virtual-COM filter runs only when COM scanning is on, because only then can
                 // the COM list hold duplicates of USB interfaces.
-                FilterVirtualCOMPorts(ss, st);
+                FilterVirtualCOMPorts(usbPorts, st);
             }
-            ports.AddRange(ss);
+            ports.AddRange(usbPorts);
             ports.AddRange(st);
             ports.AddRange(su);
 
             Console.WriteLine("Portslist afre filtering com and usb ports");
-            foreach (String p in ss) Console.WriteLine(p);
+            foreach (String p in usbPorts) Console.WriteLine(p);
             foreach (String p in st) Console.WriteLine(p);
             foreach (String p in su) Console.WriteLine(p);
 
