@@ -2762,7 +2762,7 @@ namespace HMExplorer
 
             ports.Clear();
 
-            String[] usbPorts = new String[] { }, st = new String[] { }, su = new String[] { };
+            String[] usbPorts = new String[] { }, comPorts = new String[] { }, su = new String[] { };
 
             Console.WriteLine("USB:{0},COM:{1},GPIB:{2}", sUSB, sCOM, sGPIB);
             
@@ -2792,10 +2792,10 @@ namespace HMExplorer
             {
                 try
                 {
-                    st = new MivomexIO_Serialport().GetPortNames();
+                    comPorts = new MivomexIO_Serialport().GetPortNames();
 
                     Console.WriteLine("Creating list with COM ports is ready");
-                    foreach (String s in st)
+                    foreach (String s in comPorts)
                     {
                         Console.WriteLine(s);
                     }
@@ -2803,7 +2803,7 @@ namespace HMExplorer
                 catch (Exception er)
                 {
                     Console.WriteLine("Can not creat list with COM Ports because of" + er.Message);
-                    st = new String[] { };
+                    comPorts = new String[] { };
                 }
             }
             //Find GPIB Interfaces
@@ -2829,15 +2829,15 @@ namespace HMExplorer
             {
                 // The virtual-COM filter runs only when COM scanning is on, because only then can
                 // the COM list hold duplicates of USB interfaces.
-                FilterVirtualCOMPorts(usbPorts, st);
+                FilterVirtualCOMPorts(usbPorts, comPorts);
             }
             ports.AddRange(usbPorts);
-            ports.AddRange(st);
+            ports.AddRange(comPorts);
             ports.AddRange(su);
 
             Console.WriteLine("Portslist afre filtering com and usb ports");
             foreach (String p in usbPorts) Console.WriteLine(p);
-            foreach (String p in st) Console.WriteLine(p);
+            foreach (String p in comPorts) Console.WriteLine(p);
             foreach (String p in su) Console.WriteLine(p);
 
             // Progress code 2 carries status text and code 1 carries port and device details; the
