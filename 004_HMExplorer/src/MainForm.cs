@@ -2762,7 +2762,7 @@ namespace HMExplorer
 
             ports.Clear();
 
-            String[] usbPorts = new String[] { }, comPorts = new String[] { }, su = new String[] { };
+            String[] usbPorts = new String[] { }, comPorts = new String[] { }, gpibPorts = new String[] { };
 
             Console.WriteLine("USB:{0},COM:{1},GPIB:{2}", sUSB, sCOM, sGPIB);
             
@@ -2811,10 +2811,10 @@ namespace HMExplorer
             {
                 try
                 {
-                    su = new MivomexIO_GPIB().GetPortNames();
+                    gpibPorts = new MivomexIO_GPIB().GetPortNames();
 
                     Console.WriteLine("Creating list with GPIB ports is ready");
-                    foreach (String s in su)
+                    foreach (String s in gpibPorts)
                     {
                         Console.WriteLine(s);
                     }
@@ -2822,7 +2822,7 @@ namespace HMExplorer
                 catch (Exception er)
                 {
                     Console.WriteLine("Can not creat list with GPIB Ports because of" + er.Message);
-                    su = new String[] { };
+                    gpibPorts = new String[] { };
                 }
             }
             if (sCOM)
@@ -2833,12 +2833,12 @@ namespace HMExplorer
             }
             ports.AddRange(usbPorts);
             ports.AddRange(comPorts);
-            ports.AddRange(su);
+            ports.AddRange(gpibPorts);
 
             Console.WriteLine("Portslist afre filtering com and usb ports");
             foreach (String p in usbPorts) Console.WriteLine(p);
             foreach (String p in comPorts) Console.WriteLine(p);
-            foreach (String p in su) Console.WriteLine(p);
+            foreach (String p in gpibPorts) Console.WriteLine(p);
 
             // Progress code 2 carries status text and code 1 carries port and device details; the
             // handler prints both to the console.
