@@ -2504,14 +2504,14 @@ namespace HMExplorer
                 temp = MainListView.GetItemAt(e.X, e.Y);
                 if (temp != null && temp.Group == this.MainListView.Groups["HMModul"])
                 {
-                    DeviceType[] tempCet = (DeviceType[])temp.Tag;
+                    DeviceType[] moduleTypes = (DeviceType[])temp.Tag;
                     // ClickedIndex is an index into MainListView.Items, not ItemsH. RefreshGroups
                     // adds items in reverse order, so GetDevice must translate it.
                     DeviceType[] itemCet = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
-                    for (int i = 0; i < tempCet.Length; i++)
+                    for (int i = 0; i < moduleTypes.Length; i++)
                     {
-                        if ((tempCet[i] == itemCet[0]
-                            || (int)tempCet[i] == 0) && itemCet[0] != DeviceType.Virtual_Device)
+                        if ((moduleTypes[i] == itemCet[0]
+                            || (int)moduleTypes[i] == 0) && itemCet[0] != DeviceType.Virtual_Device)
                         {
                             MainListView.Cursor = MyCursor;
                             break;
@@ -2544,14 +2544,14 @@ namespace HMExplorer
                 temp = MainListView.GetItemAt(e.X, e.Y);
                 if (temp != null && temp.Group == MainListView.Groups["HMModul"] && ClickedIndex >= 0)
                 {
-                    DeviceType[] tempCet = (DeviceType[])temp.Tag;
+                    DeviceType[] moduleTypes = (DeviceType[])temp.Tag;
                     DeviceType[] itemCet = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
-                    for (int i = 0; i < tempCet.Length; i++)
+                    for (int i = 0; i < moduleTypes.Length; i++)
                     {
                         // Same compatibility rule as the context menu: an exact type match, or the
                         // wildcard 0 for any non-virtual device.
-                        if (tempCet[i] == itemCet[0]
-                            || ((int)tempCet[i] == 0 && itemCet[0] != DeviceType.Virtual_Device))
+                        if (moduleTypes[i] == itemCet[0]
+                            || ((int)moduleTypes[i] == 0 && itemCet[0] != DeviceType.Virtual_Device))
                         {
                             int ind = GetModul(temp);
                             int ind_item = GetDevice(MainListView.Items[ClickedIndex]);
