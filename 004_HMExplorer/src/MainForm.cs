@@ -2507,11 +2507,11 @@ namespace HMExplorer
                     DeviceType[] moduleTypes = (DeviceType[])temp.Tag;
                     // ClickedIndex is an index into MainListView.Items, not ItemsH. RefreshGroups
                     // adds items in reverse order, so GetDevice must translate it.
-                    DeviceType[] itemCet = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
+                    DeviceType[] deviceTypes = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
                     for (int i = 0; i < moduleTypes.Length; i++)
                     {
-                        if ((moduleTypes[i] == itemCet[0]
-                            || (int)moduleTypes[i] == 0) && itemCet[0] != DeviceType.Virtual_Device)
+                        if ((moduleTypes[i] == deviceTypes[0]
+                            || (int)moduleTypes[i] == 0) && deviceTypes[0] != DeviceType.Virtual_Device)
                         {
                             MainListView.Cursor = MyCursor;
                             break;
@@ -2545,13 +2545,13 @@ namespace HMExplorer
                 if (temp != null && temp.Group == MainListView.Groups["HMModul"] && ClickedIndex >= 0)
                 {
                     DeviceType[] moduleTypes = (DeviceType[])temp.Tag;
-                    DeviceType[] itemCet = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
+                    DeviceType[] deviceTypes = (DeviceType[])MainListView.Items[ClickedIndex].Tag;
                     for (int i = 0; i < moduleTypes.Length; i++)
                     {
                         // Same compatibility rule as the context menu: an exact type match, or the
                         // wildcard 0 for any non-virtual device.
-                        if (moduleTypes[i] == itemCet[0]
-                            || ((int)moduleTypes[i] == 0 && itemCet[0] != DeviceType.Virtual_Device))
+                        if (moduleTypes[i] == deviceTypes[0]
+                            || ((int)moduleTypes[i] == 0 && deviceTypes[0] != DeviceType.Virtual_Device))
                         {
                             int ind = GetModul(temp);
                             int ind_item = GetDevice(MainListView.Items[ClickedIndex]);
