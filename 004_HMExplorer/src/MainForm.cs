@@ -2050,7 +2050,7 @@ namespace HMExplorer
                         {
                             // A device's own type is in SupportedDevices[0]. A module entry with
                             // value 0 matches every device here, including virtual ones.
-                            if (ItemsH[i].SupportedDevices[0] == d[j] || (int)d[j] == 0)
+                            if (ItemsH[i].SupportedDevices[0] == d[j] || d[j] == DeviceType.All)
                             {
                                 appstoolStripMenuItems.Add(new ToolStripMenuItem());
                                 appstoolStripMenuItems[appstoolStripMenuItems.Count - 1].Name = ItemsH[i].Item.Text + ItemsH[i].Item.SubItems[1].Text + "AppToolStripMenuItem";
@@ -2511,7 +2511,7 @@ namespace HMExplorer
                     for (int i = 0; i < moduleTypes.Length; i++)
                     {
                         if ((moduleTypes[i] == deviceTypes[0]
-                            || (int)moduleTypes[i] == 0) && deviceTypes[0] != DeviceType.Virtual_Device)
+                            || moduleTypes[i] == DeviceType.All) && deviceTypes[0] != DeviceType.Virtual_Device)
                         {
                             MainListView.Cursor = MyCursor;
                             break;
@@ -2551,7 +2551,7 @@ namespace HMExplorer
                         // Same compatibility rule as the context menu: an exact type match, or the
                         // wildcard 0 for any non-virtual device.
                         if (moduleTypes[i] == deviceTypes[0]
-                            || ((int)moduleTypes[i] == 0 && deviceTypes[0] != DeviceType.Virtual_Device))
+                            || (moduleTypes[i] == DeviceType.All && deviceTypes[0] != DeviceType.Virtual_Device))
                         {
                             int ind = GetModul(temp);
                             int ind_item = GetDevice(MainListView.Items[ClickedIndex]);
