@@ -3162,8 +3162,8 @@ namespace HMExplorer
         }
         private void wizardToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            WizardForm twiz = new WizardForm();
-            twiz.ShowDialog();
+            WizardForm wizard = new WizardForm();
+            wizard.ShowDialog();
         }
 
         private void hideMenuToolStripMenuItem_Click(object sender, EventArgs e)
