@@ -75,7 +75,7 @@ namespace HMExplorer
         /// <summary>
         /// Anzeige der geladenen Geräte
         /// </summary>
-        private bool dev = true;
+        private bool showDevices = true;
         /// <summary>
         /// Anzeige der vorhandenen Applikationen
         /// </summary>
@@ -1664,7 +1664,7 @@ namespace HMExplorer
 
             if (FullRefresh)
             {
-                if (dev) { this.Refresh(); DetectDevices(); }
+                if (showDevices) { this.Refresh(); DetectDevices(); }
                 if (soft) { this.Refresh(); DetectApps(); }
             }
             else this.Refresh();
@@ -1731,9 +1731,9 @@ namespace HMExplorer
                     }
                     #endregion
 
-                    // The dev and soft flags hide whole groups without removing anything from
+                    // The showDevices and soft flags hide whole groups without removing anything from
                     // ItemsH.
-                    if (item.Group.Name == "HMDevice" && dev) this.MainListView.Items.Add(item);
+                    if (item.Group.Name == "HMDevice" && showDevices) this.MainListView.Items.Add(item);
                     if (item.Group.Name == "HMModul" && soft) this.MainListView.Items.Add(item);
                 }
             }
@@ -1823,7 +1823,7 @@ namespace HMExplorer
         private void devicesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem b = (ToolStripMenuItem)sender;
-            dev = b.Checked;
+            showDevices = b.Checked;
             RefreshAll(false);
         }
         private void modulsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1847,7 +1847,7 @@ namespace HMExplorer
             deviceIconMainMenu.Checked = false;
             modulsIconMainMenu.Checked = false;
 
-            deviceIconMainMenu.Checked = dev;
+            deviceIconMainMenu.Checked = showDevices;
             modulsIconMainMenu.Checked = soft;
 
             switch (MainListView.View)
@@ -1936,7 +1936,7 @@ namespace HMExplorer
         {
             SyncViewWithMenu();
             showMenuSmallMenu.Checked = pTopMenu.Visible;
-            deviceIconSmallMenu.Checked = dev;
+            deviceIconSmallMenu.Checked = showDevices;
             modulsIconSmallMenu.Checked = soft;
 
             if (this.MainListView.SelectedIndices.Count > 0)
