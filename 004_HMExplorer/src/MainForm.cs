@@ -79,7 +79,7 @@ namespace HMExplorer
         /// <summary>
         /// Anzeige der vorhandenen Applikationen
         /// </summary>
-        private bool soft = true;
+        private bool showModules = true;
         private MivomexIOCollection Collection;
         public bool sVirtual;
 
@@ -1665,7 +1665,7 @@ namespace HMExplorer
             if (FullRefresh)
             {
                 if (showDevices) { this.Refresh(); DetectDevices(); }
-                if (soft) { this.Refresh(); DetectApps(); }
+                if (showModules) { this.Refresh(); DetectApps(); }
             }
             else this.Refresh();
 
@@ -1731,10 +1731,10 @@ namespace HMExplorer
                     }
                     #endregion
 
-                    // The showDevices and soft flags hide whole groups without removing anything from
+                    // The showDevices and showModules flags hide whole groups without removing anything from
                     // ItemsH.
                     if (item.Group.Name == "HMDevice" && showDevices) this.MainListView.Items.Add(item);
-                    if (item.Group.Name == "HMModul" && soft) this.MainListView.Items.Add(item);
+                    if (item.Group.Name == "HMModul" && showModules) this.MainListView.Items.Add(item);
                 }
             }
             timerDevices.Enabled = true;
@@ -1829,7 +1829,7 @@ namespace HMExplorer
         private void modulsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem b = (ToolStripMenuItem)sender;
-            soft = b.Checked;
+            showModules = b.Checked;
             RefreshAll(false);
         }
         #endregion
@@ -1848,7 +1848,7 @@ namespace HMExplorer
             modulsIconMainMenu.Checked = false;
 
             deviceIconMainMenu.Checked = showDevices;
-            modulsIconMainMenu.Checked = soft;
+            modulsIconMainMenu.Checked = showModules;
 
             switch (MainListView.View)
             {
@@ -1937,7 +1937,7 @@ namespace HMExplorer
             SyncViewWithMenu();
             showMenuSmallMenu.Checked = pTopMenu.Visible;
             deviceIconSmallMenu.Checked = showDevices;
-            modulsIconSmallMenu.Checked = soft;
+            modulsIconSmallMenu.Checked = showModules;
 
             if (this.MainListView.SelectedIndices.Count > 0)
             {
