@@ -1598,7 +1598,7 @@ namespace HMExplorer
 
             }
             #endregion
-            #region Recateching
+            #region Reopen USB ports
             for (int i = 0; i < ports.Length; i++)
             {
                 MivomexIO IO = new MivomexIO_USB();
