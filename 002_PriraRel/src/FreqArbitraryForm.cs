@@ -731,15 +731,15 @@ namespace PriraRel
 			{
 				if (this.dataGridView1.SelectedRows.Count > 0)
 				{
-					ITransferringCurve iio = (ITransferringCurve)this.Device.Functiongenerator;
-					if (iio != null)
+					ITransferringCurve transfer = (ITransferringCurve)this.Device.Functiongenerator;
+					if (transfer != null)
 					{
 						// Handlers are attached for each transfer and detached in the Ready
 						// handler, so a completed transfer leaves none behind.
-						iio.CurveTransferringProgressChanged +=
+						transfer.CurveTransferringProgressChanged +=
 							new CurveTransferringProgressChangedEventHandler(
 							Interface_CurveTransferringProgressChanged);
-						iio.CurveTransferringProgressReady +=
+						transfer.CurveTransferringProgressReady +=
 							new CurveTransferringReadyEventHandler(
 							Interface_CurveTransferringProgressReady);
 					}
@@ -774,7 +774,7 @@ namespace PriraRel
 
 		void Interface_CurveTransferringProgressReady(object sender, CurveTransferringReadyEventArgs e)
 		{
-			ITransferringCurve iio = (ITransferringCurve)this.Device.Functiongenerator;
+			ITransferringCurve transfer = (ITransferringCurve)this.Device.Functiongenerator;
 			this.deviceToolStripMenuItem.Enabled = true;
 			this.transferToolStripMenuItem.Enabled = true;
 			this.tTransfer.Enabled = true;
@@ -783,12 +783,12 @@ namespace PriraRel
 			// en-US, 1.5 becomes "1.500 V".
 			this.lState.Text = string.Format(rm.GetString("InfoTransferIsFinished"),
 				e.Amplitude.ToString("0.000 V"), e.Offset.ToString("0.000 V"));
-			if (iio != null)
+			if (transfer != null)
 			{
-				iio.CurveTransferringProgressChanged -=
+				transfer.CurveTransferringProgressChanged -=
 					new CurveTransferringProgressChangedEventHandler(
 					this.Interface_CurveTransferringProgressChanged);
-				iio.CurveTransferringProgressReady -=
+				transfer.CurveTransferringProgressReady -=
 					new CurveTransferringReadyEventHandler(
 					this.Interface_CurveTransferringProgressReady);
 			}
