@@ -375,9 +375,9 @@ namespace Power
                   
                 if (io.ConnectionsType == ConnectionType.GPIB)
                 {
-                    MivomexIO_GPIB hio = (MivomexIO_GPIB)io;
-                    hio.SetTimeout("10s");
-                    result = Encoding.ASCII.GetString(hio.ReadByteArray());
+                    MivomexIO_GPIB gpib = (MivomexIO_GPIB)io;
+                    gpib.SetTimeout("10s");
+                    result = Encoding.ASCII.GetString(gpib.ReadByteArray());
                   
                 }
                 else
@@ -429,9 +429,9 @@ namespace Power
 
                 if (io.ConnectionsType == ConnectionType.GPIB)
                 {
-                    MivomexIO_GPIB hio = (MivomexIO_GPIB)io;
-                    hio.SetTimeout("10s");
-                    data.AddRange(hio.ReadByteArray());
+                    MivomexIO_GPIB gpib = (MivomexIO_GPIB)io;
+                    gpib.SetTimeout("10s");
+                    data.AddRange(gpib.ReadByteArray());
                 }
                 else
                 {
