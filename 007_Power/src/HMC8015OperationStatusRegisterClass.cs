@@ -632,7 +632,7 @@ namespace Power
 
             BitArray BitArray = new BitArray(new int[] { reg });
             BitArray.Set(bitNumber, state);
-            ushort reh = 0;
+            ushort value = 0;
             // Sums 2^i for each set bit. For example, bits 0 and 3 give 1 + 8 = 9. A bit at 16 or
             // above would push the sum past ushort range and Convert.ToUInt16 throws, so bitNumber
             // must stay at 0-15.
@@ -640,10 +640,10 @@ namespace Power
             {
                 if (BitArray[i] == true)
                 {
-                    reh += Convert.ToUInt16(Math.Pow(2, i));
+                    value += Convert.ToUInt16(Math.Pow(2, i));
                 }
             }
-            reg = reh;
+            reg = value;
         }
     }
 }
