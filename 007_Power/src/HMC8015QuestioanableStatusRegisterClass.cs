@@ -548,17 +548,17 @@ namespace Power
 
             BitArray BitArray = new BitArray(new int[] { reg });
             BitArray.Set(bitNumber, state);
-            ushort reh = 0;
+            ushort value = 0;
             // Rebuilds the value as the sum of 2^i over set bits. For example, bits 1 and 4 give 2
             // + 16 = 18.
             for (int i = 0; i < BitArray.Count; i++)//convert bitArray back to unsigned int
             {
                 if (BitArray[i] == true)
                 {
-                    reh += Convert.ToUInt16(Math.Pow(2, i));
+                    value += Convert.ToUInt16(Math.Pow(2, i));
                 }
             }
-            reg = reh;
+            reg = value;
         }
     }
 }
