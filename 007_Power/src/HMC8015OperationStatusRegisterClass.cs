@@ -123,110 +123,110 @@ namespace Power
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)CalibratingIndex);
+                return this.GetBit(this._ActualStateEventRegister, CalibratingIndex);
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)CalibratingIndex, value);
+                SetBit(ref _ActualStateEventRegister, CalibratingIndex, value);
             }
         }
         public bool IsSettingEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)SettingIndex);
+                return this.GetBit(this._ActualStateEventRegister, SettingIndex);
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)SettingIndex, value);
+                SetBit(ref _ActualStateEventRegister, SettingIndex, value);
             }
         }
         public bool IsRangingEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)RangingIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, RangingIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)RangingIndex, value);
+                SetBit(ref _ActualStateEventRegister, RangingIndex, value);
             }
         }
         public bool IsUpdatingEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)UpdatingIndex);
+                return this.GetBit(this._ActualStateEventRegister, UpdatingIndex);
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)UpdatingIndex, value);
+                SetBit(ref _ActualStateEventRegister, UpdatingIndex, value);
             }
         }
         public bool IsTriggerEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)TriggerIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, TriggerIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)TriggerIndex, value);
+                SetBit(ref _ActualStateEventRegister, TriggerIndex, value);
             }
         }
         public bool IsLimitEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)LimitIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, LimitIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)LimitIndex, value);
+                SetBit(ref _ActualStateEventRegister, LimitIndex, value);
             }
         }
         public bool IsIntegratingEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)IntegratingIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, IntegratingIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)IntegratingIndex, value);
+                SetBit(ref _ActualStateEventRegister, IntegratingIndex, value);
             }
         }
         public bool IsLoggingEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)LoggingIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, LoggingIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)LoggingIndex, value);
+                SetBit(ref _ActualStateEventRegister, LoggingIndex, value);
             }
         }
         public bool IsLockedEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)LockedIndex); ;
+                return this.GetBit(this._ActualStateEventRegister, LockedIndex); ;
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)LockedIndex, value);
+                SetBit(ref _ActualStateEventRegister, LockedIndex, value);
             }
         }
         public bool IsInrushEvent
         {
             get
             {
-                return this.GetBit(this._ActualStateEventRegister, (int)InrushIndex);
+                return this.GetBit(this._ActualStateEventRegister, InrushIndex);
             }
             set
             {
-                SetBit(ref _ActualStateEventRegister, (int)InrushIndex, value);
+                SetBit(ref _ActualStateEventRegister, InrushIndex, value);
             }
         }
 
@@ -263,108 +263,108 @@ namespace Power
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)CalibratingIndex);
+                return this.GetBit(this._EnableEventRegister, CalibratingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)CalibratingIndex, value);
+                this.SetBit(ref _EnableEventRegister, CalibratingIndex, value);
             }
         }
         public bool EnableSetting
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)SettingIndex);
+                return this.GetBit(this._EnableEventRegister, SettingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)SettingIndex, value);
+                this.SetBit(ref _EnableEventRegister, SettingIndex, value);
             }
         }
         public bool EnableRanging
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)RangingIndex);
+                return this.GetBit(this._EnableEventRegister, RangingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)RangingIndex, value);
+                this.SetBit(ref _EnableEventRegister, RangingIndex, value);
             }
         }
         public bool EnableUpdating
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)UpdatingIndex);
+                return this.GetBit(this._EnableEventRegister, UpdatingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)UpdatingIndex, value);
+                this.SetBit(ref _EnableEventRegister, UpdatingIndex, value);
             }
         }
         public bool EnableTrigger
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)TriggerIndex);
+                return this.GetBit(this._EnableEventRegister, TriggerIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)TriggerIndex, value);
+                this.SetBit(ref _EnableEventRegister, TriggerIndex, value);
             }
         }
         public bool EnableLimit
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)LimitIndex);
+                return this.GetBit(this._EnableEventRegister, LimitIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)LimitIndex, value);
+                this.SetBit(ref _EnableEventRegister, LimitIndex, value);
             }
         }
         public bool EnableIntegrating
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)IntegratingIndex);
+                return this.GetBit(this._EnableEventRegister, IntegratingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)IntegratingIndex, value);
+                this.SetBit(ref _EnableEventRegister, IntegratingIndex, value);
             }
         }
         public bool EnableLogging
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)LoggingIndex);
+                return this.GetBit(this._EnableEventRegister, LoggingIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)LoggingIndex, value);
+                this.SetBit(ref _EnableEventRegister, LoggingIndex, value);
             }
         }
         public bool EnableLocked
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)LockedIndex);
+                return this.GetBit(this._EnableEventRegister, LockedIndex);
 
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)LockedIndex, value);
+                this.SetBit(ref _EnableEventRegister, LockedIndex, value);
             }
         }
 
@@ -372,11 +372,11 @@ namespace Power
         {
             get
             {
-                return this.GetBit(this._EnableEventRegister, (int)InrushIndex);
+                return this.GetBit(this._EnableEventRegister, InrushIndex);
             }
             set
             {
-                this.SetBit(ref _EnableEventRegister, (int)InrushIndex, value);
+                this.SetBit(ref _EnableEventRegister, InrushIndex, value);
             }
         }
 
@@ -502,110 +502,110 @@ namespace Power
         {
             get
             {
-                return this.ConditionalEventRegister[(int)CalibratingIndex];
+                return this.ConditionalEventRegister[CalibratingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)(CalibratingIndex)] = value;
+                this.ConditionalEventRegister[CalibratingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalSetting
         {
             get
             {
-                return this.ConditionalEventRegister[(int)SettingIndex];
+                return this.ConditionalEventRegister[SettingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)SettingIndex] = value;
+                this.ConditionalEventRegister[SettingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalRanging
         {
             get
             {
-                return this.ConditionalEventRegister[(int)RangingIndex];
+                return this.ConditionalEventRegister[RangingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)RangingIndex] = value;
+                this.ConditionalEventRegister[RangingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalUpdating
         {
             get
             {
-                return this.ConditionalEventRegister[(int)UpdatingIndex];
+                return this.ConditionalEventRegister[UpdatingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)UpdatingIndex] = value;
+                this.ConditionalEventRegister[UpdatingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalTrigger
         {
             get
             {
-                return this.ConditionalEventRegister[(int)TriggerIndex];
+                return this.ConditionalEventRegister[TriggerIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)TriggerIndex] = value;
+                this.ConditionalEventRegister[TriggerIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalLimit
         {
             get
             {
-                return this.ConditionalEventRegister[(int)LimitIndex];
+                return this.ConditionalEventRegister[LimitIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)LimitIndex] = value;
+                this.ConditionalEventRegister[LimitIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalIntegrating
         {
             get
             {
-                return this.ConditionalEventRegister[(int)IntegratingIndex];
+                return this.ConditionalEventRegister[IntegratingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)IntegratingIndex] = value;
+                this.ConditionalEventRegister[IntegratingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalLogging
         {
             get
             {
-                return this.ConditionalEventRegister[(int)LoggingIndex];
+                return this.ConditionalEventRegister[LoggingIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)LoggingIndex] = value;
+                this.ConditionalEventRegister[LoggingIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalLocked
         {
             get
             {
-                return this.ConditionalEventRegister[(int)LockedIndex];
+                return this.ConditionalEventRegister[LockedIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)LockedIndex] = value;
+                this.ConditionalEventRegister[LockedIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalInrush
         {
             get
             {
-                return this.ConditionalEventRegister[(int)InrushIndex];
+                return this.ConditionalEventRegister[InrushIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)InrushIndex] = value;
+                this.ConditionalEventRegister[InrushIndex] = value;
             }
         }
 
