@@ -440,88 +440,88 @@ namespace Power
         {
             get
             {
-                return this.ConditionalEventRegister[(int)VoltageIndex];
+                return this.ConditionalEventRegister[VoltageIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)(VoltageIndex)] = value;
+                this.ConditionalEventRegister[VoltageIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalOverCurrent
         {
             get
             {
-                return this.ConditionalEventRegister[(int)CurrentIndex];
+                return this.ConditionalEventRegister[CurrentIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)CurrentIndex] = value;
+                this.ConditionalEventRegister[CurrentIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalTermperature
         {
             get
             {
-                return this.ConditionalEventRegister[(int)TermperatureIndex];
+                return this.ConditionalEventRegister[TermperatureIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)TermperatureIndex] = value;
+                this.ConditionalEventRegister[TermperatureIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalFrequency
         {
             get
             {
-                return this.ConditionalEventRegister[(int)FrequencyIndex];
+                return this.ConditionalEventRegister[FrequencyIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)FrequencyIndex] = value;
+                this.ConditionalEventRegister[FrequencyIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalCalibration
         {
             get
             {
-                return this.ConditionalEventRegister[(int)CalibrationIndex]; ;
+                return this.ConditionalEventRegister[CalibrationIndex]; ;
             }
             set
             {
-                this.ConditionalEventRegister[(int)CalibrationIndex] = value;
+                this.ConditionalEventRegister[CalibrationIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalStorage
         {
             get
             {
-                return this.ConditionalEventRegister[(int)StorageIndex];
+                return this.ConditionalEventRegister[StorageIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)StorageIndex] = value;
+                this.ConditionalEventRegister[StorageIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalOPC
         {
             get
             {
-                return this.ConditionalEventRegister[(int)OPCIndex];
+                return this.ConditionalEventRegister[OPCIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)OPCIndex] = value;
+                this.ConditionalEventRegister[OPCIndex] = value;
             }
         }
         public HMC8015ConditionalEventRegisterEnum ConditionalEXPCalibration
         {
             get
             {
-                return this.ConditionalEventRegister[(int)EXPCalibrationIndex];
+                return this.ConditionalEventRegister[EXPCalibrationIndex];
             }
             set
             {
-                this.ConditionalEventRegister[(int)EXPCalibrationIndex] = value;
+                this.ConditionalEventRegister[EXPCalibrationIndex] = value;
             }
         }
 
