@@ -314,7 +314,7 @@ namespace CalraLin
         #endregion
 
         #region files
-        private static string D(double d) { return d.ToString("R", CultureInfo.InvariantCulture); }
+        private static string Invariant(double d) { return d.ToString("R", CultureInfo.InvariantCulture); }
         private static double P(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace CalraLin
         {
             using (StreamWriter w = new StreamWriter(path))
             {
-                for (int i = 0; i < f.Count; i++) w.WriteLine(D(f[i]) + ";" + D(l[i]));
+                for (int i = 0; i < f.Count; i++) w.WriteLine(Invariant(f[i]) + ";" + Invariant(l[i]));
             }
         }
 
@@ -352,18 +352,18 @@ namespace CalraLin
                 w.WriteLine("[Setup]");
                 w.WriteLine(string.Join(";", new string[] { Setup.StartFrequency.ToString(), Setup.StopFrequency.ToString(), Setup.StepFrequency.ToString(),
                     Setup.RBW.ToString(), Setup.Unit.ToString(), Setup.ReferenceLevel.ToString(), Setup.Preamplifier.ToString(),
-                    D(Setup.MeasTime), Detector.ToString(), LLBS1.Selected.ToString() }));
+                    Invariant(Setup.MeasTime), Detector.ToString(), LLBS1.Selected.ToString() }));
                 w.WriteLine((Setup.Comment ?? "").Replace("\r", "").Replace("\n", "\\n"));
                 w.WriteLine("[Spectrum]");
-                for (int i = 0; i < freqPool.Count; i++) w.WriteLine(D(freqPool.Frequencies[i]) + ";" + D(spectrum.Levels[i]));
+                for (int i = 0; i < freqPool.Count; i++) w.WriteLine(Invariant(freqPool.Frequencies[i]) + ";" + Invariant(spectrum.Levels[i]));
                 w.WriteLine("[Background]");
-                for (int i = 0; i < Background_Freqs.Count; i++) w.WriteLine(D(Background_Freqs[i]) + ";" + D(Background_Levels[i]));
+                for (int i = 0; i < Background_Freqs.Count; i++) w.WriteLine(Invariant(Background_Freqs[i]) + ";" + Invariant(Background_Levels[i]));
                 w.WriteLine("[Peaks]");
                 foreach (Peaklist.Peak p in peaks.blPeaks)
-                    w.WriteLine(string.Join(";", new string[] { p.Source.ToString(), D(p.Frequency), D(p.Level), D(p.LevelF), D(p.Delta), p.FinalMeasure.ToString(), (p.Comment ?? "").Replace(";", ",") }));
+                    w.WriteLine(string.Join(";", new string[] { p.Source.ToString(), Invariant(p.Frequency), Invariant(p.Level), Invariant(p.LevelF), Invariant(p.Delta), p.FinalMeasure.ToString(), (p.Comment ?? "").Replace(";", ",") }));
                 w.WriteLine("[Markers]");
                 foreach (Markerlist.Marker m in markers.blMarkers)
-                    w.WriteLine(string.Join(";", new string[] { D(m.frequency), m.IsRef.ToString(), (m.Comment ?? "").Replace(";", ",") }));
+                    w.WriteLine(string.Join(";", new string[] { Invariant(m.frequency), m.IsRef.ToString(), (m.Comment ?? "").Replace(";", ",") }));
             }
         }
 
