@@ -315,7 +315,7 @@ namespace CalraLin
 
         #region files
         private static string Invariant(double d) { return d.ToString("R", CultureInfo.InvariantCulture); }
-        private static double P(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
+        private static double ParseInvariant(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
 
         /// <summary>
         /// Writes a trace as "frequency;level" lines.
@@ -335,8 +335,8 @@ namespace CalraLin
             {
                 string[] p = line.Split(';');
                 if (p.Length < 2) continue;
-                nf.Add(P(p[0]));
-                nl.Add(P(p[1]));
+                nf.Add(ParseInvariant(p[0]));
+                nl.Add(ParseInvariant(p[1]));
             }
             f.Clear(); f.AddRange(nf);
             l.Clear(); l.AddRange(nl);
@@ -383,7 +383,7 @@ namespace CalraLin
             setup.Unit = (TalteVan.Unit)Enum.Parse(typeof(TalteVan.Unit), s[4]);
             setup.ReferenceLevel = int.Parse(s[5]);
             setup.Preamplifier = bool.Parse(s[6]);
-            setup.MeasTime = (float)P(s[7]);
+            setup.MeasTime = (float)ParseInvariant(s[7]);
             Detector = (Detector)Enum.Parse(typeof(Detector), s[8]);
             setup.Comment = lines[2].Replace("\\n", Environment.NewLine);
             Setup = setup;
@@ -401,10 +401,10 @@ namespace CalraLin
                 string[] p = lines[i].Split(';');
                 switch (section)
                 {
-                    case "[Spectrum]": freqPool.Frequencies.Add(P(p[0])); spectrum.Levels.Add(P(p[1])); break;
-                    case "[Background]": Background_Freqs.Add(P(p[0])); Background_Levels.Add(P(p[1])); break;
+                    case "[Spectrum]": freqPool.Frequencies.Add(ParseInvariant(p[0])); spectrum.Levels.Add(ParseInvariant(p[1])); break;
+                    case "[Background]": Background_Freqs.Add(ParseInvariant(p[0])); Background_Levels.Add(ParseInvariant(p[1])); break;
                     case "[Peaks]":
-                        Peaklist.Peak pk = new Peaklist.Peak(int.Parse(p[0]), P(p[1]), P(p[2]), P(p[3]), P(p[4]), p[6], peaks.blPeaks.Count);
+                        Peaklist.Peak pk = new Peaklist.Peak(int.Parse(p[0]), ParseInvariant(p[1]), ParseInvariant(p[2]), ParseInvariant(p[3]), ParseInvariant(p[4]), p[6], peaks.blPeaks.Count);
                         pk.FinalMeasure = bool.Parse(p[5]);
                         peaks.blPeaks.Add(pk);
                         break;
@@ -419,7 +419,7 @@ namespace CalraLin
             peaks.SetReadonly();
             foreach (string[] p in markerLines)
             {
-                markers.AddAt(P(p[0]));
+                markers.AddAt(ParseInvariant(p[0]));
                 markers.blMarkers[markers.blMarkers.Count - 1].Comment = p[2];
                 if (bool.Parse(p[1])) markers.SetRef(markers.blMarkers.Count - 1);
             }
