@@ -38,7 +38,7 @@ namespace CalraLin
 
         public override BriviNor.MivomexIOCollectionItem[] GetItems(BriviNor.DeviceType[] OnlyThisDevices)
         {
-            BriviNor.MivomexIOCollectionItem[] hl = new BriviNor.MivomexIOCollectionItem[0];
+            BriviNor.MivomexIOCollectionItem[] items = new BriviNor.MivomexIOCollectionItem[0];
             // Empty array, never null, when there is no device or no spectrum analyzer.
             if (Main.device != null)
             {
@@ -46,13 +46,13 @@ namespace CalraLin
                 // an item.
                 if (Main.device.Spectrumanalyzer != null)
                 {
-                    hl = new BriviNor.MivomexIOCollectionItem[1];
-                    hl[0] = new BriviNor.MivomexIOCollectionItem(Main.device.MivomexIO);
+                    items = new BriviNor.MivomexIOCollectionItem[1];
+                    items[0] = new BriviNor.MivomexIOCollectionItem(Main.device.MivomexIO);
                 }
 
             }
 
-            return hl;
+            return items;
         }
 
 
