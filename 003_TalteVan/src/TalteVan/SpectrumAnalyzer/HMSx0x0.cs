@@ -815,7 +815,7 @@ namespace TalteVan.SpectrumAnalyzer
             // Minimum firmware for a scan. GetFirmware returns 0 when the reply has no "SW", which
             // fails this check.
             double FirmwarevorderungMesstimeoption = 1.233;
-            BackgroundWorker muh = (BackgroundWorker)sender; 
+            BackgroundWorker worker = (BackgroundWorker)sender; 
             HMSMeasurement mess = (HMSMeasurement)e.Argument;
             
             mess.StartTime = DateTime.Now;
@@ -825,7 +825,7 @@ namespace TalteVan.SpectrumAnalyzer
             // The first ReportProgress argument is read back as a MeasurementStage in
             // Measurment_ProgressChanged, so the numbers passed here and below pick the handler
             // branch rather than a percentage.
-            muh.ReportProgress(0,MeasurementError.NONE);
+            worker.ReportProgress(0,MeasurementError.NONE);
 
             // DoWork owns the port for the whole scan and closes it at the end. Helpers called in
             // between find it open and leave it open.
@@ -834,14 +834,14 @@ namespace TalteVan.SpectrumAnalyzer
             double work =  GetFirmware();
             if (work < FirmwarevorderungMesstimeoption)
             {
-                muh.ReportProgress(0,MeasurementError.FWIsTooOld);
+                worker.ReportProgress(0,MeasurementError.FWIsTooOld);
                 mess.Result = MeasurementResult.FWIsTooOld;
                 e.Cancel = true;
             }
 
             if (!e.Cancel && IO.ConnectionsType == ConnectionType.GPIB)
             {
-                muh.ReportProgress(0,MeasurementError.NotSupportedInterface);
+                worker.ReportProgress(0,MeasurementError.NotSupportedInterface);
                 mess.Result = MeasurementResult.NotSupportedInterface;
                 e.Cancel = true;
             }
@@ -857,7 +857,7 @@ namespace TalteVan.SpectrumAnalyzer
                 temp = Read_From_Device();
                 if (!temp.Contains("RMOD"))
                 {
-                    muh.ReportProgress(0, MeasurementError.RMODisNotActive);
+                    worker.ReportProgress(0, MeasurementError.RMODisNotActive);
                     e.Cancel = true;
                 }
                 temp = "";
@@ -865,7 +865,7 @@ namespace TalteVan.SpectrumAnalyzer
 
             if (!e.Cancel)
             {
-                muh.ReportProgress(20, MeasurementStage.Preparation);
+                worker.ReportProgress(20, MeasurementStage.Preparation);
                 // The settings string holds no mode command, so RMOD must already be active. Sweep
                 // mode is read back to confirm the line was taken.
                 IO.Write(CreateSettingsStringForHMS(mess));
@@ -875,7 +875,7 @@ namespace TalteVan.SpectrumAnalyzer
                 temp = Read_From_Device();
                 if (!temp.Contains("CONT"))
                 {
-                    muh.ReportProgress(0, MeasurementError.NoAnswerFormDevice);
+                    worker.ReportProgress(0, MeasurementError.NoAnswerFormDevice);
                     e.Cancel = true;
                 }
                 temp = "";
@@ -913,7 +913,7 @@ namespace TalteVan.SpectrumAnalyzer
                         // Each line goes out with its trailing newline; Measurment_ProgressChanged
                         // parses it on the thread that started the worker.
                         if (toaddin.Trim().Length > 0)
-                            muh.ReportProgress(1, toaddin);
+                            worker.ReportProgress(1, toaddin);
                         temp2 = temp.IndexOf('\n');
 
                     }
@@ -924,9 +924,9 @@ namespace TalteVan.SpectrumAnalyzer
                 // After a finish or abort line the progress handler has already called
                 // CancelAsync, so CancellationPending suppresses this notice. The loop itself
                 // still waits out the 50 idle polls.
-                if (timetoread == timeout && !muh.CancellationPending)
+                if (timetoread == timeout && !worker.CancellationPending)
                 {
-                    muh.ReportProgress(1, "connectionfailed");
+                    worker.ReportProgress(1, "connectionfailed");
                 }
                 
             }
