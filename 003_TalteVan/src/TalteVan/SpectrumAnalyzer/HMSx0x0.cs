@@ -441,13 +441,13 @@ namespace TalteVan.SpectrumAnalyzer
 
        	   IO.Write("syst:option:pamp?" + NL);
 
-           String pram = Read_From_Device();
+           String reply = Read_From_Device();
             
             if (!COMisOpen)
                 IO.Close();
 
             // Case-sensitive match on "ENABLE".
-            if (pram.Contains("ENABLE"))
+            if (reply.Contains("ENABLE"))
                 return true;
             else
                 return false;
