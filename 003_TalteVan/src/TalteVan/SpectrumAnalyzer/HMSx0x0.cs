@@ -891,7 +891,7 @@ namespace TalteVan.SpectrumAnalyzer
                 int timetoread = 0;
 
 
-                IO.Write(":MEAS:SCAN\n");
+                IO.Write(":MEAS:SCAN" + NL);
 
                 timetoread = 0;
                 // Polls until 50 reads in a row bring no complete line. Each poll sleeps IO.Delay
