@@ -1149,7 +1149,7 @@ namespace TalteVan.SpectrumAnalyzer
                             double b = 0;
 
                             // UserState must be a string on this branch.
-                            string temp = (string)((string)e.UserState).Clone();
+                            string temp = (string)e.UserState;
                             string[] values = temp.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                             // A single field is a status line. Words are matched
