@@ -322,13 +322,13 @@ namespace TalteVan.SpectrumAnalyzer
         /// </summary>
         public int[] CheckFrequencyForApplying()
         {
-            List<int> buzer = new List<int>();
+            List<int> unapplied = new List<int>();
 
             for (int i = 0; i < Spectrum.Length; i++)
                 if (Spectrum[i].Applied == false)
-                    buzer.Add(i);
+                    unapplied.Add(i);
 
-            return buzer.ToArray();
+            return unapplied.ToArray();
         }
 
     }
