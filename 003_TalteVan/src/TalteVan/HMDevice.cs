@@ -119,7 +119,7 @@ namespace TalteVan
             }
         }
 
-        private DeviceType df;
+        private DeviceType device;
         /// <summary>
         /// Device
         /// </summary>
@@ -127,11 +127,11 @@ namespace TalteVan
         {
             get
             {
-                return df;
+                return device;
             }
             set
             {
-                df = value;
+                device = value;
             }
         }
  
