@@ -247,7 +247,7 @@ namespace TalteVan.Poweranalyzer
         /// <summary>
         /// Stays at new DateTime(), that is DateTime.MinValue, until Time or Values is set.
         /// </summary>
-        private DateTime                                                cl = new DateTime();
+        private DateTime                                                time = new DateTime();
 
      /// <summary>
      /// Creates one item per entry of types, in that order, through the Types setter; types must
@@ -267,11 +267,11 @@ namespace TalteVan.Poweranalyzer
                                                                         {
                                                                             set
                                                                             {
-                                                                                cl = value;
+                                                                                time = value;
                                                                             }
                                                                             get
                                                                             {   
-                                                                                return cl;
+                                                                                return time;
                                                                             }
                                                                         }
 
