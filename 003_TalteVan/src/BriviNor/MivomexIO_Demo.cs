@@ -53,9 +53,9 @@ namespace BriviNor
 
                     // Strips the CR so CRLF-terminated commands match the same cases as
                     // LF-terminated ones.
-                    string ccc = c.Replace("\r", "");
+                    string command = c.Replace("\r", "");
 
-                    string[] cmdl = ccc.Split(' ');
+                    string[] cmdl = command.Split(' ');
 
                     // With an empty command tree only the fixed answers below are served; once
                     // LoadSCPICommands has added any node, every command goes through tree lookup
