@@ -188,8 +188,7 @@ namespace BriviNor
         //gibt den aktuellen Port-Namen zurück.
         public override string[] GetParameter()
         {
-            string[] Answer = { "VirtualPort" };
-            return Answer;
+            return new string[] { "VirtualPort" };
         }
 
         //findet in einem baum das ende, geht jeden Tag durch, abbruch wenn ein Tag nicht enthalten ist.
