@@ -295,8 +295,7 @@ namespace BriviNor
 
         public virtual byte[] ReadByteArray()
         {
-            byte[] buffer = new byte[1];
-            return buffer;
+            return new byte[1];
         }
         public virtual bool SetTimeout(string Timeout)
         {
