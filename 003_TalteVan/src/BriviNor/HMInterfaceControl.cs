@@ -322,7 +322,7 @@ namespace BriviNor
         {
             TreeNode t = new TreeNode(HInterfaces.LAN.ToString());
             
-            MivomexIO_Ethernet him;
+            MivomexIO_Ethernet lan;
             if(State==HState.AutoScan ||State==HState.FromFileAndAutoScan)
             {
                 // When there are no LAN entries, the default endpoint is added to
@@ -330,9 +330,9 @@ namespace BriviNor
                 // SaveSettings.
                 if (UserInterfacesLAN.Count == 0)
                 {
-                    him = new MivomexIO_Ethernet();
-                    him.SetParameter(Environment.GetEnvironmentVariable("MIVOMEX_LAN_IP") ?? "192.168.0.2", 50000);
-                    UserInterfacesLAN.Add(him);
+                    lan = new MivomexIO_Ethernet();
+                    lan.SetParameter(Environment.GetEnvironmentVariable("MIVOMEX_LAN_IP") ?? "192.168.0.2", 50000);
+                    UserInterfacesLAN.Add(lan);
                 }
             }
             // Only the file-based states list LAN entries. Under AutoScan alone the LAN root stays
@@ -341,9 +341,9 @@ namespace BriviNor
             {
                 foreach (var os in UserInterfacesLAN)
                 {
-                    him = (MivomexIO_Ethernet)os;
+                    lan = (MivomexIO_Ethernet)os;
                     t.Nodes.Add("LAN");
-                    t.Nodes[t.Nodes.Count - 1].Tag = him;
+                    t.Nodes[t.Nodes.Count - 1].Tag = lan;
                 }
             }
             return t;
