@@ -206,13 +206,13 @@ namespace PriraRel
 
             // Integer division; for 1000 points and 3 periods this gives 333, and the remaining 1
             // point is filled after the loop below.
-            int anzahlProPeriode = (int)Curve.Points.Length / AnzahlDerPerioden;
+            int anzahlProPeriode = Curve.Points.Length / AnzahlDerPerioden;
 
             // Boundaries are cumulative indexes: with 1024 points and 25/25/25, anstieg is 256,
             // plateauUp 512, abfall 768.
-            int anstieg = (int)Rise * anzahlProPeriode / 100;
-            int plateauUp = (int)High * anzahlProPeriode / 100 + anstieg;
-            int abfall = (int)Fall * anzahlProPeriode / 100 + plateauUp;
+            int anstieg = Rise * anzahlProPeriode / 100;
+            int plateauUp = High * anzahlProPeriode / 100 + anstieg;
+            int abfall = Fall * anzahlProPeriode / 100 + plateauUp;
             // Shift in points; Phase 90 with 1024 points gives 768, so the period starts at index
             // 768 afterwards.
             int phse = (int)(((360 - Phase) / 360) * anzahlProPeriode);
