@@ -14,7 +14,7 @@ namespace PriraRel
             double high, low;
             // This reads the old curve before it is replaced, so Curve must already be set and
             // AnzahlDerPerioden must not be zero.
-            int M = (int)Curve.Points.Length / AnzahlDerPerioden;
+            int M = Curve.Points.Length / AnzahlDerPerioden;
 
             System.Collections.Generic.List<double> pointList = new System.Collections.Generic.List<double>();
 
