@@ -381,8 +381,7 @@ namespace PriraRel
                 else
                     CurveToScale[i] = CurveToScale[i] * Ymax;
             }
-            float[] arr = new float[2];
-            return arr;
+            return new float[2];
         }
 
         ///<summary>
