@@ -258,7 +258,7 @@ namespace Power
                                0,
                                0);
                 // Orders 1 to 50. The item names are built as UK{i}, IK{i}, PHIUK{i} and PHIIK{i}.
-                for (int i = 1; i < 51; i++)
+                for (int i = WaveformClass.StartOfHarmonics; i < WaveformClass.NumberOfHarmonics; i++)
                 {
                     double u = double.NaN;
                     double ii = double.NaN;
