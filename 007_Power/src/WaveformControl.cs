@@ -475,9 +475,9 @@ namespace Power
             measList.AddRange(Worker.Settings.Measument);
 
             int h = 0;
-            while (h < 51)
+            while (h < WaveformClass.NumberOfHarmonics)
             {
-                if (h >= 1)
+                if (h >= WaveformClass.StartOfHarmonics)
                 {
                     String vars = "";
                     vars = $"UK{h},IK{h},PHIUK{h},PHIIK{h}";
