@@ -56,8 +56,7 @@ namespace Terminal
         }
         public static System.Drawing.Image[] GetModulImages(string language)
         {
-            System.Drawing.Image[] ret = new Image[2] { Terminal.Properties.Resources.MainIcon64, Terminal.Properties.Resources.MainIcon32 };
-            return ret;
+            return new Image[2] { Terminal.Properties.Resources.MainIcon64, Terminal.Properties.Resources.MainIcon32 };
         }
 
         #endregion static
