@@ -1,6 +1,6 @@
 // Stand-in for a measuring instrument on the LAN (no instrument is attached to these machines).
 // It listens on 127.0.0.1:<port>, poses as the model it is started with and answers the SCPI
-// commands that the drivers in 003_TalteVan/src/TalteVan send to that model's family. What a set
+// commands that the drivers in TalteVan/src/TalteVan send to that model's family. What a set
 // command sets is kept and read back by the matching query; measured values, samples and
 // screenshots are generated. This file holds the server, the SCPI parser and what every family
 // shares (*IDN?, *OPC?, :SYST:ERR?, :SYST:DEV?, :SYST:SET, :HCOPy); each family has its own file.

@@ -1,5 +1,5 @@
 // Stand-in power analyzer (HMC8015): identification (*IDN? with the version as fourth field,
-// syst:dev?), installed options (*OPT?, the member names of 003's HMC8015OptionType), the
+// syst:dev?), installed options (*OPT?, the member names of TalteVan's HMC8015OptionType), the
 // settings block (:SYST:SET? / :SYST:SET #...) from TalteVan/Poweranalyzer, and what 007's
 // bgPowerWorker and HMC8015SettingsClass use: every channel setting (kept as set, read back),
 // the status byte (*STB?), the operation and questionable register sets (CONDition, EVENt,

@@ -170,7 +170,7 @@ namespace Tests.Explorer
             t.Start();
         }
         /// <summary>
-        /// "Add device" through the interface dialog of 003 as a user does it: IP 127.0.0.1 and
+        /// "Add device" through the interface dialog of TalteVan as a user does it: IP 127.0.0.1 and
         /// the stand-in's port, Refresh, the LAN entry that now shows the model, OK. The dialog's
         /// first scan probes the default LAN address (MIVOMEX_LAN_IP, port 50000), where nothing
         /// listens: its "Connection refused" box is closed.
