@@ -14,7 +14,7 @@ namespace Tests.TalteVan
             string path = Path.GetTempFileName();
             try
             {
-                // as 004 writes its settings: mixed case, values with ';', ':' and '\', a View
+                // as HMExplorer writes its settings: mixed case, values with ';', ':' and '\', a View
                 CfgFile cfg = new CfgFile(path);
                 cfg.setValue("ModulUser", "0", @"C:\x\Terminal.dll;label;a=b");
                 cfg.setValue("ModulUser", "modulcount", "1");
