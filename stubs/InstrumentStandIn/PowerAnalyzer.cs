@@ -1,6 +1,6 @@
 // Stand-in power analyzer (HMC8015): identification (*IDN? with the version as fourth field,
 // syst:dev?), installed options (*OPT?, the member names of TalteVan's HMC8015OptionType), the
-// settings block (:SYST:SET? / :SYST:SET #...) from TalteVan/Poweranalyzer, and what 007's
+// settings block (:SYST:SET? / :SYST:SET #...) from TalteVan/Poweranalyzer, and what Power's
 // bgPowerWorker and HMC8015SettingsClass use: every channel setting (kept as set, read back),
 // the status byte (*STB?), the operation and questionable register sets (CONDition, EVENt,
 // ENABle, PTRansition, NTRansition), the measured values of the items chosen with
