@@ -11,7 +11,7 @@ namespace Tests.TalteVan
 {
     public class DemoConnectionTests
     {
-        // 001 connects through GetConnectionOneDevice("HMS", ...): the user picks DEMO in the
+        // CalraLin connects through GetConnectionOneDevice("HMS", ...): the user picks DEMO in the
         // interface dialog and gets a spectrum analyzer whose receiver readings come from the Demo.
         [Fact]
         public void DemoPickedInTheDialogActsAsSpectrumAnalyzer()

@@ -20,7 +20,7 @@ namespace Tests.TalteVan
 
         static HMSMeasurement Grid(ulong start, ulong stop, ulong step)
         {
-            // MeasTime in seconds; the caller names the model and the firmware (001's Measurement does).
+            // MeasTime in seconds; the caller names the model and the firmware (CalraLin's Measurement does).
             return new HMSMeasurement { Device = DeviceType.HMS3010, Frimwareversion = 2.0, MeasTime = 0.01f, Unit = Unit.dbuV,
                                         StartFrequency = start, StopFrequency = stop, StepFrequency = step };
         }
