@@ -119,11 +119,7 @@ namespace Tests.CalraLin
             Peaks.ClearSelection();
             Peaks.Rows[0].Selected = true;
             Peaks.Rows[1].Selected = true;
-            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
-            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-            System.Reflection.MethodInfo send = xplat.GetMethod("SendMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null,
-                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-            send.Invoke(null, new object[] { Peaks.Handle, Enum.ToObject(msg, 0x100), (IntPtr)Keys.Delete, IntPtr.Zero }); // WM_KEYDOWN
+            Tests.PriraRel.Dialog.Send(Peaks, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero); // WM_KEYDOWN
             Pump(() => false, 200);
             Assert.Equal(1, form.peaklist.GetPeaksCount());
             Assert.Equal(1, Curve("Peaks").Count);

@@ -136,5 +136,18 @@ namespace Tests.PriraRel
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
+
+        /// <summary>
+        /// Sends a window message through Mono's window procedure (XplatUI), as a user's click or key
+        /// does, so that the control's own message handling runs.
+        /// </summary>
+        public static void Send(Control control, int message, IntPtr wParam, IntPtr lParam)
+        {
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            MethodInfo send = xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            send.Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, message), wParam, lParam });
+        }
     }
 }

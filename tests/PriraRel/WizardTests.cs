@@ -23,25 +23,18 @@ namespace Tests.PriraRel
             using (Editor editor = new Editor())
             {
                 int before = editor.Curves.Count;
-                int ticks = 0;
-                Dialog.When("FreqCurveWizardForm", f =>
+                FreqCurveForList curve = NewCurve(editor, kind, f =>
                 {
-                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
-                    if (type.SelectedIndex != kind) { type.SelectedIndex = kind; return false; }
                     // The formula panel calculates on its button; trapezoid and digital on their timers.
-                    if (kind == 5 && ticks == 0) Dialog.Press(f, "Calculate");
-                    if (kind == 6 && ticks == 0)
+                    if (kind == 5) Dialog.Press(f, "Calculate");
+                    if (kind == 6)
                     {
                         Dialog.All(f).OfType<RichTextBox>().First().Text = "Hi";
                         Dialog.Press(f, "Refresh");
                     }
-                    if (++ticks < 6) return false;
-                    return Dialog.Press(f, "OK");
                 });
-                editor.Click("addToolStripMenuItem");
 
                 Assert.Equal(before + 1, editor.Curves.Count);
-                FreqCurveForList curve = editor.Curves.Last();
                 Assert.StartsWith(name, curve.Name);
                 Assert.True(curve.Count > 0);
                 Assert.Contains(curve.Name, editor.State);
@@ -65,23 +58,14 @@ namespace Tests.PriraRel
         {
             using (Editor editor = new Editor())
             {
-                int ticks = 0;
-                Dialog.When("FreqCurveWizardForm", f =>
+                FreqCurveForList curve = NewCurve(editor, 6, f =>
                 {
-                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
-                    if (type.SelectedIndex != 6) { type.SelectedIndex = 6; return false; }
-                    if (ticks == 0)
-                    {
-                        ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nPunkteProBit")).Value = pointsPerBit;
-                        ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nStopbits")).Value = stopBits;
-                        Dialog.All(f).OfType<RichTextBox>().First().Text = data;
-                        if (data != "") Dialog.Press(f, "Refresh");
-                    }
-                    if (++ticks < 6) return false;
-                    return Dialog.Press(f, "OK");
+                    ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nPunkteProBit")).Value = pointsPerBit;
+                    ((NumericUpDown)Dialog.All(f).First(c => c.Name == "nStopbits")).Value = stopBits;
+                    Dialog.All(f).OfType<RichTextBox>().First().Text = data;
+                    if (data != "") Dialog.Press(f, "Refresh");
                 });
-                editor.Click("addToolStripMenuItem");
-                Assert.Equal(count, editor.Curves.Last().Count);
+                Assert.Equal(count, curve.Count);
             }
         }
 
@@ -94,23 +78,13 @@ namespace Tests.PriraRel
         {
             using (Editor editor = new Editor())
             {
-                int ticks = 0;
-                Dialog.When("FreqCurveWizardForm", f =>
+                FreqCurveForList curve = NewCurve(editor, 6, f =>
                 {
-                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
-                    if (type.SelectedIndex != 6) { type.SelectedIndex = 6; return false; }
-                    if (ticks == 0)
-                    {
-                        ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_format")).SelectedItem = "HEX";
-                        ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_parity")).SelectedItem = "Even";
-                        Dialog.All(f).OfType<RichTextBox>().First().Text = "1FF";
-                        Dialog.Press(f, "Refresh");
-                    }
-                    if (++ticks < 6) return false;
-                    return Dialog.Press(f, "OK");
+                    ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_format")).SelectedItem = "HEX";
+                    ((ComboBox)Dialog.All(f).First(c => c.Name == "comboBox_parity")).SelectedItem = "Even";
+                    Dialog.All(f).OfType<RichTextBox>().First().Text = "1FF";
+                    Dialog.Press(f, "Refresh");
                 });
-                editor.Click("addToolStripMenuItem");
-                FreqCurveForList curve = editor.Curves.Last();
                 Assert.Equal(12 * 32, curve.Count);
                 Assert.Equal(0, curve.Points[10 * 32]);
             }
@@ -127,23 +101,13 @@ namespace Tests.PriraRel
         {
             using (Editor editor = new Editor())
             {
-                int ticks = 0;
-                Dialog.When("FreqCurveWizardForm", f =>
+                FreqCurveForList curve = NewCurve(editor, 2, f =>
                 {
-                    ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
-                    if (type.SelectedIndex != 2) { type.SelectedIndex = 2; return false; }
-                    if (ticks == 0)
-                    {
-                        foreach (string box in new[] { "cRiseLog", "cFallLog" })
-                            ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = true;
-                        foreach (string box in new[] { "cRiseLogInv", "cFallLogInv" })
-                            ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = inverted;
-                    }
-                    if (++ticks < 6) return false;
-                    return Dialog.Press(f, "OK");
+                    foreach (string box in new[] { "cRiseLog", "cFallLog" })
+                        ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = true;
+                    foreach (string box in new[] { "cRiseLogInv", "cFallLogInv" })
+                        ((CheckBox)Dialog.All(f).First(c => c.Name == box)).Checked = inverted;
                 });
-                editor.Click("addToolStripMenuItem");
-                FreqCurveForList curve = editor.Curves.Last();
                 Assert.All(curve.Points, p => Assert.InRange(p, -1, 1));
             }
         }
@@ -178,12 +142,8 @@ namespace Tests.PriraRel
                                 return true;
                             });
                             Button calc = Dialog.All(f).OfType<Button>().First(b => b.Text == "Calculate");
-                            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
-                            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-                            MethodInfo send = xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
-                                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
                             foreach (int m in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
-                                send.Invoke(null, new object[] { calc.Handle, Enum.ToObject(msg, m), IntPtr.Zero, (IntPtr)0x50005 });
+                                Dialog.Send(calc, m, IntPtr.Zero, (IntPtr)0x50005);
                             return true;
                         });
                         editor.Click("addToolStripMenuItem");
@@ -204,6 +164,25 @@ namespace Tests.PriraRel
                 }
             }
             Assert.Equal("Missing ')' at 18", message);
+        }
+
+        /// <summary>
+        /// A new curve of the given kind through the wizard: fill sets the panel up once, the panel's
+        /// timer runs a few ticks, then OK. Returns the curve added last.
+        /// </summary>
+        static FreqCurveForList NewCurve(Editor editor, int kind, Action<Form> fill)
+        {
+            int ticks = 0;
+            Dialog.When("FreqCurveWizardForm", f =>
+            {
+                ComboBox type = Dialog.All(f).OfType<ComboBox>().First();
+                if (type.SelectedIndex != kind) { type.SelectedIndex = kind; return false; }
+                if (ticks == 0) fill(f);
+                if (++ticks < 6) return false;
+                return Dialog.Press(f, "OK");
+            });
+            editor.Click("addToolStripMenuItem");
+            return editor.Curves.Last();
         }
     }
 }
