@@ -315,7 +315,10 @@ namespace TalteVan.Functiongenerator
                                     BinaryWriter writer = new BinaryWriter(stream);
                                     writer.Write(list.ToArray());
 
-                                    e.Result = Image.FromStream(stream);
+                                    // Read from the start; the copy keeps the image usable once the
+                                    // stream is closed below.
+                                    stream.Position = 0;
+                                    e.Result = new Bitmap(Image.FromStream(stream));
 
                                     stream.Close();
                                     writer.Close();

@@ -356,7 +356,10 @@ namespace TalteVan.Oscilloscope
                                 Stream MS = new MemoryStream();
                                 BinaryWriter BW = new BinaryWriter(MS);
                                 BW.Write(bfile.ToArray());
-                                e.Result = System.Drawing.Image.FromStream(MS);
+                                // Read from the start; the copy keeps the image usable once the
+                                // stream is closed below.
+                                MS.Position = 0;
+                                e.Result = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(MS));
                                 MS.Close();
                                 BW.Close();
                                 bgWorker.ReportProgress(100, LoadingImageStage.Saving);

@@ -449,7 +449,10 @@ namespace TalteVan.Powersupply
                                     BinaryWriter w = new BinaryWriter(s1);
                                     w.Write(data.ToArray());
 
-                                    e.Result = Image.FromStream(s1);
+                                    // Read from the start; the copy keeps the image usable once the
+                                    // stream is closed below.
+                                    s1.Position = 0;
+                                    e.Result = new Bitmap(Image.FromStream(s1));
                                     s1.Close();
                                     w.Close();
                                     worker.ReportProgress(100, LoadingImageStage.Saving);

@@ -450,8 +450,10 @@ namespace TalteVan.SpectrumAnalyzer
                                 BinaryWriter BW = new BinaryWriter(MS);
                                 // Writing data
                                 BW.Write(TempData.ToArray());
-                                // Creating image
-                                e.Result = Image.FromStream(MS);
+                                // Creating image from the start of the stream; the copy keeps it
+                                // usable once the stream is closed below.
+                                MS.Position = 0;
+                                e.Result = new Bitmap(Image.FromStream(MS));
                                 MS.Close();
                                 BW.Close();
                                 // Setting 100 %
