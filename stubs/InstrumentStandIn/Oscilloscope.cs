@@ -10,6 +10,8 @@ namespace InstrumentStandIn
     public partial class InstrumentStandIn
     {
         const double ScopeXInc = 1e-6, ScopeYInc = 0.04, ScopeYRef = 128, ScopeYOr = 0;
+        // Set by a test: the trace has this many points, whatever :TRACe:POINts says.
+        public int TracePoints;
 
         void SetUpOscilloscope()
         {
@@ -62,7 +64,7 @@ namespace InstrumentStandIn
         {
             string src = Get("TRAC:SOUR", "CH1").ToUpperInvariant();
             int ch = src.Length > 0 && char.IsDigit(src[src.Length - 1]) ? src[src.Length - 1] - '0' : 1;
-            int points = Get("TRAC:POIN", "DEF").ToUpperInvariant().StartsWith("MAX") ? 4000 : 2000;
+            int points = TracePoints > 0 ? TracePoints : Get("TRAC:POIN", "DEF").ToUpperInvariant().StartsWith("MAX") ? 4000 : 2000;
             bool minmax = Get("TRAC:TYPE", "NORMAL").ToUpperInvariant().StartsWith("MINM");
             string format = Get("TRAC:FORM", "BYTE").ToUpperInvariant();
             Func<int, byte> sample = i => (byte)Math.Round(ScopeYRef + 100 * Math.Sin(2 * Math.PI * i * ch / 1000.0));

@@ -94,6 +94,12 @@ namespace Tests.TalteVan
                 string[] lines = osc.TraceGetCSV(osc.Channel[0], osc.Memory);
                 Assert.Equal(2000, lines.Length);
                 Assert.Equal("0.000000E+00,0.000", lines[0]);
+
+                // A reply shorter than 1024 bytes is read too.
+                s.Instrument.TracePoints = 20;
+                System.Threading.Tasks.Task<string[]> shortTrace = System.Threading.Tasks.Task.Run(() => osc.TraceGetCSV("CH1", true));
+                Assert.True(shortTrace.Wait(20000), "TraceGetCSV hangs");
+                Assert.Equal(20, shortTrace.Result.Length);
             }
         }
 

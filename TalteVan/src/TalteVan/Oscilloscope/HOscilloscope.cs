@@ -1042,7 +1042,9 @@ namespace TalteVan.Oscilloscope
             this.IO.Write(":trace:source " + ch + "\n");
             Thread.Sleep(100);
             this.IO.Write(":trace:data?" + "\n");
-            while (this.IO.BytesToRead() < 1024)
+            // Waits for 1024 bytes, or 5 s at most: a shorter reply is then read as it is.
+            System.Diagnostics.Stopwatch wait = System.Diagnostics.Stopwatch.StartNew();
+            while (this.IO.BytesToRead() < 1024 && wait.ElapsedMilliseconds < 5000)
             {
                 Thread.Sleep(1);
             }
