@@ -599,7 +599,7 @@ namespace TalteVan.SpectrumAnalyzer
                     case 4:
                         Stage++;
                         IO.Write(":TRACE:DATA?\n");
-                        // Reads only on non-GPIB links. The counter resets on every arrival, so
+                        // Polls on non-GPIB links. The counter resets on every arrival, so
                         // the loop ends after 41 consecutive empty polls of 20 + IO.Delay ms.
                         for (int i = 0; i <= 40; i++)
                         {
@@ -613,6 +613,14 @@ namespace TalteVan.SpectrumAnalyzer
                                     i = 0;
                                 }
                                 Thread.Sleep(20 + IO.Delay);
+                            }
+                            else
+                            {
+                                // Over GPIB a single blocking read with a 3 s timeout, as for the
+                                // image, replaces the polling.
+                                IO.SetTimeout("3s");
+                                HereData = HereData + Calraro.Common.ByteArray2String(IO.ReadByteArray());
+                                i = 40;
                             }
                         }
 
