@@ -656,7 +656,8 @@ namespace TalteVan.Functiongenerator
         {
             if (this.CurveProgressReadyEvent != null)
             {
-                if (!e.Cancelled && e.Result != null)
+                // Result may be read only when DoWork ended without an exception.
+                if (!e.Cancelled && e.Error == null && e.Result != null)
                 {
                     // Element 0 holds the sample indices and element 1 the scaled values, in the
                     // order set by LoadCurveFromDevice_DoWork.

@@ -476,7 +476,7 @@ namespace TalteVan.Functiongenerator
             if (CurveTransferringProgressReadyEvent != null)
             {
                 Console.WriteLine("bgWorker is finished");
-                if (e.Cancelled != true && e.Result != null)
+                if (e.Cancelled != true && e.Error == null && e.Result != null)
                 {
 
                     // Result[0] and [1] come from ScaleY, and [2] is passed on as an unsigned

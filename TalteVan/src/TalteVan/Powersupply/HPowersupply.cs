@@ -903,15 +903,15 @@ namespace TalteVan.Powersupply
             }
 
             /// <summary>
-            /// Raised only when there is a subscriber. A cancelled job, or one without a result,
-            /// reports NaN for both values and 0 for the count.
+            /// Raised only when there is a subscriber. A cancelled or failed job, or one without a
+            /// result, reports NaN for both values and 0 for the count.
             /// </summary>
             private void LoadCurveToDevice_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
             {
                 if (this.CurveTransferringProgressReady != null)
                 {
                     Console.WriteLine("bgWorker is finished");
-                    if(!e.Cancelled && e.Result != null)
+                    if(!e.Cancelled && e.Error == null && e.Result != null)
                     {
                         this.CurveTransferringProgressReady(this, new CurveTransferringReadyEventArgs(
                             e.Cancelled,
