@@ -880,8 +880,8 @@ namespace TalteVan.Functiongenerator
 
         /// <summary>
         /// X is the sample index and Y the sample scaled to -1..1, as in
-        /// LoadCurveFromDevice_DoWork. Returns an empty array when fewer than 2 bytes arrive, the
-        /// length does not parse, or it exceeds 512008.
+        /// LoadCurveFromDevice_DoWork. Returns an empty array when fewer than 2 bytes or no '#' block
+        /// arrive, the length does not parse, or it exceeds 512008.
         /// </summary>
         public PointF[] TraceGetByte()
         {
@@ -903,7 +903,8 @@ namespace TalteVan.Functiongenerator
                 // The short timeout is set after the read, so it applies only to later GPIB reads.
                 IO.SetTimeout("100ms");
             }
-            if (list.Count < 2) return new PointF[] { };
+            // A reply without a block, such as an error text, gives the empty array too.
+            if (list.Count < 2 || !list.Contains((byte)'#')) return new PointF[] { };
 
             // Skips everything before '#'; ListCounter ends on the byte after it.
             while (list[ListCounter++] != '#') { }

@@ -1130,7 +1130,8 @@ namespace TalteVan.Oscilloscope
                 this.IO.SetTimeout("100ms");
             }
 
-            if (devData.Count < 2)
+            // A reply without a block, such as an error text, gives the empty array too.
+            if (devData.Count < 2 || !devData.Contains(35))
                 return new PointF[0];
             byte temp;
 
