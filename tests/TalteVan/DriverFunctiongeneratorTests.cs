@@ -52,6 +52,11 @@ namespace Tests.TalteVan
                 Assert.Equal(100, read.Y.Length);
                 for (int i = 0; i < 100; i++)
                     Assert.Equal(expected[i], read.Y[i], 3);
+
+                // A constant curve is all 0 around its level, not NaN.
+                float[] level = { 3, 3, 3 };
+                Assert.Equal(new float[] { 0, 3, 3 }, fg.ScaleY(level));
+                Assert.Equal(new float[] { 0, 0, 0 }, level);
             }
         }
 

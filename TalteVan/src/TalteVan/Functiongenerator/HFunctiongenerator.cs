@@ -996,12 +996,12 @@ namespace TalteVan.Functiongenerator
             float Ymul = Math.Abs(max - min);
             // Rescales in place so min maps to -1 and max to 1. For values 2..6, Ymul is 4 and
             // Yoffset is 4, so 2 → -1, 4 → 0, 6 → 1. scaled * Ymul / 2 + Yoffset restores the
-            // original.
+            // original. A constant curve has Ymul 0 and becomes all 0, its level the offset.
             float Yoffset = Ymul / 2 + min;
 
             for (int i = 0; i <= CurveToScale.Length - 1; i++)
             {
-                CurveToScale[i] = (CurveToScale[i] - Yoffset) / (Ymul / 2);
+                CurveToScale[i] = Ymul == 0 ? 0 : (CurveToScale[i] - Yoffset) / (Ymul / 2);
             }
             return (new float[] { Ymul, Yoffset, CurveToScale.Length });
         }
