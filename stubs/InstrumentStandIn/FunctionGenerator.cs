@@ -3,12 +3,16 @@
 // is loaded); frequency, amplitude, offset and output state are kept as set.
 // Driven by TalteVan/Functiongenerator/HMF25xx.cs and HFunctiongenerator.cs.
 using System;
+using System.Linq;
 
 namespace InstrumentStandIn
 {
     public partial class InstrumentStandIn
     {
         byte[] arbCurve;
+        // Set by a test: the :TRACe:DATA? reply goes out as its first TraceSplit bytes and, TracePause
+        // ms later, the rest, as a slow link delivers it (TracePause 0: in one piece).
+        public int TraceSplit, TracePause;
 
         void SetUpFunctionGenerator()
         {
@@ -41,7 +45,13 @@ namespace InstrumentStandIn
                             arbCurve[2 * i + 1] = (byte)v;
                         }
                     }
-                    c.Reply(Block(arbCurve));
+                    byte[] reply = Block(arbCurve);
+                    if (TracePause > 0)
+                    {
+                        c.Reply(reply.Take(TraceSplit).ToArray());
+                        System.Threading.Thread.Sleep(TracePause);
+                    }
+                    c.Reply(reply.Skip(TracePause > 0 ? TraceSplit : 0).ToArray());
                     return true;
                 case "OUTP":
                     if (c.IsQuery) c.Reply(Get("OUTP", "OFF") + "\n");

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using BriviNor;
 using TalteVan;
@@ -57,6 +58,32 @@ namespace Tests.TalteVan
                 float[] level = { 3, 3, 3 };
                 Assert.Equal(new float[] { 0, 3, 3 }, fg.ScaleY(level));
                 Assert.Equal(new float[] { 0, 0, 0 }, level);
+            }
+        }
+
+        // A link may pause inside a reply: after a chunk that ends on a data byte 10, or in the header.
+        [Fact]
+        public void TraceReadOverALinkThatPausesInTheReply()
+        {
+            using (DriverStandIn s = new DriverStandIn("HMF2550"))
+            {
+                HFunctiongenerator fg = s.Device.Functiongenerator;
+                fg.IO.Open();
+                fg.IO.Write("DATA #18\x40\0\0\n\xC0\0\0\n\n");    // 16384, 10, -16384, 10
+                s.Instrument.TraceSplit = 7;
+                s.Instrument.TracePause = 300;
+                PointF[] trace = fg.TraceGetByte();
+                Assert.Equal(new[] { 0.5f, 0f, -0.5f, 0f }, trace.Select(p => (float)Math.Round(p.Y, 3)));
+
+                // A header cut by a long pause is a failed read, reported through the event.
+                s.Instrument.TraceSplit = 2;
+                s.Instrument.TracePause = 5000;
+                CurveReadyEventArgs read = null;
+                fg.CurveProgressReady += (o, e) => read = e;
+                fg.GetCurve();
+                DriverStandIn.WaitFor(() => read != null);
+                Assert.NotNull(read.Error);
+                Assert.Empty(read.Y);
             }
         }
 

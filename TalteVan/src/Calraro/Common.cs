@@ -172,6 +172,20 @@ namespace Calraro
 			return neu;
 		}
 
+		//True when the reply holds all of the definite-length block "#<n><length><data>" that it
+		//announces, or holds no such block: a data byte of 10 (LF) can end a chunk before the
+		//block ends.
+		public static bool BlockComplete(List<byte> reply)
+		{
+			int start = reply.IndexOf((byte)'#');
+			int digits = start >= 0 && start + 1 < reply.Count ? reply[start + 1] - '0' : 0;
+			int length;
+			if (digits < 1 || digits > 9 || start + 2 + digits > reply.Count
+				|| !int.TryParse(Encoding.ASCII.GetString(reply.ToArray(), start + 2, digits), out length))
+				return true;
+			return reply.Count > start + 2 + digits + length;
+		}
+
 		//Liest aus dem String 'source' die Zeichen bis zum Auftauchen von 'to' und entfernt diese aus 'source'
 		public static string Readto(ref string source, string to)
 		{

@@ -955,14 +955,15 @@ namespace TalteVan.Functiongenerator
         protected byte[] Read_From_Device_Bytes()
         {
             // Works like Read_From_Device but for binary data, with 61 quiet polls of 100 + Delay
-            // ms. On timeout it returns whatever arrived instead of discarding it.
+            // ms; a closing LF counts once the '#' block is complete. On timeout it returns
+            // whatever arrived instead of discarding it.
             List<byte> temp = new List<byte>();
             for (int i = 0; i <= 60; i++)
             {
                 if (IO.BytesToRead() > 0)
                 {
                     temp.AddRange(IO.ReadByte(IO.BytesToRead()));
-                    if (temp[temp.Count - 1] == '\n') return temp.ToArray();
+                    if (temp[temp.Count - 1] == '\n' && Calraro.Common.BlockComplete(temp)) return temp.ToArray();
                     i = 0;
                 }
                 System.Threading.Thread.Sleep(100 + IO.Delay);

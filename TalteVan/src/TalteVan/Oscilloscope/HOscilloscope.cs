@@ -70,8 +70,9 @@ namespace TalteVan.Oscilloscope
 
 
         /// <summary>
-        /// Byte version of the reply reader: ends when a chunk's last byte is 10 (LF). Up to 61
-        /// polls of 100 + Delay ms without data, about 6.1 s with Delay 0.
+        /// Byte version of the reply reader: ends when a chunk's last byte is 10 (LF) and the '#'
+        /// block in the reply, if any, is complete. Up to 61 polls of 100 + Delay ms without data,
+        /// about 6.1 s with Delay 0.
         /// </summary>
         protected byte[] Read_From_Device_Bytes()
         {
@@ -82,7 +83,7 @@ namespace TalteVan.Oscilloscope
                 if (this.IO.BytesToRead() > 0)
                 {
                     list1.AddRange(this.IO.ReadByte(this.IO.BytesToRead()));
-                    if (list1[list1.Count - 1] == 10)
+                    if (list1[list1.Count - 1] == 10 && Calraro.Common.BlockComplete(list1))
                     {
                         return list1.ToArray();
                     }
