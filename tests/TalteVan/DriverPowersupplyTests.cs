@@ -20,9 +20,11 @@ namespace Tests.TalteVan
             return io.ReadExisting().TrimEnd('\n');
         }
 
-        // ChooseDevice runs Init, which reads the limits of each channel the model has.
+        // ChooseDevice runs Init, which reads the limits of each channel the model has; the
+        // name and firmware queries leave the port closed as they found it.
         [Theory]
         [InlineData("HMP2020", 2, 32.05, 10.01, 2.511)]
+        [InlineData("HMP2030", 3, 32.05, 10.01, 2.511)]
         [InlineData("HMP4040", 4, 32.05, 10.01, 2.511)]
         [InlineData("HMC8042", 2, 32.05, 3.01, 1.234)]
         [InlineData("NGE102", 1, 32.05, 3.01, 1.234)]
@@ -35,6 +37,8 @@ namespace Tests.TalteVan
                 Assert.Equal(Enumerable.Repeat(volt, channels), ps.MaxVoltageAtChannel);
                 Assert.Equal(curr, ps.MaxCurrentAtChannel[0]);
                 Assert.Equal(firmware, ps.GetFirmware(), 3);
+                Assert.Contains(model, ps.GetName());
+                Assert.False(ps.IO.IsOpen());
             }
         }
 
