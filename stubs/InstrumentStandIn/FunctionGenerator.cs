@@ -50,8 +50,9 @@ namespace InstrumentStandIn
                     {
                         c.Reply(reply.Take(TraceSplit).ToArray());
                         System.Threading.Thread.Sleep(TracePause);
+                        reply = reply.Skip(TraceSplit).ToArray();
                     }
-                    c.Reply(reply.Skip(TracePause > 0 ? TraceSplit : 0).ToArray());
+                    c.Reply(reply);
                     return true;
                 case "OUTP":
                     if (c.IsQuery) c.Reply(Get("OUTP", "OFF") + "\n");

@@ -181,7 +181,7 @@ namespace Calraro
 			int digits = start >= 0 && start + 1 < reply.Count ? reply[start + 1] - '0' : 0;
 			int length;
 			if (digits < 1 || digits > 9 || start + 2 + digits > reply.Count
-				|| !int.TryParse(Encoding.ASCII.GetString(reply.ToArray(), start + 2, digits), out length))
+				|| !int.TryParse(Encoding.ASCII.GetString(reply.GetRange(start + 2, digits).ToArray()), out length))
 				return true;
 			return reply.Count > start + 2 + digits + length;
 		}
